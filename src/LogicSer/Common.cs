@@ -29,7 +29,7 @@ namespace LogicSer {
     /// <summary>
     /// This default counts as unset: WriteTo omits it and MergeFrom(Item) never copies it.
     /// </summary>
-    private global::LogicSer.ChangeType changeType_ = global::LogicSer.ChangeType.InvalidOrNotChanged;
+    private global::LogicSer.ChangeType changeType_ = global::LogicSer.ChangeType.Add;
 
     /// <summary>Field number for the "itemUUID" field.</summary>
     public const int ItemUUIDFieldNumber = 2;
@@ -63,7 +63,7 @@ namespace LogicSer {
     /// <summary>
     /// Same unset rule as changeType_: this default is neither written nor merged.
     /// </summary>
-    private global::LogicSer.EquipType itemType_ = global::LogicSer.EquipType.InvalidOrNotChanged;
+    private global::LogicSer.EquipType itemType_ = global::LogicSer.EquipType.ItemTypeClothWoman;
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pb::MessageParser<Item> Parser { get { return _parser; } }
@@ -211,14 +211,14 @@ namespace LogicSer {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override int GetHashCode() {
       int hash = 1;
-      if (ChangeType != global::LogicSer.ChangeType.InvalidOrNotChanged) hash ^= ChangeType.GetHashCode();
+      if (ChangeType != global::LogicSer.ChangeType.Add) hash ^= ChangeType.GetHashCode();
       if (ItemUUID != 0L) hash ^= ItemUUID.GetHashCode();
       if (Count != 0L) hash ^= Count.GetHashCode();
       if (ItemId != 0) hash ^= ItemId.GetHashCode();
       if (Star != 0) hash ^= Star.GetHashCode();
       if (attributeSuper_ != null) hash ^= AttributeSuper.GetHashCode();
       if (StrengthLevel != 0) hash ^= StrengthLevel.GetHashCode();
-      if (ItemType != global::LogicSer.EquipType.InvalidOrNotChanged) hash ^= ItemType.GetHashCode();
+      if (ItemType != global::LogicSer.EquipType.ItemTypeClothWoman) hash ^= ItemType.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -238,7 +238,7 @@ namespace LogicSer {
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void WriteTo(pb::CodedOutputStream output) {
-      if (ChangeType != global::LogicSer.ChangeType.InvalidOrNotChanged) {
+      if (ChangeType != global::LogicSer.ChangeType.Add) {
         output.WriteRawTag(8);
         output.WriteEnum((int) ChangeType);
       }
@@ -266,7 +266,7 @@ namespace LogicSer {
         output.WriteRawTag(64);
         output.WriteInt32(StrengthLevel);
       }
-      if (ItemType != global::LogicSer.EquipType.InvalidOrNotChanged) {
+      if (ItemType != global::LogicSer.EquipType.ItemTypeClothWoman) {
         output.WriteRawTag(72);
         output.WriteEnum((int) ItemType);
       }
@@ -283,7 +283,7 @@ namespace LogicSer {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public int CalculateSize() {
       int size = 0;
-      if (ChangeType != global::LogicSer.ChangeType.InvalidOrNotChanged) {
+      if (ChangeType != global::LogicSer.ChangeType.Add) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ChangeType);
       }
       if (ItemUUID != 0L) {
@@ -305,7 +305,7 @@ namespace LogicSer {
       if (StrengthLevel != 0) {
         size += 1 + pb::CodedOutputStream.ComputeInt32Size(StrengthLevel);
       }
-      if (ItemType != global::LogicSer.EquipType.InvalidOrNotChanged) {
+      if (ItemType != global::LogicSer.EquipType.ItemTypeClothWoman) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ItemType);
       }
       if (_unknownFields != null) {
@@ -323,7 +323,7 @@ namespace LogicSer {
       if (other == null) {
         return;
       }
-      if (other.ChangeType != global::LogicSer.ChangeType.InvalidOrNotChanged) {
+      if (other.ChangeType != global::LogicSer.ChangeType.Add) {
         ChangeType = other.ChangeType;
       }
       if (other.ItemUUID != 0L) {
@@ -348,7 +348,7 @@ namespace LogicSer {
       if (other.StrengthLevel != 0) {
         StrengthLevel = other.StrengthLevel;
       }
-      if (other.ItemType != global::LogicSer.EquipType.InvalidOrNotChanged) {
+      if (other.ItemType != global::LogicSer.EquipType.ItemTypeClothWoman) {
         ItemType = other.ItemType;
       }
       // Unknown fields from other are added to this message's own set.
