@@ -89,7 +89,11 @@ namespace LogicSer
         public bool IsNewHuman { get; set; }
         public AccountInfo Info { get; set; }
     }
-    public sealed class ReqCreateNewRole : ProtoMessage<ReqCreateNewRole> { public override MessageDescriptor Descriptor => CommonReflection.Descriptor.MessageTypes[16]; }
+    public sealed class ReqCreateNewRole : ProtoMessage<ReqCreateNewRole>
+    {
+        public override MessageDescriptor Descriptor => CommonReflection.Descriptor.MessageTypes[16];
+        public string Name { get; set; } = "";
+    }
     public sealed class ResCreateNewRole : ProtoMessage<ResCreateNewRole> { public override MessageDescriptor Descriptor => CommonReflection.Descriptor.MessageTypes[17]; }
     public sealed class ReqEnterGame : ProtoMessage<ReqEnterGame> { public override MessageDescriptor Descriptor => CommonReflection.Descriptor.MessageTypes[18]; }
     public sealed class ResEnterGame : ProtoMessage<ResEnterGame> { public override MessageDescriptor Descriptor => CommonReflection.Descriptor.MessageTypes[19]; }
