@@ -226,7 +226,7 @@ namespace UnityEngine
                 started = true;
                 foreach (var m in AppDomain.CurrentDomain.GetAssemblies()
                              .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Object).Assembly.GetName().Name))
-                             .SelectMany(a => a.GetTypes()).SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                             .SelectMany(View.Types).SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                              .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))))
                     Guard(() => m.Invoke(null, null));
                 foreach (var b in all.ToArray())

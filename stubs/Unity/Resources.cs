@@ -150,7 +150,7 @@ namespace UnityEngine
             return types[n] = t;
         }
 
-        static IEnumerable<Type> Types(Assembly a)
+        internal static IEnumerable<Type> Types(Assembly a)
         {
             try { return a.GetTypes(); }
             catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null); }
