@@ -1,4 +1,4 @@
-// Stand-in for the player's screen and hands: a text console over the scene (show, click, type, key, wait, quit).
+// Stand-in for Unity's screen and input: a text console over the scene (show, click, type, key, wait, quit).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -91,7 +91,7 @@ namespace UnityEngine
             var sibs = t.parent is null ? PlayerLoop.roots : t.parent.children.Select(c => c.gameObject).ToList();
             var k = sibs.TakeWhile(s => s != g).Count(s => s.name == g.name);
             sb.Append(' ', depth * 2).Append(k > 0 ? g.name + "#" + k : g.name);
-            if (g.Has<Text>() is Text x) sb.Append(" text=\"").Append(x.text.Replace("\n", "\\n")).Append('"');
+            if (g.Has<Text>() is Text x) sb.Append(" text=\"").Append((x.text ?? "").Replace("\n", "\\n")).Append('"');
             if (g.Has<InputField>() is InputField f) sb.Append(" input=\"").Append(f.text).Append('"');
             if (g.Has<Toggle>() is Toggle o) sb.Append(o.isOn ? " toggle=on" : " toggle=off");
             if (g.Has<Button>() is Button b) sb.Append(b.Usable ? " button" : " button(disabled)");

@@ -177,7 +177,7 @@ namespace UnityEngine
             foreach (var c in comps)
                 if (c is T t) return t;
             var ty = typeof(T);
-            if (ty.Assembly == typeof(Object).Assembly && typeof(Component).IsAssignableFrom(ty) && !ty.IsAbstract)
+            if (ty.Assembly == typeof(Object).Assembly && typeof(Component).IsAssignableFrom(ty) && !ty.IsAbstract && ty != typeof(MonoBehaviour) && ty != typeof(Behaviour))
                 return (T)(object)AddComponent(ty);
             return default;
         }
