@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Frame.List;
 
 using LogicSer;
 using UnityEngine.Events;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Linq;
 using PlanTable;
-using Frame.List;
 using System.Collections.Generic;
 using LogicSer;
 using UnityEngine.Events;

@@ -122,7 +122,7 @@ public class BattleInstance : MonoBehaviour
     private Dictionary<long, Game.Role> RoleMap = new Dictionary<long, Game.Role>();
     public Game.Role lastSelectRole;
 
-    public LogicSer.BattleType tp = LogicSer.BattleType.Resource;
+    public LogicSer.BattleType tp = LogicSer.BattleType.MainBattle;
     static List<UnityAction> drugInvoke = new List<UnityAction>();
     
 
@@ -643,9 +643,9 @@ public class BattleInstance : MonoBehaviour
                 }
                 
                 RoleMap.Remove(drop.RoleUid);
-                // Because && binds tighter than ||, loot shows in Resource battles for any death.
+                // Because && binds tighter than ||, loot shows in main battles for any death.
                 // In instance battles it shows only for deaths whose Belong is the player.
-                if ((drop.Belong == ServerData.GetRoleUid() && tp == LogicSer.BattleType.InstanceBattle || tp == LogicSer.BattleType.Resource))
+                if ((drop.Belong == ServerData.GetRoleUid() && tp == LogicSer.BattleType.InstanceBattle || tp == LogicSer.BattleType.MainBattle))
                 {
                     DropFunc(drop.ItemList, deadRole.transform.position);
                 }
@@ -655,9 +655,9 @@ public class BattleInstance : MonoBehaviour
                 });
                 if (drop.RoleUid == ServerData.GetRoleUid())
                 {
-                    if (tp == LogicSer.BattleType.Resource)
+                    if (tp == LogicSer.BattleType.MainBattle)
                     {
-                        // In a Resource battle a 20-second revive bar is shown. It is guarded by
+                        // In the main battle a 20-second revive bar is shown. It is guarded by
                         // roleBar, so repeated deaths do not stack bars, and it is cleared when
                         // its countdown ends.
                         if (roleBar == null)

@@ -253,7 +253,7 @@ public static class Extend
         }
         PlanTable.ConfigManager cm = PlanTable.ConfigManager.GetInstance();
         int rank = (int)item.ItemType;
-        if ((int)item.ItemType > (int)LogicSer.ItemType.TreasureBook)
+        if ((int)item.ItemType > (int)LogicSer.EquipType.ItemTypeBook)
         {
             rank *= 100000 + item.ItemId;
             return rank;

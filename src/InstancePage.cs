@@ -1,5 +1,6 @@
 using LogicSer;
 using PlanTable;
+using Item = LogicSer.Item;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

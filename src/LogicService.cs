@@ -378,7 +378,7 @@ public class LogicService : MonoBehaviour
     /// 进入游戏
     /// </summary>
     /// <param name="res"></param>
-    public void EnterGame(UnityAction res)
+    public void EnterGame(UnityAction res = null)
     {
         net.SendAndListen<ReqEnterGame, ResEnterGame>(MsgId.EnterGame, (_) =>
          {

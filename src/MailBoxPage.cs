@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DataBase.Logic;
 using DG.Tweening;
 using Google.Protobuf.Collections;
 using LogicSer;

@@ -4,6 +4,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using PlanTable;
 using LogicSer;
+using Item = PlanTable.Item;
 
 /// <summary>
 /// Settings panel: wires every control once in Awake and restores each saved choice from

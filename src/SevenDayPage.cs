@@ -4,7 +4,6 @@ using System.Linq;
 using LogicSer;
 using PlanTable;
 using UnityEngine.Events;
-using Frame.List;
 
 /// <summary>
 /// 开服七天

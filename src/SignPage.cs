@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using LogicSer;
 using PlanTable;
 using UnityEngine.Events;
-using Frame.List;
 using System.Collections.Generic;
 
 /// <summary>

@@ -54,9 +54,9 @@ public class StoragePage : MonoBehaviour
         var k = 0;
         foreach (var item in list)
         {
-            // Only item types up to MaterialType are listed and can be stored; k counts listed
+            // Only item types up to ItemTypeRecoverRock are listed and can be stored; k counts listed
             // items only, so skipped types leave no gaps.
-            if (item.ItemType <= ItemType.MaterialType)
+            if (item.ItemType <= EquipType.ItemTypeRecoverRock)
             {
                 if (k >= packageContent.childCount)
                 {

@@ -161,7 +161,7 @@ public class StrengthEquip : MonoBehaviour
     {
         // Strengthening needs a selected slot first; the level from the server updates the
         // matching local record, then the page redraws.
-        if (curIndex == EquipIndex.None)
+        if (curIndex == EquipIndex.NoneEquip)
         {
             ExtentOfTips.Fly("请先选择格子");
             return;

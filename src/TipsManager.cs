@@ -194,7 +194,7 @@ public class TipsManager
 	/// <param name="line"></param>
 	/// <param name="afterCall"></param>
 	/// <param name="cancelCall"></param>
-	public void ItemShowWindows(IEnumerable<LogicSer.Item> items, string line, UnityAction afterCall = null, UnityAction cancelCall = null)
+	public void ItemShowWindows(IEnumerable<LogicSer.Item> items, string line = "", UnityAction afterCall = null, UnityAction cancelCall = null)
 	{
 		var node = getNode();
 		node.ItemShowWindows(items, line, afterCall, cancelCall);

@@ -4,6 +4,7 @@ using UnityEngine.Events;
 using System.Linq;
 using UnityEngine.UI;
 using System.Collections;
+using System.Collections.Generic;
 using LogicSer;
 
 /// <summary>
@@ -295,7 +296,7 @@ public class TipsNode : MonoBehaviour
 			foreach (var item in items)
 			{
 				// Only items whose ChangeType is Plus get a slot; other items are skipped.
-				if (item.ChangeType != LogicSer.Change.Plus)
+				if (item.ChangeType != LogicSer.ChangeType.Add)
 					continue;
 				Utils.ReloadViewListWithOldChild(itemLayOut, ref index, ResourcesLoader.getItemSlotPrefab(), child =>
 				 {
@@ -384,7 +385,7 @@ public class TipsNode : MonoBehaviour
 		int index = 0;
 		foreach (var item in items)
 		{
-			if (item.ChangeType != LogicSer.Change.Plus)
+			if (item.ChangeType != LogicSer.ChangeType.Add)
 				continue;
 			//每次只生成3行之后就停止等待下一帧，改善下拉加载中的微卡顿体验
 			Utils.ReloadViewListWithOldChild(itemLayOut, index, ResourcesLoader.getItemSlotPrefab(), child =>

@@ -41,7 +41,7 @@ public class TopUI : MonoBehaviour
 
 
         // Registers with UIManager only after every field is looked up.
-        UIManager.SetUI(gameObject, UIManager.UIType.TopUI);
+        UIManager.SetUI(gameObject, UIManager.UIType.TopUI, false);
     }
 
     public void SetGoldRateVal(float text)

@@ -9,13 +9,11 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Linq;
 using System.Collections.Concurrent;
-using MyCnf;
 using System;
-using ExtendOfConfig;
 using LogicSer;
-using ilru;
 using Game;
 using PlanTable;
+using Task = System.Threading.Tasks.Task;
 
 public class UIManager : MonoBehaviour
 {

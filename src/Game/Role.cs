@@ -141,7 +141,7 @@ namespace Game
                 }
 
             }
-            else if (info.RoleKind == RoleKind.RoleTypePlayer)
+            else if (info.RoleKind == RoleKind.RoleTypePerson)
             {
                 roleImg.sprite = ResourcesLoader.Load<Sprite>("common/strong", true);
                 bgImg.gameObject.SetActive(true);
@@ -186,7 +186,7 @@ namespace Game
             {
                 // removeDead skips the red flash and the move off screen; call runs at once
                 // instead of after about 1.1 seconds.
-                if(roleStateInfo != null && roleStateInfo.BattleKind.RoleKind == RoleKind.RoleTypePlayer)
+                if(roleStateInfo != null && roleStateInfo.BattleKind.RoleKind == RoleKind.RoleTypePerson)
                     ResourcesLoader.Load<AudioClip>("sound/传送地图", (AudioClip clip) => PlaySound(clip), true);
                 call?.Invoke();
             }
@@ -203,11 +203,11 @@ namespace Game
                         call?.Invoke();
                     });
                 });
-                if (roleStateInfo != null && roleStateInfo.BattleKind.RoleKind == RoleKind.RoleTypePlayer)
+                if (roleStateInfo != null && roleStateInfo.BattleKind.RoleKind == RoleKind.RoleTypePerson)
                     ResourcesLoader.Load<AudioClip>("sound/杀别人", (AudioClip clip) => PlaySound(clip), true);
             }
             //更新下战地图
-            if (manager.tp == BattleType.MapWork)
+            if (manager.tp == BattleType.MainBattle)
             {
                 if (roleStateInfo == null)
                     return;
