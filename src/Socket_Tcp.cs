@@ -227,7 +227,7 @@ public class Socket_Tcp
         CloseAll();
         heartBeat = new Thread(() =>
         {
-            while (true)
+            while (heartBeat == Thread.CurrentThread)
             {
                 CheckHearBeat();
             }
@@ -254,7 +254,7 @@ public class Socket_Tcp
             {
 
             }
-            heartBeat?.Abort();
+            heartBeat = null;   // the heartbeat loop ends once it is no longer the current heartBeat thread
             MonoBehaviour.Destroy(lastComponent);
         }
     }
@@ -273,7 +273,7 @@ public class Socket_Tcp
         };
         tcp.heartBeat = new Thread(() =>
         {
-            while (true)
+            while (tcp.heartBeat == Thread.CurrentThread)
             {
                 tcp.CheckHearBeat();
             }
