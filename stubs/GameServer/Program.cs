@@ -1,0 +1,59 @@
+// Stand-in for the game's login, game and chat servers: one console program listening on 127.0.0.1.
+using System;
+using System.IO;
+using System.Threading;
+
+namespace GameServer
+{
+    /// <summary>The stand-in's settings: the login address of Resources/addr.txt, and the game and chat servers on the two next ports.</summary>
+    public class Settings
+    {
+        public string Addr = "127.0.0.1";
+        public int LoginPort = 3564;
+        public int GamePort => LoginPort + 1;
+        public int ChatPort => LoginPort + 2;
+        public string Bulletin = Environment.GetEnvironmentVariable("GAMESERVER_BULLETIN") ?? "欢迎来到游戏，祝您游戏愉快！";
+        public string[] Servers = { "一区", "二区" };
+
+        public static Settings FromAddrFile()
+        {
+            var s = new Settings();
+            var chip = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "addr.txt")).Trim().Split(':');
+            s.Addr = chip[0];
+            s.LoginPort = int.Parse(chip[1]);
+            return s;
+        }
+    }
+
+    public class Server
+    {
+        public Host Login, Game, Chat;
+
+        public static Server Start(Settings settings)
+        {
+            var s = new Server { Login = new Host("login", settings.LoginPort), Game = new Host("game", settings.GamePort), Chat = new Host("chat", settings.ChatPort) };
+            LoginServer.Register(s.Login, settings);
+            GameLogic.Register(s.Game);
+            ChatServer.Register(s.Chat);
+            s.Login.Start();
+            s.Game.Start();
+            s.Chat.Start();
+            return s;
+        }
+
+        public void Stop()
+        {
+            Login.Stop();
+            Game.Stop();
+            Chat.Stop();
+        }
+
+        public static void Main(string[] args)
+        {
+            var settings = Settings.FromAddrFile();
+            Start(settings);
+            Console.WriteLine($"login {settings.Addr}:{settings.LoginPort}, game :{settings.GamePort}, chat :{settings.ChatPort}");
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+}

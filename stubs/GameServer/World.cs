@@ -1,0 +1,43 @@
+// Stand-in for the game's servers: the state they keep, in memory only.
+using System;
+using System.Collections.Generic;
+using LogicSer;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public string Name, Pwd, LastServer;
+    }
+
+    public class RoleState
+    {
+        public string Account, Server;
+        public AccountInfo Info;
+        public List<Item> Storage = new List<Item>();
+        public List<Mail> Mails = new List<Mail>();
+        public Dictionary<int, EquipCollection> Collections = new Dictionary<int, EquipCollection>();
+        public DateTime? LeftAt;
+    }
+
+    public static class World
+    {
+        public static readonly object Lock = new object();
+        public static readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+        public static readonly Dictionary<string, (string account, string server)> Tokens = new Dictionary<string, (string, string)>();
+        public static readonly List<RoleState> Roles = new List<RoleState>();
+        public static readonly List<Chat.ResChat> ChatHistory = new List<Chat.ResChat>();
+        static long lastUid = 10000;
+
+        public static long NewUid() => ++lastUid;
+        public static long NowMills() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        public static Item MakeItem(int itemId, long count)
+        {
+            var cnf = itemId.GetConfigById<PlanTable.Item>();
+            return new Item { ItemUUID = NewUid(), ItemId = itemId, Count = count, ItemType = (EquipType)cnf.Type };
+        }
+
+        public static RoleState FindRole(string account, string server) => Roles.Find(r => r.Account == account && r.Server == server);
+    }
+}
