@@ -134,12 +134,12 @@ public static class Utils
     /// </summary>
     public static Vector3 CurClickPosition(Transform rect)
     {
-        return rect.InverseTransformPoint(Input.mousePosition);
+        return Input.mousePosition - rect.position;
     }
 
     public static Vector3 ObjPositonToUILocalPosition(Transform target, Transform uiParent)
     {
-        return uiParent.InverseTransformPoint(target.position);
+        return target.position - uiParent.position;
     }
     #endregion
 
