@@ -232,6 +232,11 @@ public static class Utils
         return (d > 0 ? d + "天" : "") + (d > 0 || h > 0 ? h + "时" : "") + (seconds >= 60 ? m + "分" : "") + s + "秒";
     }
 
+    public static string GetDay(this int seconds)
+    {
+        return GetDay((long)seconds);
+    }
+
     public static long CurTimeOfSeconds()
     {
         return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
