@@ -133,6 +133,14 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         public static bool GetKey(KeyCode key) => held.Contains(key);
+        // Set by the console's click to the clicked node's position.
+        public static Vector3 mousePosition { get; internal set; }
+    }
+
+    public sealed class ParticleSystem : Component
+    {
+        public struct MainModule { public float duration, startLifetimeMultiplier; }
+        public MainModule main { get; set; }
     }
 
     public sealed class AudioClip : Object { }

@@ -113,6 +113,7 @@ namespace UnityEngine
                 var e = g.Has<EventTrigger>();
                 var ev = e != null && e.IsActiveAndEnabled() && e.triggers.Any(i => i.eventID == EventTriggerType.PointerClick);
                 if (b == null && o == null && !ev) continue;
+                Input.mousePosition = t.position;
                 if (b != null && b.Usable) b.onClick.Invoke();
                 if (o != null && o.Usable) o.isOn = !o.isOn;
                 if (ev) e.Fire(EventTriggerType.PointerClick, new PointerEventData(EventSystem.current) { position = t.position });

@@ -198,6 +198,7 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
+        public T[] GetComponentsInChildren<T>() => go.comps.OfType<T>().Concat(transform.children.SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
     }
 
     public class Transform : Component, IEnumerable
