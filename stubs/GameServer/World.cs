@@ -16,7 +16,7 @@ namespace GameServer
         public AccountInfo Info;
         public List<Item> Storage = new List<Item>();
         public List<Mail> Mails = new List<Mail>();
-        public Dictionary<int, EquipCollection> Collections = new Dictionary<int, EquipCollection>();
+        public Dictionary<int, LogicSer.EquipCollection> Collections = new Dictionary<int, LogicSer.EquipCollection>();
         public DateTime? LeftAt;
     }
 
@@ -34,8 +34,7 @@ namespace GameServer
 
         public static Item MakeItem(int itemId, long count)
         {
-            var cnf = itemId.GetConfigById<PlanTable.Item>();
-            return new Item { ItemUUID = NewUid(), ItemId = itemId, Count = count, ItemType = (EquipType)cnf.Type };
+            return new Item { ItemUUID = NewUid(), ItemId = itemId, Count = count, ItemType = ItemShow.GetItemType(itemId) };
         }
 
         public static RoleState FindRole(string account, string server) => Roles.Find(r => r.Account == account && r.Server == server);

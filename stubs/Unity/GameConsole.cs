@@ -114,10 +114,11 @@ namespace UnityEngine
                 var ev = e != null && e.IsActiveAndEnabled() && e.triggers.Any(i => i.eventID == EventTriggerType.PointerClick);
                 if (b == null && o == null && !ev) continue;
                 Input.mousePosition = t.position;
-                if (b != null && b.Usable) b.onClick.Invoke();
-                if (o != null && o.Usable) o.isOn = !o.isOn;
+                bool bu = b?.Usable == true, ou = o?.Usable == true;
+                if (bu) b.onClick.Invoke();
+                if (ou) o.isOn = !o.isOn;
                 if (ev) e.Fire(EventTriggerType.PointerClick, new PointerEventData(EventSystem.current) { position = t.position });
-                return b?.Usable == true || o?.Usable == true || ev ? "" : "error: " + path + " is not interactable\n";
+                return bu || ou || ev ? "" : "error: " + path + " is not interactable\n";
             }
             return "error: nothing to click at " + path + "\n";
         }
