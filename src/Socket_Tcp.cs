@@ -304,10 +304,14 @@ public class Socket_Tcp
             return;
         socket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, (result) =>
         {
+            // .NET, unlike Unity, ends the process on an exception here and may run this inline: a closed socket ends the loop.
+            try {
             var len = socket.EndReceive(result);
+            if (len == 0) return;
             ReadBuffer(Cut(buffer, 0, len));
             Reset(buffer);
             ReceiveMsgFromServer();
+            } catch (Exception) { }
         }, buffer);
     }
 
