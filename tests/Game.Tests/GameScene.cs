@@ -15,17 +15,41 @@ namespace Game.Tests
 
         public static void Start()
         {
-            if (server == null)
-            {
-                Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
-                server = Server.Start(Settings.FromAddrFile());
-            }
+            server ??= Server.Start(Settings.FromAddrFile());
             PlayerLoop.Reset();
+            foreach (EventCenter.EType type in Enum.GetValues(typeof(EventCenter.EType))) EventCenter.EM.Singleton.Clear(type);
+            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
             Program.BuildScene();
-            PlayerLoop.Step();
+            Assert.True(PlayerLoop.RunUntil(() => LoginService.GetInstance().bulletin != null, 5));
         }
 
+        public const string LoginRoot = "Canvas/login(Clone)";
+        static int accounts;
+
         public static string Do(string command) => GameConsole.Execute(command);
+
+        /// <summary>Fills the register page and submits it; a new account name when none is given.</summary>
+        public static string Register(string pwd1, string pwd2, string account = null)
+        {
+            account ??= "tester" + ++accounts;
+            Do($"click {LoginRoot}/prelogin/regiterBtn");
+            Do($"type {LoginRoot}/assign/account {account}");
+            Do($"type {LoginRoot}/assign/pwd1 {pwd1}");
+            Do($"type {LoginRoot}/assign/pwd2 {pwd2}");
+            Do($"click {LoginRoot}/assign/btn");
+            return account;
+        }
+
+        /// <summary>Registers a new account, confirms the alert and logs in with it.</summary>
+        public static string RegisterAndLogIn()
+        {
+            var account = Register("pw", "pw");
+            Assert.True(Shows("Canvas", "注册成功"));
+            Do("click Canvas/tipPage(Clone)/window/confirmBtn");
+            Do($"click {LoginRoot}/prelogin/loginBtn");
+            Assert.True(Shows($"{LoginRoot}/serverList", "一区"));
+            return account;
+        }
 
         /// <summary>Runs the loop until what the command path shows contains text.</summary>
         public static bool Shows(string path, string text, float seconds = 5) =>
