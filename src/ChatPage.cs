@@ -66,7 +66,7 @@ public class ChatPage : MonoBehaviour
 
         content = transform.Find("chatList/Viewport/Content");
         Utils.CloseAllChild(content);
-        UIManager.SetUI(gameObject, UIManager.UIType.ChatPage);
+        UIManager.SetUI(gameObject, UIManager.UIType.ChatPage, false);
         // The history is drawn after content is set, because Show rebuilds into it.
         Show(chat?.GetHisChat());
     }
