@@ -349,7 +349,7 @@ public class Socket_Tcp
                 lastComponent?.SetOnConnected(onConnected);
 
                 Debug.Log("服务器连接成功");
-                heartBeat.Start();
+                heartBeat?.Start();   // null once CloseAll has run
             }, socket);
         }
         catch (Exception ex)
