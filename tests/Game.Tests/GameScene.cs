@@ -40,12 +40,19 @@ namespace Game.Tests
             return account;
         }
 
-        /// <summary>Registers a new account, confirms the alert and logs in with it.</summary>
-        public static string RegisterAndLogIn()
+        /// <summary>Registers a new account and confirms the alert that tells of it.</summary>
+        public static string Registered(string pwd)
         {
-            var account = Register("pw", "pw");
+            var account = Register(pwd, pwd);
             Assert.True(Shows("Canvas", "注册成功"));
             Do("click Canvas/tipPage(Clone)/window/confirmBtn");
+            return account;
+        }
+
+        /// <summary>Registers a new account and logs in with it.</summary>
+        public static string RegisterAndLogIn()
+        {
+            var account = Registered("pw");
             Do($"click {LoginRoot}/prelogin/loginBtn");
             Assert.True(Shows($"{LoginRoot}/serverList", "一区"));
             return account;

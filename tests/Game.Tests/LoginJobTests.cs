@@ -42,9 +42,7 @@ namespace Game.Tests
         public void RegisterRefusesATakenName()
         {
             Start();
-            var account = Register("pw", "pw");
-            Assert.True(Shows("Canvas", "注册成功"));
-            Do("click Canvas/tipPage(Clone)/window/confirmBtn");
+            var account = Registered("pw");
             Register("pw", "pw", account);
             Assert.True(Shows("Canvas", "账号已存在"));
         }
@@ -53,9 +51,7 @@ namespace Game.Tests
         public void ChangePasswordNeedsTheOldOne()
         {
             Start();
-            var account = Register("old", "old");
-            Assert.True(Shows("Canvas", "注册成功"));
-            Do("click Canvas/tipPage(Clone)/window/confirmBtn");
+            var account = Registered("old");
             Do($"click {LoginRoot}/prelogin/changePwdBtn");
             Do($"type {LoginRoot}/pwdPage/account {account}");
             Do($"type {LoginRoot}/pwdPage/oldInput wrong");
