@@ -58,6 +58,21 @@ namespace Game.Tests
             return account;
         }
 
+        /// <summary>A new account with a new role on the first server, in the game with the offline window confirmed.</summary>
+        public static string EnterGame()
+        {
+            var account = RegisterAndLogIn();
+            Do($"click {LoginRoot}/serverList/serverBg/listOfSer/Viewport/Content/server");
+            Do($"click {LoginRoot}/serverList/startBtn");
+            Do("click Canvas/tipPage(Clone)/window/yesBtn");
+            Assert.True(Shows("Canvas/createRole(Clone)", "btn"));
+            Do($"type Canvas/createRole(Clone)/name 侠{account}");
+            Do("click Canvas/createRole(Clone)/btn");
+            Assert.True(Shows("Canvas/tipPage(Clone)", "挂机时长"));
+            Do("click Canvas/tipPage(Clone)/window/confirmBtn");
+            return account;
+        }
+
         /// <summary>Runs the loop until what the command path shows contains text.</summary>
         public static bool Shows(string path, string text, float seconds = 5) =>
             PlayerLoop.RunUntil(() => Do("show " + path).Contains(text), seconds);
