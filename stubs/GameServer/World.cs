@@ -18,6 +18,8 @@ namespace GameServer
         public List<Mail> Mails = new List<Mail>();
         public Dictionary<int, LogicSer.EquipCollection> Collections = new Dictionary<int, LogicSer.EquipCollection>();
         public DateTime? LeftAt;
+        /// <summary>Monsters the role killed, by monster id: the battle adds to it; tasks, achievements and the tujian read it.</summary>
+        public Dictionary<int, int> Kills = new Dictionary<int, int>();
     }
 
     public static class World
