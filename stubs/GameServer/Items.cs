@@ -1,0 +1,64 @@
+// Stand-in for the game server: a role's package, changed by the rules the client's ServerData applies to ItemChangeNotify.
+using System.Collections.Generic;
+using System.Linq;
+using LogicSer;
+using PlanTable;
+using Item = LogicSer.Item;
+
+namespace GameServer
+{
+    public static class Items
+    {
+        public static long Count(RoleState role, int itemId) => role.Info.Package.Items.Where(i => i.ItemId == itemId).Sum(i => i.Count);
+
+        /// <summary>Adds the items to the role's package (experience raises the level over LvCnf) and pushes the notice that tells the client.</summary>
+        public static void Give(Conn c, RoleState role, bool show, params Item[] items)
+        {
+            var info = role.Info;
+            foreach (var itm in items)
+            {
+                itm.ChangeType = ChangeType.Add;
+                if (itm.ItemId == ServerData.gameExpId)
+                {
+                    info.CurExp += itm.Count;
+                    LvCnf lv;
+                    while ((lv = ConfigManager.GetInstance().GetConfigById<LvCnf>(info.Level)) != null && info.CurExp >= lv.upNeed
+                           && ConfigManager.GetInstance().GetConfigById<LvCnf>(info.Level + 1) != null)
+                    {
+                        info.CurExp -= lv.upNeed;
+                        info.Level++;
+                    }
+                    continue;
+                }
+                var same = itm.ItemType > EquipType.ItemTypeDrug ? info.Package.Items.FirstOrDefault(i => i.ItemId == itm.ItemId) : null;
+                if (same != null) same.Count += itm.Count;
+                else info.Package.Items.Add(itm.Clone());
+            }
+            var notify = new ItemChangeNotify { Show = show };
+            notify.List.AddRange(items);
+            c?.Send(MsgId.ItemChangeNotify, notify);
+        }
+
+        /// <summary>Takes the items from the role's package (stackables by id and count, the rest by UUID, whole) and pushes the notice, one an item: the client stops at a currency.</summary>
+        public static void Take(Conn c, RoleState role, params Item[] items)
+        {
+            foreach (var itm in items)
+            {
+                itm.ChangeType = ChangeType.Del;
+                bool stacks = itm.ItemType > EquipType.ItemTypeDrug;
+                var old = role.Info.Package.Items.FirstOrDefault(i => stacks ? i.ItemId == itm.ItemId : i.ItemUUID == itm.ItemUUID);
+                if (old != null && (!stacks || (old.Count -= itm.Count) <= 0)) role.Info.Package.Items.Remove(old);
+                var notify = new ItemChangeNotify();
+                notify.List.Add(itm);
+                c?.Send(MsgId.ItemChangeNotify, notify);
+            }
+        }
+
+        /// <summary>Takes count of an item (gold, diamonds, tickets…) or refuses with the reason when the role has less.</summary>
+        public static void Pay(Conn c, RoleState role, int itemId, long count, string refusal)
+        {
+            if (Count(role, itemId) < count) throw new Refusal(refusal);
+            if (count > 0) Take(c, role, World.MakeItem(itemId, count));
+        }
+    }
+}
