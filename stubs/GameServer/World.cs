@@ -20,6 +20,8 @@ namespace GameServer
         public DateTime? LeftAt;
         /// <summary>Monsters the role killed, by monster id: the battle adds to it; tasks, achievements and the tujian read it.</summary>
         public Dictionary<int, int> Kills = new Dictionary<int, int>();
+        /// <summary>The instance map the role is in (0: none): besides the main battle, the battle fights there as BattleType.InstanceBattle.</summary>
+        public int InstanceMap;
     }
 
     public static class World
