@@ -54,6 +54,14 @@ namespace GameServer
             }
         }
 
+        /// <summary>Pushes the role's attributes and skills as they stand in its AccountInfo (the jobs that change them change RoleAttribute first).</summary>
+        public static void NotifyAttributes(Conn c, RoleState role)
+        {
+            var notify = new AttributeNotify { Sum = role.Info.RoleAttribute };
+            notify.RoleSkills.AddRange(role.Info.SkillList);
+            c?.Send(MsgId.AttributeNotify, notify);
+        }
+
         /// <summary>Takes count of an item (gold, diamonds, tickets…) or refuses with the reason when the role has less.</summary>
         public static void Pay(Conn c, RoleState role, int itemId, long count, string refusal)
         {
