@@ -11,7 +11,7 @@ namespace PlanTable
 	public class EquipSlotStrength : ConfigBase { public string Item; public long NeedGold; public List<string> RewardAttribute; public int Attribute; }
 	public class EquipSuper : ConfigBase { }
 	public class GameTown : ConfigBase { public int level; public string Name; public bool Storage; public bool CanStrength; }
-	public class Global : ConfigBase { public string LotterGoodNeed; public string LotterNeed; }
+	public class Global : ConfigBase { public string LotterGoodNeed; public string LotterNeed; public string TakePartGive; }
 	public class GroceryStore : ConfigBase { }
 	public class Instance : ConfigBase { public string Name; public int EnterMinLv; public bool PK; public List<string> EnterNeed; public int EnterTimeLimit; }
 	public class Item : ConfigBase
@@ -22,7 +22,7 @@ namespace PlanTable
 	public class ItemDesc : ConfigBase { public string Name; public string Desc; }
 	public class Itemprogram : ConfigBase { }
 	public class Kejin : ConfigBase { }
-	public class Lottery : ConfigBase { }
+	public class Lottery : ConfigBase { public bool Diamond; public string Item; public int Star; }
 	public class LvCnf : ConfigBase { public long upNeed; }
 	public class Magic : ConfigBase
 	{

@@ -68,12 +68,14 @@ namespace GameServer
             });
             host.On<ReqGameInstanceData>(MsgId.GameInstanceData, (c, req) =>
             {
-                Role(c);
+                var role = Role(c);
                 var res = new ResGameInstanceData();
                 foreach (var cnf in ConfigManager.GetInstance().GetConfigList<Instance>())
                 {
                     var world = new GameInstanceBigWorld();
                     world.InstanceList.Add(0, 0);
+                    foreach (var r in World.Roles.FindAll(r => r.Server == role.Server && r.InstanceMap == cnf.Id))
+                        world.InstanceList[r.InstanceMId] = world.InstanceList.TryGetValue(r.InstanceMId, out var n) ? n + 1 : 1;
                     res.InstanceList.Add(cnf.Id, world);
                 }
                 return res;

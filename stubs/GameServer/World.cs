@@ -22,6 +22,10 @@ namespace GameServer
         public Dictionary<int, int> Kills = new Dictionary<int, int>();
         /// <summary>The instance map the role is in (0: none): besides the main battle, the battle fights there as BattleType.InstanceBattle.</summary>
         public int InstanceMap;
+        /// <summary>The map of the instance world InstanceMap the role is in (the key ReqGameInstanceEnterMap names).</summary>
+        public int InstanceMId;
+        /// <summary>When the role last left an instance (ms), for the 5 s before it may enter again.</summary>
+        public long InstanceLeftAt;
     }
 
     public static class World
