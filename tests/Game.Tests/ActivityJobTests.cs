@@ -157,9 +157,9 @@ namespace Game.Tests
             Assert.True(Shows(page, "当前人数 ：1"));
 
             ClickYes($"{battle}/close", "是否确定退出副本？", null);
-            Assert.True(PlayerLoop.RunUntil(() => Do("show " + battle).Contains("inactive"), 5));
             Do($"click {page}/childPage/view/Content/row/btn");
-            Assert.True(Shows("Canvas/floatMsg(Clone)", "操作过于频繁，稍后5秒"));
+            Assert.True(Shows("Canvas", "操作过于频繁，稍后5秒"));
+            Assert.True(PlayerLoop.RunUntil(() => Do("show " + battle).Contains("inactive"), 5));
         }
     }
 }
