@@ -29,7 +29,8 @@ namespace GameServer
                 {
                     foreach (var (type, val) in cnf.Reward0.Select(v => v.SplitAttribute())) role.Info.RoleAttribute.Add(type, val);
                     Items.NotifyAttributes(c, role);
-                    Items.Give(c, role, true, cnf.Reward.Select(v => World.MakeItem(ConfigManager.GetInstance().GetItemCnfByName(v.Split('#')[0]).Id, long.Parse(v.Split('#')[1]))).ToArray());
+                    var rewards = cnf.Reward.Select(v => v.Split('#')).Select(v => World.MakeItem(ConfigManager.GetInstance().GetItemCnfByName(v[0]).Id, long.Parse(v[1])));
+                    Items.Give(c, role, true, rewards.ToArray());
                 }
                 return new ResPutEquipOn { NewCnf = set };
             });
