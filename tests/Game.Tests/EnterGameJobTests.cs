@@ -12,14 +12,7 @@ namespace Game.Tests
             var account = RegisterAndLogIn();
             Do($"click {LoginRoot}/serverList/startBtn");
             Assert.True(Shows("Canvas", "未选择服务器"));
-            Do($"click {LoginRoot}/serverList/serverBg/listOfSer/Viewport/Content/server");
-            Do($"click {LoginRoot}/serverList/startBtn");
-            Do("click Canvas/tipPage(Clone)/window/yesBtn");
-            Assert.True(Shows("Canvas/createRole(Clone)", "btn"));
-            Do($"type Canvas/createRole(Clone)/name 侠{account}");
-            Do("click Canvas/createRole(Clone)/btn");
-
-            Assert.True(Shows("Canvas/tipPage(Clone)", "挂机时长"));
+            CreateRole(account);
             var top = Do("show Canvas/TopUI/topUI");
             Assert.Contains($"侠{account}  Lv.1", top);
             Assert.Contains("\"1000\"", top);

@@ -62,6 +62,14 @@ namespace Game.Tests
         public static string EnterGame()
         {
             var account = RegisterAndLogIn();
+            CreateRole(account);
+            Do("click Canvas/tipPage(Clone)/window/confirmBtn");
+            return account;
+        }
+
+        /// <summary>Picks the first server, confirms it and creates the role 侠account, up to the offline window.</summary>
+        public static void CreateRole(string account)
+        {
             Do($"click {LoginRoot}/serverList/serverBg/listOfSer/Viewport/Content/server");
             Do($"click {LoginRoot}/serverList/startBtn");
             Do("click Canvas/tipPage(Clone)/window/yesBtn");
@@ -69,8 +77,6 @@ namespace Game.Tests
             Do($"type Canvas/createRole(Clone)/name 侠{account}");
             Do("click Canvas/createRole(Clone)/btn");
             Assert.True(Shows("Canvas/tipPage(Clone)", "挂机时长"));
-            Do("click Canvas/tipPage(Clone)/window/confirmBtn");
-            return account;
         }
 
         /// <summary>Runs the loop until what the command path shows contains text.</summary>
