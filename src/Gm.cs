@@ -13,7 +13,7 @@ public class Gm:MonoBehaviour
     {
         var net = LogicService.GetInstance();
         Utils.ButtonEvent(transform,()=>gameObject.SetActive(false));
-        net.net.RegistFunc<ResGMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, res =>
+        net.net.RegistFunc<ResGMControl>(MsgIdCommonProtocol.MsgIdResGmcontrol, res =>
         {
             ExtentOfTips.Fly("成功");
         });

@@ -17,8 +17,8 @@ public class OptionPage:MonoBehaviour
         if(!ServerData.GetRoleData().RankBtn){
             return;
         }
-        // The rank view opens right away; the list request is sent with no fields set.
-        LogicService.GetInstance().net.SendDataToServer<ReqRanKList>(MsgId.RanKlist,null);
+        // The rank view opens on its level board: the level button re-registers the level reply (Rank.Start sends the first request).
+        Utils.Find<Button>(transform,"rank/page/btnGroup/lvBtn").onClick.Invoke();
         transform.Find("rank").gameObject.SetActive(true);
     });
         ConfigManager.GetInstance().GetConfigList<Item>();

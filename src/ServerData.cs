@@ -111,7 +111,7 @@ public class ServerData
             "大侠真的不再玩会儿了嘛?\n" +
             (IsMonthCard()
                 ? "您是月卡用户享受挂机奖励四倍领取的权益,当前离线战斗时长剩余:" + Utils.GetDay(roleInfo.OfflineTimeSec) + "秒"
-                : $"当前离线战斗时长剩余:{roleInfo.OfflineTimeSec}秒"), () => { Application.Quit(); }, null);
+                : $"当前离线战斗时长剩余:{roleInfo?.OfflineTimeSec ?? 0}秒"), () => { Application.Quit(); }, null);
     }
 
     /// <summary>
