@@ -17,6 +17,7 @@ namespace GameServer
                 c.Session = t;
                 var role = World.FindRole(t.account, t.server);
                 if (role == null) return new ResLogin { IsNewHuman = true };
+                if (role.BanLoginUntil > DateTime.UtcNow) throw new Refusal("账号已被封禁");
                 c.Session = role;
                 return new ResLogin { Info = role.Info };
             });

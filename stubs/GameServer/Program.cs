@@ -14,6 +14,8 @@ namespace GameServer
         public int ChatPort => LoginPort + 2;
         public string Bulletin = Environment.GetEnvironmentVariable("GAMESERVER_BULLETIN") ?? "欢迎来到游戏，祝您游戏愉快！";
         public string[] Servers = { "一区", "二区" };
+        /// <summary>The CD keys and their items: "KEY=itemId#count,itemId#count;KEY2=…".</summary>
+        public string CdKeys = Environment.GetEnvironmentVariable("GAMESERVER_CDKEYS") ?? "XIAKE2026=2#100,1#5000";
 
         public static Settings FromAddrFile()
         {
@@ -35,6 +37,7 @@ namespace GameServer
             LoginServer.Register(s.Login, settings);
             GameLogic.Register(s.Game);
             ChatServer.Register(s.Chat);
+            Options.Register(s.Game, settings);
             s.Login.Start();
             s.Game.Start();
             s.Chat.Start();

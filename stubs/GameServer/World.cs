@@ -22,6 +22,10 @@ namespace GameServer
         public Dictionary<int, int> Kills = new Dictionary<int, int>();
         /// <summary>The instance map the role is in (0: none): besides the main battle, the battle fights there as BattleType.InstanceBattle.</summary>
         public int InstanceMap;
+        /// <summary>The CD keys the role has used: each gives its items once a role.</summary>
+        public HashSet<string> UsedCdKeys = new HashSet<string>();
+        /// <summary>Set by the GM's ban-login command: the game server refuses the role's login until then.</summary>
+        public DateTime BanLoginUntil;
     }
 
     public static class World
