@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -13,12 +14,17 @@ namespace Game.Tests
     {
         static Server server;
 
-        public static void Start()
+        /// <summary>Builds the start's scene; the PlayerPrefs file of an earlier run when given (a restart), else a new one.</summary>
+        public static void Start(string prefs = null)
         {
             server ??= Server.Start(Settings.FromAddrFile());
             PlayerLoop.Reset();
             foreach (EventCenter.EType type in Enum.GetValues(typeof(EventCenter.EType))) EventCenter.EM.Singleton.Clear(type);
-            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
+            // as a new process would: no role yet, and no tip nodes pooled from the scene just destroyed
+            typeof(ServerData).GetField("roleInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            foreach (var pool in new[] { "floatingMsgList", "myNode" })
+                ((dynamic)typeof(TipsManager).GetField(pool, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
             Program.BuildScene();
             Assert.True(PlayerLoop.RunUntil(() => LoginService.GetInstance().bulletin != null, 5));
         }
