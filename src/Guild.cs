@@ -148,6 +148,7 @@ public class Guild : MonoBehaviour {
 			// reply.
 			list.AddRange( res.PersonList );
 			Extend.SortGuildPerson( list );
+			Utils.CloseAllChild( this.memberList, false );
 			int memOfIndex = 0;
 			using( List<GuildPerson>.Enumerator enumerator = list.GetEnumerator() ) {
 				while( enumerator.MoveNext() ) {
@@ -164,8 +165,8 @@ public class Guild : MonoBehaviour {
 				}
 			}
 			int oriIndex = 0;
-			// Request rows are hidden before reuse so entries handled since the last load do not
-			// stay visible; member rows are reused without this step.
+			// Request rows, like member rows, are hidden before reuse so entries handled since the
+			// last load do not stay visible.
 			Utils.CloseAllChild( requestPage, false );
 			using( IEnumerator<GuildPerson> enumerator2 = res.RequestList.GetEnumerator() ) {
 				while( enumerator2.MoveNext() ) {

@@ -22,6 +22,8 @@ namespace GameServer
         public Dictionary<int, int> Kills = new Dictionary<int, int>();
         /// <summary>The instance map the role is in (0: none): besides the main battle, the battle fights there as BattleType.InstanceBattle.</summary>
         public int InstanceMap;
+        /// <summary>The day the role last took its guild's reward.</summary>
+        public DateTime GuildRewardDay;
     }
 
     public static class World
