@@ -18,15 +18,9 @@ namespace GameServer
             public RoleState Owner => Members.First(m => m.Value == GuildPersonType.GuilderPlus).Key;
         }
 
-        class Envelope
-        {
-            public HongBaoNotify Card;
-            public int Left, Shares;
-            public readonly HashSet<RoleState> Takers = new HashSet<RoleState>();
-        }
-
         static readonly List<GuildState> guilds = new List<GuildState>();
-        static readonly Dictionary<string, Envelope> envelopes = new Dictionary<string, Envelope>();
+        /// <summary>The red envelopes sent, by uid, with the roles that took one of them.</summary>
+        static readonly Dictionary<string, (HongBaoNotify card, HashSet<RoleState> takers)> envelopes = new Dictionary<string, (HongBaoNotify, HashSet<RoleState>)>();
         static Host game;
 
         public static void Register(Host host)
@@ -119,11 +113,10 @@ namespace GameServer
             {
                 var role = GameLogic.Role(c);
                 if (string.IsNullOrEmpty(req.Msg)) throw new Refusal("请输入祝福语");
-                if (req.Cnt <= 0) throw new Refusal("红包金额不正确");
                 Items.Pay(c, role, ServerData.gameGoldId, req.Cnt, "元宝不足");
                 var card = new HongBaoNotify { Uid = World.NewUid().ToString(), SendRoleName = role.Info.Name, Count = req.Cnt, Msg = req.Msg };
-                // "{name}的{count}个红包": the diamonds paid are shared out as that many envelopes.
-                envelopes[card.Uid] = new Envelope { Card = card, Left = req.Cnt, Shares = req.Cnt };
+                // "{name}的{count}个红包": the diamonds paid are shared out as that many envelopes of one diamond.
+                envelopes[card.Uid] = (card, new HashSet<RoleState>());
                 game.Broadcast(MsgId.HongBaoNotify, card, o => o.Session is RoleState r && r.Server == role.Server);
                 return new ResSendRedProfit();
             });
@@ -131,12 +124,10 @@ namespace GameServer
             {
                 var role = GameLogic.Role(c);
                 if (!envelopes.TryGetValue(req.Uid, out var e)) throw new Refusal("红包不存在");
-                if (e.Takers.Contains(role)) throw new Refusal("已经抢过这个红包了");
-                if (e.Takers.Count >= e.Shares) throw new Refusal("红包已被抢完");
-                int got = e.Left / (e.Shares - e.Takers.Count);
-                e.Takers.Add(role);
-                e.Left -= got;
-                if (got > 0) Items.Give(c, role, true, World.MakeItem(ServerData.gameGoldId, got));
+                if (e.takers.Contains(role)) throw new Refusal("已经抢过这个红包了");
+                if (e.takers.Count >= e.card.Count) throw new Refusal("红包已被抢完");
+                e.takers.Add(role);
+                Items.Give(c, role, true, World.MakeItem(ServerData.gameGoldId, 1));
                 return new ResTakeRedProfit();
             });
         }
