@@ -26,6 +26,8 @@ namespace GameServer
         public HashSet<string> UsedCdKeys = new HashSet<string>();
         /// <summary>Set by the GM's ban-login command: the game server refuses the role's login until then.</summary>
         public DateTime BanLoginUntil;
+        /// <summary>The day the role last took its guild's reward.</summary>
+        public DateTime GuildRewardDay;
     }
 
     public static class World
