@@ -71,7 +71,7 @@ public class GameMap : MonoBehaviour
                 {
                     if (cnf.level > ServerData.GetRoleLv())
                     {
-                        ExtentOfTips.Fly(string.Format("等于不足 {0}", cnf.level));
+                        ExtentOfTips.Fly(string.Format("等级不足 {0}", cnf.level));
                         return;
                     }
                     transform.Find("town").GetComponent<TownPage>().curTown = cnf.Id;

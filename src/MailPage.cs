@@ -96,10 +96,11 @@ public class MailPage : MonoBehaviour
 		{
 			transform.Find("Mail/Text/AppendList").gameObject.SetActive(true);
 			var id = 0;
+			Utils.CloseAllChild(itemList);
 			foreach (var item in _mailData.ItemList)
 			{
-				// The id counter is shared across iterations so each attachment reuses or creates
-				// the next child slot under itemList.
+				// The slots are hidden first; the id counter is shared across iterations so each
+				// attachment reuses or creates the next child slot under itemList.
 				Utils.ReloadViewListWithOldChild(itemList, ref id, ResourcesLoader.getItemSlotPrefab(),
 					child => { child.GetComponent<ItemSlot>().Show(item.ItemId, item.Count); });
 			}

@@ -60,7 +60,7 @@ public class ShopItem:MonoBehaviour
             ItemShowCell cell = extendItemShowCell.OpenDialog(new Item()
             {
                 ItemId = goods,
-                Count = needCnt,
+                Count = count,
                 ItemType = ItemShow.GetItemType(goods)
             });
             // The three buttons differ only in the pack count sent; the server response is not

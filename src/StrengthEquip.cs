@@ -114,9 +114,9 @@ public class StrengthEquip : MonoBehaviour
             };
             roleData.SlotList.Add(sl);
         }
-        // Cost comes from the next level's config row. A level 3 slot reads row 4, and Item
-        // "goods#need" gives the material and amount.
-        var cgf = extendOfConfig.GetConfigById<PlanTable.EquipSlotStrength>(sl.StrengthLevel + 1);
+        // Cost comes from the next level's config row (at the top level, the level's own row). A
+        // level 3 slot reads row 4, and Item "goods#need" gives the material and amount.
+        var cgf = extendOfConfig.GetConfigById<PlanTable.EquipSlotStrength>(sl.StrengthLevel + 1) ?? extendOfConfig.GetConfigById<PlanTable.EquipSlotStrength>(sl.StrengthLevel);
         var item1 = cgf.Item.Split('#');
         int goods, need;
         int.TryParse(item1[0], out goods);

@@ -12,7 +12,7 @@ namespace PlanTable
 	public class EquipSuper : ConfigBase { }
 	public class GameTown : ConfigBase { public int level; public string Name; public bool Storage; public bool CanStrength; }
 	public class Global : ConfigBase { public string LotterGoodNeed; public string LotterNeed; }
-	public class GroceryStore : ConfigBase { }
+	public class GroceryStore : ConfigBase { public int TownId; public string ShopInfo; }
 	public class Instance : ConfigBase { public string Name; public int EnterMinLv; public bool PK; public List<string> EnterNeed; public int EnterTimeLimit; }
 	public class Item : ConfigBase
 	{
@@ -33,7 +33,7 @@ namespace PlanTable
 	public class MapInfo : ConfigBase { public string MapName; }
 	public class MaskWord : ConfigBase { public string Words; }
 	public class Monster : ConfigBase { public string Name; public int MonLevel; public string MoSound; public string DcSound; public string AtkSound; }
-	public class NewRoleReward : ConfigBase { }
+	public class NewRoleReward : ConfigBase { public string Reward; }
 	public class RedProfit : ConfigBase { }
 	public class Sevenday : ConfigBase { public string Reward; }
 	public class Sign : ConfigBase { public string Reward; }

@@ -27,6 +27,7 @@ namespace GameServer
                 if (World.Roles.Exists(r => r.Info.Name == req.Name)) throw new Refusal("名字已被使用");
                 var role = new RoleState { Account = t.Item1, Server = t.Item2, Info = NewRole(req.Name) };
                 World.Roles.Add(role);
+                Mails.Send(c, role, Mails.Welcome());
                 c.Session = role;
                 return new ResCreateNewRole();
             });
