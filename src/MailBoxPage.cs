@@ -82,7 +82,7 @@ public class MailBoxPage : MonoBehaviour
                         LogicService.GetInstance().ReadMail(res =>
                         {
                             mail.Read = true;
-                            LoadMailList();
+                            EventCenter.EM.Singleton.Invoke(EventCenter.EType.Mail_StateChanged);
                         },mail.MailId);
                     }
                     mailInfoPage.GetComponent<MailPage>().UID = mail.MailId;
@@ -220,7 +220,7 @@ public class MailBoxPage : MonoBehaviour
         }
         LogicService.GetInstance().DeleteMail(null,canDeleteList.ToArray());
 
-        LoadMailList();
+        EventCenter.EM.Singleton.Invoke(EventCenter.EType.Mail_StateChanged);
     }
 
     private Mail FindOldMail(List<Mail> oldMailList, string uid)

@@ -46,6 +46,13 @@ namespace Game.Tests
 
         static void Server(Action change) { lock (World.Lock) change(); }
 
+        /// <summary>Whether the first town's row carries a lit red dot (the map page is hidden while in the town).</summary>
+        static bool TownDot()
+        {
+            var row = UIManager.GetInstance().transform.Find("uiGroup/mapPage(Clone)/mapPage/mainTown/view/Content/row");
+            return Enumerable.Range(0, row.childCount).Select(row.GetChild).Any(c => c.name == "red dot" && c.gameObject.activeSelf);
+        }
+
         static bool Marked(string path) => Do("show " + path).Split('\n').Any(l => l.Trim() == "on");
 
         [Fact]
@@ -221,11 +228,13 @@ namespace Game.Tests
             Assert.True(Shows(Box + "/MailPage", "维护通知"));
             Assert.True(PlayerLoop.RunUntil(() => ServerData.FindMail(note.MailId).Read, 5));
             Assert.True(ServerData.FindMail(note.MailId).TakeReward);
+            Assert.True(TownDot());
             Do($"click {Box}/MailPage/Close");
 
             Do($"click {Mails}/mail(Clone)#1");
             Assert.True(Shows(Box + "/MailPage", "过期的礼包"));
             Assert.DoesNotContain("GetAppend", Do($"show {Box}/MailPage"));
+            Assert.DoesNotContain("木剑", Do($"show {Box}/MailPage"));
             LogicService.GetInstance().TakeMailReward(res => { }, old.MailId);
             Answer("没有可以领取的附件");
             Server(() => Assert.Equal(2, Items.Count(role, 30)));
@@ -234,8 +243,7 @@ namespace Game.Tests
             Do($"click {Box}/DeleteReaded");
             Assert.True(PlayerLoop.RunUntil(() => ServerData.mailBox.Count == 0, 5));
             Assert.False(ServerData.HaveNotTakeMail());
-            Do($"click {Town}/back");
-            Assert.DoesNotContain("red dot", Do($"show {Map}/mapPage/mainTown/view/Content/row"));
+            Assert.False(TownDot());
         }
     }
 }
