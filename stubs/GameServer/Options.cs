@@ -59,7 +59,7 @@ namespace GameServer
                         var mail = new Mail { MailId = World.NewUid().ToString(), Title = part.Length > 1 ? part[1] : "系统邮件", Msg = part.Length > 2 ? part[2] : "",
                             EndTime = DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds() };
                         if (part.Length > 3) mail.ItemList.AddRange(ParseItems(part[3]).Select(i => new MailAttachment { ItemId = i.ItemId, Count = (int)i.Count }));
-                        SendMail(ConnOf(host, to), to, mail);
+                        Mails.Send(c, to, mail);
                         break;
                     case 2: // item: {item name, count} to the GM's own role
                         var cnf = ConfigManager.GetInstance().GetConfigList<PlanTable.Item>().FirstOrDefault(i => i.Name == value.Value) ?? throw new Refusal("物品不存在");
@@ -105,15 +105,6 @@ namespace GameServer
         static Conn ConnOf(Host host, RoleState role)
         {
             lock (host.Conns) return host.Conns.FirstOrDefault(c => c.Session == role);
-        }
-
-        // Issue 10 writes Mails.Send(Conn, RoleState, Mail): this is the plainest form until then.
-        static void SendMail(Conn c, RoleState to, Mail mail)
-        {
-            to.Mails.Add(mail);
-            var notify = new NewMailNotify();
-            notify.MailList.Add(mail);
-            c?.Send(MsgId.NewMailNotify, notify);
         }
     }
 }

@@ -37,6 +37,8 @@ namespace GameServer
             LoginServer.Register(s.Login, settings);
             GameLogic.Register(s.Game);
             Guilds.Register(s.Game);
+            Town.Register(s.Game);
+            Mails.Register(s.Game);
             ChatServer.Register(s.Chat);
             Options.Register(s.Game, settings);
             s.Login.Start();
