@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -13,12 +14,17 @@ namespace Game.Tests
     {
         static Server server;
 
-        public static void Start()
+        /// <summary>Builds the start's scene; the PlayerPrefs file of an earlier run when given (a restart), else a new one.</summary>
+        public static void Start(string prefs = null)
         {
             server ??= Server.Start(Settings.FromAddrFile());
             PlayerLoop.Reset();
             foreach (EventCenter.EType type in Enum.GetValues(typeof(EventCenter.EType))) EventCenter.EM.Singleton.Clear(type);
-            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
+            // as a new process would: no role yet, and no tip nodes pooled from the scene just destroyed
+            typeof(ServerData).GetField("roleInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            foreach (var pool in new[] { "floatingMsgList", "myNode" })
+                ((dynamic)typeof(TipsManager).GetField(pool, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
             Program.BuildScene();
             Assert.True(PlayerLoop.RunUntil(() => LoginService.GetInstance().bulletin != null, 5));
         }
@@ -62,6 +68,14 @@ namespace Game.Tests
         public static string EnterGame()
         {
             var account = RegisterAndLogIn();
+            CreateRole(account);
+            Do("click Canvas/tipPage(Clone)/window/confirmBtn");
+            return account;
+        }
+
+        /// <summary>Picks the first server, confirms it and creates the role 侠account, up to the offline window.</summary>
+        public static void CreateRole(string account)
+        {
             Do($"click {LoginRoot}/serverList/serverBg/listOfSer/Viewport/Content/server");
             Do($"click {LoginRoot}/serverList/startBtn");
             Do("click Canvas/tipPage(Clone)/window/yesBtn");
@@ -69,8 +83,6 @@ namespace Game.Tests
             Do($"type Canvas/createRole(Clone)/name 侠{account}");
             Do("click Canvas/createRole(Clone)/btn");
             Assert.True(Shows("Canvas/tipPage(Clone)", "挂机时长"));
-            Do("click Canvas/tipPage(Clone)/window/confirmBtn");
-            return account;
         }
 
         /// <summary>Runs the loop until what the command path shows contains text.</summary>
