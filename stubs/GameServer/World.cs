@@ -22,6 +22,14 @@ namespace GameServer
         public Dictionary<int, int> Kills = new Dictionary<int, int>();
         /// <summary>The instance map the role is in (0: none): besides the main battle, the battle fights there as BattleType.InstanceBattle.</summary>
         public int InstanceMap;
+        /// <summary>The UTC date of the last sign-in (Info.SignDay counts the days signed).</summary>
+        public DateTime? SignedOn;
+        /// <summary>Tasks whose reward is taken: task id → the day (daily) or week (weekly) it was taken in.</summary>
+        public Dictionary<int, int> TasksTaken = new Dictionary<int, int>();
+        /// <summary>Achievement ids whose reward is taken.</summary>
+        public List<int> AchievementsTaken = new List<int>();
+        /// <summary>Tujian rewards taken: MonName → RewardNeed of the last tier taken.</summary>
+        public Dictionary<string, int> TujianTaken = new Dictionary<string, int>();
     }
 
     public static class World
