@@ -122,7 +122,7 @@ public class TaskPage : MonoBehaviour
         socket.RegistFunc<LogicSer.ResDailyTaskList>(LogicSer.MsgId.DailyTaskList, (res) =>
         {
             int index = 0;
-            // The daily list is shown first, matching the daily tab.
+            // The daily list is shown first; with the weekly tab on, the weekly listener redraws it below.
             foreach (var daily in res.DailyTasks)
             {
                 content.ReloadViewListWithOldChild(ref index, (child) =>
@@ -168,6 +168,7 @@ public class TaskPage : MonoBehaviour
                     });
                 }
             });
+            if (weekly.isOn) weekly.onValueChanged.Invoke(true);
         });
     }
 }

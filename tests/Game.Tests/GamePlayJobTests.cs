@@ -108,6 +108,11 @@ namespace Game.Tests
 
             Do($"click {Page}/taskPage/taskBtnGroup/weekly");
             Assert.Contains("100/1000", Do("show " + row));
+            Kill(role, 1, 200);
+            Do($"click {Tabs}/tab");
+            Do($"click {Tabs}/tab(Clone)#3");
+            Assert.True(Shows(row, "200/1000"));
+            Assert.Contains("结束剩余时长", Do($"show {Page}/taskPage"));
             LogicService.GetInstance().net.SendDataToServer<ReqTakeDailyTaskReward>(MsgId.TakeDailyTaskReward, r => { r.CnfId = 2; r.TypeOfTask = 2; });
             Assert.True(Shows("Canvas", "任务未完成"));
         }
