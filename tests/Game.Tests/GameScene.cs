@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -19,12 +18,6 @@ namespace Game.Tests
             server ??= Server.Start(Settings.FromAddrFile());
             PlayerLoop.Reset();
             foreach (EventCenter.EType type in Enum.GetValues(typeof(EventCenter.EType))) EventCenter.EM.Singleton.Clear(type);
-            // The tips' static pools (fly texts, windows) would hand out the last scene's destroyed nodes.
-            foreach (var pool in new[] { "floatingMsgList", "myNode" })
-            {
-                var q = typeof(TipsManager).GetField(pool, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                q.GetType().GetMethod("Clear").Invoke(q, null);
-            }
             Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
             Program.BuildScene();
             Assert.True(PlayerLoop.RunUntil(() => LoginService.GetInstance().bulletin != null, 5));
