@@ -22,6 +22,8 @@ namespace GameServer
         public Dictionary<int, int> Kills = new Dictionary<int, int>();
         /// <summary>The instance map the role is in (0: none): besides the main battle, the battle fights there as BattleType.InstanceBattle.</summary>
         public int InstanceMap;
+        /// <summary>The automatic selling rule the role set on the role page (Lv 0: off), for the drops to follow.</summary>
+        public ReqAutoGameOption AutoSell;
     }
 
     public static class World
