@@ -1,4 +1,5 @@
 // Stand-in for the game server: a role's package, changed by the rules the client's ServerData applies to ItemChangeNotify.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using LogicSer;
@@ -54,10 +55,11 @@ namespace GameServer
             }
         }
 
-        /// <summary>Pushes the role's attributes and skills as they stand in its AccountInfo (the jobs that change them change RoleAttribute first).</summary>
+        /// <summary>Pushes the role's attributes, skills, month card and double time left as they stand in its AccountInfo (the jobs that change them change RoleAttribute first).</summary>
         public static void NotifyAttributes(Conn c, RoleState role)
         {
-            var notify = new AttributeNotify { Sum = role.Info.RoleAttribute };
+            var notify = new AttributeNotify { Sum = role.Info.RoleAttribute, MonthCard = role.Info.MonthCardUser, MonthCardSecLeft = role.Info.MonthCardSecLeft,
+                ExpTimeLong = (int)Math.Max(0, role.Info.LeftDoubleTime - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) };
             notify.RoleSkills.AddRange(role.Info.SkillList);
             c?.Send(MsgId.AttributeNotify, notify);
         }
