@@ -66,5 +66,7 @@ public class RolePage : MonoBehaviour
 
     public void SetDoubleTime(int sec)
     {
+        //服务器推送的双倍剩余秒数，记为结束时间
+        ServerData.GetRoleData().LeftDoubleTime = Utils.CurTimeOfSeconds() + sec;
     }
 }
