@@ -136,9 +136,9 @@ public class RolePackage : MonoBehaviour
 
         //-----
         //--> 生成列表面板
-        int countOfIndex = data.Package.Items.Count / perPackSize;//需创建的背包页数
+        int countOfIndex = data.Package.Items.Count(inPack) / perPackSize;//需创建的背包页数
         //--> 除不尽，就需要加一页
-        if (data.Package.Items.Count - perPackSize * countOfIndex > 0) countOfIndex++;
+        if (data.Package.Items.Count(inPack) - perPackSize * countOfIndex > 0) countOfIndex++;
 
         for (int i = 0; i < countOfIndex; i++)
         {
@@ -160,7 +160,7 @@ public class RolePackage : MonoBehaviour
                         //-----------------------
                         //--> 逻辑代码，按下部分逻辑，整理背包数据
                         //--> 按 ItemPoint 降序重新排序
-                        var tt = data.Package.Items.OrderByDescending(c => Extend.ItemPoint(c));
+                        var tt = data.Package.Items.Where(inPack).OrderByDescending(c => Extend.ItemPoint(c));
                         int countAll = Utils.Count(tt);
 
                         if (countAll == 0)
@@ -197,6 +197,9 @@ public class RolePackage : MonoBehaviour
 
         flashCurPage();
     }
+    //当前包裹页面（packType）是否显示该物品：1.装备 2.物品
+    private bool inPack(Item c) => (c.ItemType < EquipType.ItemTypeDrug) == (packType == 1);
+
     /// <summary>
     /// 加载包裹页面数据
     /// </summary>
@@ -238,10 +241,10 @@ public class RolePackage : MonoBehaviour
             //<-- 格子处理
 
             //--> 逻辑处理
-            if (item.ItemType <= LogicSer.EquipType.ItemTypeDrug)
+            if (item.ItemType < LogicSer.EquipType.ItemTypeDrug)
             {
-                // Item types up to ItemTypeDrug are treated as equipment here. ItemTypeDrug itself
-                // falls in this branch and never reaches the drug check below.
+                // Item types below ItemTypeDrug are treated as equipment here; drugs go to the
+                // prop branch, which offers them for sale only.
                 p.Show(item);
                 Utils.ButtonEvent(p.transform, () =>
                 {
@@ -299,11 +302,12 @@ public class RolePackage : MonoBehaviour
                     }, "装备");
                 });
 
-                // Adds drag-to-merge on top of the click dialog.
+                // Adds drag-to-merge on top of the click dialog, clearing the reused slot's old handlers first.
+                Utils.EventCancel(p.transform);
                 itemEvent(p, item);//检测点击位置
                 index += 1;
             }
-            else if (item.ItemType > LogicSer.EquipType.ItemTypeDrug)//有效的道具
+            else if (item.ItemType >= LogicSer.EquipType.ItemTypeDrug)//有效的道具
             {
                 p.Show(item);
                 Utils.ButtonEvent(p.transform, () =>
@@ -468,7 +472,7 @@ public class RolePackage : MonoBehaviour
 
                     //<-- 道具项细化为样式项
                 });
-                // Props get EventCancel before the drag handlers. Equipment does not.
+                // Props get EventCancel before the drag handlers, as equipment does.
                 Utils.EventCancel(p.transform);
                 itemEvent(p, item);//检测点击位置
                 index += 1;
@@ -570,7 +574,7 @@ public class RolePackage : MonoBehaviour
         Utils.OnEvent(slot.transform, UnityEngine.EventSystems.EventTriggerType.PointerExit,
         (_) =>
         {
-            this.item = item;            
+            this.item = null;
         });
     }
 }
