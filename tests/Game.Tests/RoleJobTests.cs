@@ -76,10 +76,12 @@ namespace Game.Tests
             Assert.True(Shows(Tip, "等级不足，无法装备"));
             Do($"click {Tip}/confirmBtn");
 
+            lock (World.Lock) role.Info.LeftDoubleTime = Utils.CurTimeOfSeconds() + 600;
             Do($"click {Slot(1)}");
             Do($"click {Card}/btnGroup/btn(Clone)");
             Assert.True(PlayerLoop.RunUntil(() => !Do($"show {Pack}").Contains("木剑"), 5));
             Assert.Equal(15, ServerData.GetRoleData().RoleAttribute.AtkMax);
+            Assert.InRange(ServerData.GetRoleData().LeftDoubleTime - Utils.CurTimeOfSeconds(), 590, 600);
             Do($"click {Page}/titleBtnGroup/roleBtn");
             Assert.True(Shows($"{Page}/roleWearing/weapon", "木剑"));
 
