@@ -17,6 +17,7 @@ namespace GameServer
                 c.Session = t;
                 var role = World.FindRole(t.account, t.server);
                 if (role == null) return new ResLogin { IsNewHuman = true };
+                if (role.BanLoginUntil > DateTime.UtcNow) throw new Refusal("账号已被封禁");
                 c.Session = role;
                 return new ResLogin { Info = role.Info };
             });
@@ -27,6 +28,7 @@ namespace GameServer
                 if (World.Roles.Exists(r => r.Info.Name == req.Name)) throw new Refusal("名字已被使用");
                 var role = new RoleState { Account = t.Item1, Server = t.Item2, Info = NewRole(req.Name) };
                 World.Roles.Add(role);
+                Mails.Send(c, role, Mails.Welcome());
                 c.Session = role;
                 return new ResCreateNewRole();
             });
