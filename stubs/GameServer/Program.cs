@@ -39,6 +39,8 @@ namespace GameServer
             Guilds.Register(s.Game);
             Town.Register(s.Game);
             Mails.Register(s.Game);
+            RolePage.Register(s.Game);
+            Rewards.Register(s.Game);
             ChatServer.Register(s.Chat);
             Options.Register(s.Game, settings);
             Activities.Register(s.Game);

@@ -28,6 +28,16 @@ namespace GameServer
         public DateTime BanLoginUntil;
         /// <summary>The day the role last took its guild's reward.</summary>
         public DateTime GuildRewardDay;
+        /// <summary>The automatic selling rule the role set on the role page (Lv 0: off), for the drops to follow.</summary>
+        public ReqAutoGameOption AutoSell;
+        /// <summary>The UTC date of the last sign-in (Info.SignDay counts the days signed).</summary>
+        public DateTime? SignedOn;
+        /// <summary>Tasks whose reward is taken: task id → the day (daily) or week (weekly) it was taken in.</summary>
+        public Dictionary<int, int> TasksTaken = new Dictionary<int, int>();
+        /// <summary>Achievement ids whose reward is taken.</summary>
+        public List<int> AchievementsTaken = new List<int>();
+        /// <summary>Tujian rewards taken: MonName → RewardNeed of the last tier taken.</summary>
+        public Dictionary<string, int> TujianTaken = new Dictionary<string, int>();
         /// <summary>The map of the instance world InstanceMap the role is in (the key ReqGameInstanceEnterMap names).</summary>
         public int InstanceMId;
         /// <summary>When the role last left an instance (ms), for the 5 s before it may enter again.</summary>
