@@ -307,7 +307,7 @@ public class Socket_Tcp
             // .NET, unlike Unity, ends the process on an exception here and may run this inline: a closed socket ends the loop.
             try {
             var len = socket.EndReceive(result);
-            if (len == 0) return;
+            if (len == 0) { socket.Close(); return; }   // the peer closed: Connected reads false only once the socket is closed, which Updater waits for
             ReadBuffer(Cut(buffer, 0, len));
             Reset(buffer);
             ReceiveMsgFromServer();

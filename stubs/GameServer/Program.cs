@@ -51,8 +51,11 @@ namespace GameServer
         public static void Main(string[] args)
         {
             var settings = Settings.FromAddrFile();
-            Start(settings);
+            var server = Start(settings);
             Console.WriteLine($"login {settings.Addr}:{settings.LoginPort}, game :{settings.GamePort}, chat :{settings.ChatPort}");
+            // "stop" and "start" on standard input close and reopen the servers, keeping the state (a lost connection by hand).
+            for (string line; (line = Console.ReadLine()) != null;)
+                if (line == "stop") server.Stop(); else if (line == "start") server = Start(settings);
             Thread.Sleep(Timeout.Infinite);
         }
     }

@@ -143,6 +143,7 @@ namespace UnityEngine
         static readonly string[] loopMsgs = { "Start", "FixedUpdate", "Update", "LateUpdate" };
         static bool started;
         internal static bool quitting;
+        public static bool Quitting => quitting;
         internal static readonly ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
 
         internal class Call

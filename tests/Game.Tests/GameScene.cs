@@ -11,7 +11,7 @@ namespace Game.Tests
     /// <summary>The start's scene on the stand-in's loop, against the server stand-in run in this process.</summary>
     public static class GameScene
     {
-        static Server server;
+        internal static Server server;
 
         public static void Start()
         {
