@@ -18,6 +18,8 @@ namespace Game.Tests
             server ??= Server.Start(Settings.FromAddrFile());
             PlayerLoop.Reset();
             foreach (EventCenter.EType type in Enum.GetValues(typeof(EventCenter.EType))) EventCenter.EM.Singleton.Clear(type);
+            // The fly texts a scene before left in TipsManager's static queue were destroyed with it.
+            typeof(TipsManager).GetField("floatingMsgList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new System.Collections.Generic.Queue<UnityEngine.UI.Text>());
             Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
             Program.BuildScene();
             Assert.True(PlayerLoop.RunUntil(() => LoginService.GetInstance().bulletin != null, 5));
