@@ -178,12 +178,12 @@ public class TradeGood : MonoBehaviour
         var cnf = mgr.GetConfigById<PlanTable.Item>(bean.Good.ItemId);
         var cnf_ = mgr.GetConfigById<PlanTable.Item>(bean.Price.ItemId);
         itemName.text = cnf.Name;
-        ResourcesLoader.Load<Sprite>("items/" + cnf.Looks, (s) =>
+        ResourcesLoader.Load<Sprite>("item/" + cnf.Looks, (s) =>
         {
             img.sprite = s;
         });
         // The price number is set only when the currency sprite has loaded.
-        ResourcesLoader.Load<Sprite>("items/" + cnf_.Looks, (s) =>
+        ResourcesLoader.Load<Sprite>("item/" + cnf_.Looks, (s) =>
         {
             priceItem.sprite = s;
             sellPrice.text = ("" + bean.Price.Count);
@@ -224,7 +224,7 @@ public class EquipShowSlot : MonoBehaviour
         }
         // A star level of 0 shows the name without a suffix.
         nameOfItem.text = config_.Name + (shopItem.Star > 0 ? $"+{shopItem.Star}" : "");
-        ResourcesLoader.Load<Sprite>("items/" + config_.Looks, (img) =>
+        ResourcesLoader.Load<Sprite>("item/" + config_.Looks, (img) =>
         {
             item.sprite = img;
         });

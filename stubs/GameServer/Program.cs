@@ -35,6 +35,7 @@ namespace GameServer
             LoginServer.Register(s.Login, settings);
             GameLogic.Register(s.Game);
             ChatServer.Register(s.Chat);
+            Trade.Register(s.Game);
             s.Login.Start();
             s.Game.Start();
             s.Chat.Start();
