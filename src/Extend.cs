@@ -370,7 +370,7 @@ public static class Extend
                     net.CloseAll();
                     TipsManager.GetInstance().Confirm(res.Info, () =>
                     {
-                        net.Reconnect();
+                        net.Reconnect(reconnectCall);   // as a lost connection does: without it the game server would not know the new connection
                     }, () =>
                     {
                         Application.Quit();

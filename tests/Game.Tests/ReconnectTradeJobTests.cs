@@ -51,9 +51,8 @@ namespace Game.Tests
             game.Refuse((int)LogicSer.MsgId.EnterGame, new Refusal("三级", 3));
             Assert.True(Shows(Tips, "三级"));
             Assert.True(PlayerLoop.RunUntil(() => !server.Game.Conns.Contains(game), 5));
-            var conns = server.Game.Conns.Count;
             Do($"click {Tips}/window/yesBtn");
-            Assert.True(PlayerLoop.RunUntil(() => server.Game.Conns.Count > conns, 5));
+            Assert.True(Shows("Canvas", "重连成功"));
             server.Game.Conns[^1].Refuse(0, new Refusal("四级", 4));
             Assert.True(Shows(Tips, "四级"));
             Assert.False(PlayerLoop.Quitting);
