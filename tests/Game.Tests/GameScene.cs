@@ -12,7 +12,7 @@ namespace Game.Tests
     /// <summary>The start's scene on the stand-in's loop, against the server stand-in run in this process.</summary>
     public static class GameScene
     {
-        static Server server;
+        internal static Server server;
 
         /// <summary>Builds the start's scene; the PlayerPrefs file of an earlier run when given (a restart), else a new one.</summary>
         public static void Start(string prefs = null)
