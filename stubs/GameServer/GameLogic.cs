@@ -30,7 +30,7 @@ namespace GameServer
                 c.Session = role;
                 return new ResCreateNewRole();
             });
-            host.On<ReqEnterGame>(MsgId.EnterGame, (c, req) => { Role(c); return new ResEnterGame(); });
+            host.On<ReqEnterGame>(MsgId.EnterGame, (c, req) => { Battle.Enter(c, Role(c)); return new ResEnterGame(); });
             host.On<ReqGetStorageData>(MsgId.GetStorageData, (c, req) =>
             {
                 var res = new ResGetStorageData();

@@ -34,6 +34,7 @@ namespace GameServer
             var s = new Server { Login = new Host("login", settings.LoginPort), Game = new Host("game", settings.GamePort), Chat = new Host("chat", settings.ChatPort) };
             LoginServer.Register(s.Login, settings);
             GameLogic.Register(s.Game);
+            Battle.Register(s.Game);
             ChatServer.Register(s.Chat);
             s.Login.Start();
             s.Game.Start();

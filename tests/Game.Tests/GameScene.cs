@@ -1,8 +1,11 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using ServerRoleState = GameServer.RoleState;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -17,6 +20,11 @@ namespace Game.Tests
         {
             server ??= Server.Start(Settings.FromAddrFile());
             PlayerLoop.Reset();
+            // each test is a new process to the client: BattleInstance registers its notices once a process
+            const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+            typeof(BattleInstance).GetField("once", statics).SetValue(null, false);
+            ((IDictionary)typeof(BattleInstance).GetField("MsgData", statics).GetValue(null)).Clear();
+            ((IList)typeof(BattleInstance).GetField("drugInvoke", statics).GetValue(null)).Clear();
             foreach (EventCenter.EType type in Enum.GetValues(typeof(EventCenter.EType))) EventCenter.EM.Singleton.Clear(type);
             Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
             Program.BuildScene();
@@ -71,6 +79,16 @@ namespace Game.Tests
             Assert.True(Shows("Canvas/tipPage(Clone)", "挂机时长"));
             Do("click Canvas/tipPage(Clone)/window/confirmBtn");
             return account;
+        }
+
+        /// <summary>The server's role of an account and the game connection it entered on.</summary>
+        public static (ServerRoleState role, Conn conn) ServerRole(string account)
+        {
+            lock (World.Lock)
+            {
+                var role = World.FindRole(account, "1");
+                lock (server.Game.Conns) return (role, server.Game.Conns.Find(c => c.Session == role));
+            }
         }
 
         /// <summary>Runs the loop until what the command path shows contains text.</summary>
