@@ -12,8 +12,8 @@ namespace GameServer
 {
     public static class Battle
     {
-        public const int TickMs = 500;
-        const int WaveSize = 3, BossWave = 5, ReviveSeconds = 20, DropChance = 4;
+        const int TickMs = 500;
+        const int WaveSize = 3, BossWave = 5, ReviveSeconds = 20, DropChance = 10;
         static readonly Random rnd = new Random();
         static readonly Dictionary<RoleState, Conn> inGame = new Dictionary<RoleState, Conn>();
         static readonly Dictionary<RoleState, Field> mains = new Dictionary<RoleState, Field>();
@@ -52,14 +52,16 @@ namespace GameServer
                 var role = GameLogic.Role(c);
                 var item = role.Info.Package.Items.FirstOrDefault(i => i.ItemUUID == req.ItemUid && i.ItemType == EquipType.ItemTypeDrug);
                 if (item == null) throw new Refusal("物品不存在");
-                var field = req.Tp == BattleType.InstanceBattle ? (instances.TryGetValue(role.InstanceMap, out var f) ? f : null) : mains.GetValueOrDefault(role);
+                var field = req.Tp == BattleType.InstanceBattle ? instances.GetValueOrDefault(role.InstanceMap) : mains.GetValueOrDefault(role);
                 var self = field?.Fighters.GetValueOrDefault(role.Info.UUID);
                 if (self == null || !self.Alive) throw new Refusal("角色已死亡，无法使用");
                 var cnf = ConfigManager.GetInstance().GetConfigById<PlanTable.Item>(item.ItemId);
                 if (cnf.Shape == 0) self.Heals.Add(new[] { cnf.Ac / 5, cnf.Ac2 / 5, 5 });
                 else Heal(field, self, cnf.Ac, cnf.Ac2);
+                var left = item.Clone();
+                left.Count--;
                 Items.Take(c, role, item.Clone());
-                if (item.Count > 1) Items.Give(c, role, false, Left(item));
+                if (left.Count > 0) Items.Give(c, role, false, left);
                 Flush(field);
                 return new ResBattleQuickDrug();
             });
@@ -132,13 +134,6 @@ namespace GameServer
                 }
                 Join(field, role);
             }
-        }
-
-        static Item Left(Item item)
-        {
-            var left = item.Clone();
-            left.Count--;
-            return left;
         }
 
         static void Join(Field field, RoleState role)
