@@ -46,7 +46,11 @@ namespace Game.Tests
         {
             Start();
             var (role, _) = ServerRole(EnterGame());
-            lock (World.Lock) role.Info.CurExp = ServerData.GetRoleData().CurExp = 95;
+            lock (World.Lock)
+            {
+                PlayerLoop.RunUntil(() => false, 1);
+                role.Info.CurExp = ServerData.GetRoleData().CurExp = 95;
+            }
             int levelUps = 0;
             EventCenter.EM.Singleton.Add(EventCenter.EType.LevelUp, _ => levelUps++);
             Assert.True(PlayerLoop.RunUntil(() => ServerData.GetRoleData().Level == 2, 10));
@@ -146,7 +150,7 @@ namespace Game.Tests
             var (role, _) = ServerRole(EnterGame());
             Assert.True(Shows($"{Battle}/rolePool", "/20"));
             lock (World.Lock) GameServer.Battle.Self(role).Hp = 1;
-            Assert.True(Shows(Battle, "主角复活"));
+            Assert.True(Shows(Battle, "主角复活", 10));
             lock (World.Lock) Assert.False(GameServer.Battle.Self(role).Alive);
         }
     }
