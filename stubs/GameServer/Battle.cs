@@ -168,7 +168,7 @@ namespace GameServer
             Uid = f.Uid, Location = new Position { X = f.X, Y = f.Y }, Hp = f.Hp, MaxHp = f.MaxHp, Mp = f.Mp, MaxMp = f.MaxMp,
             CampType = f.Role == null ? CampType.Enemy : CampType.Friend,
             BattleKind = f.Role == null ? new BattleKind { RoleKind = RoleKind.RoleTypeMonster, MonId = f.Monster.Id, MainLineBoss = f.Boss }
-                : new BattleKind { RoleKind = RoleKind.RoleTypePerson, RoleName = f.Role.Info.Name, Belong = f.Role.Info.GuildName },
+                : new BattleKind { RoleKind = RoleKind.RoleTypePerson, RoleName = f.Role.Info.Name },
         };
 
         static BattleDataNotify Data(Field field) => field.Data ??= new BattleDataNotify { BattleTp = field.Tp };
