@@ -41,6 +41,7 @@ namespace GameServer
             Mails.Register(s.Game);
             RolePage.Register(s.Game);
             Rewards.Register(s.Game);
+            Battle.Register(s.Game);
             ChatServer.Register(s.Chat);
             Options.Register(s.Game, settings);
             Activities.Register(s.Game);

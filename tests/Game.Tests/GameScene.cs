@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using ServerRoleState = GameServer.RoleState;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -19,6 +21,11 @@ namespace Game.Tests
         {
             server ??= Server.Start(Settings.FromAddrFile());
             PlayerLoop.Reset();
+            // each test is a new process to the client: BattleInstance registers its notices once a process
+            const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+            typeof(BattleInstance).GetField("once", statics).SetValue(null, false);
+            ((IDictionary)typeof(BattleInstance).GetField("MsgData", statics).GetValue(null)).Clear();
+            ((IList)typeof(BattleInstance).GetField("drugInvoke", statics).GetValue(null)).Clear();
             foreach (EventCenter.EType type in Enum.GetValues(typeof(EventCenter.EType))) EventCenter.EM.Singleton.Clear(type);
             // as a new process would: no role yet, and no tip nodes pooled from the scene just destroyed
             typeof(ServerData).GetField("roleInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -83,6 +90,16 @@ namespace Game.Tests
             Do($"type Canvas/createRole(Clone)/name 侠{account}");
             Do("click Canvas/createRole(Clone)/btn");
             Assert.True(Shows("Canvas/tipPage(Clone)", "挂机时长"));
+        }
+
+        /// <summary>The server's role of an account and the game connection it entered on.</summary>
+        public static (ServerRoleState role, Conn conn) ServerRole(string account)
+        {
+            lock (World.Lock)
+            {
+                var role = World.FindRole(account, "1");
+                lock (server.Game.Conns) return (role, server.Game.Conns.Find(c => c.Session == role));
+            }
         }
 
         /// <summary>Runs the loop until what the command path shows contains text.</summary>
