@@ -1,4 +1,3 @@
-using System.Reflection;
 using GameServer;
 using LogicSer;
 using UnityEngine;
@@ -15,12 +14,8 @@ namespace Game.Tests
         /// <summary>Gives the account's role items as the server does, with ItemChangeNotify.</summary>
         static void Give(string account, params Item[] items)
         {
-            var server = (Server)typeof(GameScene).GetField("server", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            lock (World.Lock)
-            {
-                var conn = server.Game.Conns.Find(c => c.Session is GameServer.RoleState r && r.Account == account);
-                Items.Give(conn, (GameServer.RoleState)conn.Session, false, items);
-            }
+            var (role, conn) = ServerRole(account);
+            lock (World.Lock) Items.Give(conn, role, false, items);
         }
 
         static Item Equip(int itemId, int star)

@@ -70,7 +70,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void QuickDrugCountGoesDownAndTheListIsRebuilt()
+        public void QuickDrugAndScrollCountsGoDownAndTheListIsRebuilt()
         {
             Start();
             var account = EnterGame();
@@ -80,7 +80,7 @@ namespace Game.Tests
             Assert.DoesNotContain("itemSlot", Do($"show {content}"));
 
             var potion = World.MakeItem(10, 3);
-            lock (World.Lock) Items.Give(conn, role, false, potion);
+            lock (World.Lock) Items.Give(conn, role, false, potion, World.MakeItem(900, 2));
             Assert.True(Shows(content, "金创药(小量)"));
             var slot = Child(content, "itemSlot(Clone)", "text=\"3\"");
             Do($"click {slot}");
@@ -90,6 +90,11 @@ namespace Game.Tests
             Assert.True(PlayerLoop.RunUntil(() => cd.activeSelf, 2));
             lock (World.Lock) Assert.Equal(2, role.Info.Package.Items.Single(i => i.ItemUUID == potion.ItemUUID).Count);
             Assert.Equal(2, ServerData.GetRoleData().Package.Items.Single(i => i.ItemUUID == potion.ItemUUID).Count);
+
+            Do($"click {Child(content, "itemSlot(Clone)", "战斗卷轴")}");
+            Assert.True(PlayerLoop.RunUntil(() => ServerData.GetRoleData().Package.Items.Single(i => i.ItemId == 900).Count == 1, 5));
+            Assert.True(PlayerLoop.RunUntil(() => Do($"show {Child(content, "itemSlot(Clone)", "战斗卷轴")}").Contains("count text=\"\""), 5));
+            lock (World.Lock) Assert.Equal(1, Items.Count(role, 900));
         }
 
         static ServerRoleState Bot(string name)
@@ -110,17 +115,19 @@ namespace Game.Tests
         {
             Start();
             var (role, _) = ServerRole(EnterGame());
-            // what entering the PK instance 900 does (the instance page, issue 13): canPk, the battle page, RoleState.InstanceMap
+            var old = InstancePage.resData;
             Do("click Canvas/stateUI/bottomUI/missionBtn");
+            Assert.True(PlayerLoop.RunUntil(() => InstancePage.resData != old, 5));
+            const string page = "Canvas/uiGroup/GamePlay(Clone)/pageBg/pageContent/instancePage";
+            Do("click Canvas/uiGroup/GamePlay(Clone)/pageBg/btnGroup/tab(Clone)#6");
+            Assert.True(Shows(page, "比奇矿区"));
+            Do($"click {page}/page/view/Content/row(Clone)#1/btn");
+            Do($"click {page}/childPage/view/Content/row/btn");
+            Do("click Canvas/tipPage(Clone)/window/yesBtn");
             var battle = BattleAreaManager.GetBattle(BattleType.InstanceBattle);
-            battle.canPk = true;
-            battle.transform.parent.gameObject.SetActive(true);
+            Assert.True(PlayerLoop.RunUntil(() => battle.canPk, 5));
             ServerRoleState enemy, assassin;
-            lock (World.Lock)
-            {
-                role.InstanceMap = 900;
-                enemy = Bot("敌人");
-            }
+            lock (World.Lock) enemy = Bot("敌人");
             Assert.True(Shows($"{InstanceBattle}/rolePool", "敌人"));
 
             Do($"click {Child($"{InstanceBattle}/rolePool", "role(Clone)", "敌人")}");

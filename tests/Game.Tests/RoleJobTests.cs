@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using GameServer;
 using LogicSer;
 using UnityEngine;
@@ -18,9 +17,8 @@ namespace Game.Tests
         static GameServer.RoleState RoleWith(params (int id, long count)[] items)
         {
             var account = EnterGame();
-            var role = World.Roles.Find(r => r.Info.Name == "侠" + account);
-            var server = (Server)typeof(GameScene).GetField("server", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            lock (World.Lock) Items.Give(server.Game.Conns.Find(c => c.Session == role), role, false, items.Select(i => World.MakeItem(i.id, i.count)).ToArray());
+            var (role, conn) = ServerRole(account);
+            lock (World.Lock) Items.Give(conn, role, false, items.Select(i => World.MakeItem(i.id, i.count)).ToArray());
             Assert.True(PlayerLoop.RunUntil(() => ServerData.GetRoleData().Package.Items.Count == items.Length, 5));
             Do("click Canvas/stateUI/bottomUI/roleBtn");
             return role;
