@@ -248,7 +248,7 @@ namespace Game.Tests
             Assert.Equal("已经抢过这个红包了", peer.Refusal(MsgId.TakeRedProfit, new ReqTakeRedProfit { Uid = card.Uid }));
             Do("click Canvas/hongbaopool/redCard(Clone)");
             Assert.True(Shows("Canvas/TopUI/topUI/diamond", "\"91\""));
-            Assert.DoesNotContain("redCard", Do("show Canvas/hongbaopool"));
+            Assert.True(PlayerLoop.RunUntil(() => !Do("show Canvas/hongbaopool").Contains("redCard"), 5));
             Assert.Equal("元宝不足", peer.Refusal(MsgId.SendRedProfit, new ReqSendRedProfit { Msg = "多", Cnt = 1000 }));
         }
     }

@@ -126,12 +126,15 @@ namespace Game.Tests
             PlayerLoop.Step(1600);
             Assert.True(Shows(Tip, "观看时间少于15秒，无法获取奖励"));
             Assert.Equal(5, role.LeftGoldAdTimes);
+            Do($"click {Tip}/window/confirmBtn");
 
-            // what a full watch sends: 50 元宝 arrive and the server counts the watch
-            bool answered = false;
-            LogicService.GetInstance().net.SendAndListen<ReqWatchAd, ResWatchAd>(MsgId.WatchAd, _ => answered = true);
+            // a full watch: VideoAd measures the watch in real time from the video's start
+            Do($"click {Option}/page/adBtn");
+            Do($"click {Tip}/window/yesBtn");
+            PlayerLoop.Step(100);
+            System.Threading.Thread.Sleep(15100);
+            PlayerLoop.Step(1600);
             Assert.True(Shows("Canvas/TopUI/topUI/diamond", "150"));
-            Assert.True(answered);
             lock (World.Lock) Assert.Equal(4, World.Roles.Find(r => r.Info.UUID == role.UUID).Info.LeftGoldAdTimes);
         }
 
