@@ -167,9 +167,10 @@ namespace UnityEngine
             var next = clock.ElapsedMilliseconds;
             while (!quitting)
             {
+                // a frame first: the first command finds the scene started, as a player's first touch does
+                Frame();
                 GameConsole.Pump();
                 if (quitting) break;
-                Frame();
                 next += 20;
                 var d = next - clock.ElapsedMilliseconds;
                 if (d > 0) Thread.Sleep((int)d);
