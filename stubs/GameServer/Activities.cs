@@ -29,8 +29,7 @@ namespace GameServer
                 {
                     foreach (var (type, val) in cnf.Reward0.Select(v => v.SplitAttribute())) role.Info.RoleAttribute.Add(type, val);
                     Items.NotifyAttributes(c, role);
-                    var rewards = cnf.Reward.Select(v => v.Split('#')).Select(v => World.MakeItem(ConfigManager.GetInstance().GetItemCnfByName(v[0]).Id, long.Parse(v[1])));
-                    Items.Give(c, role, true, rewards.ToArray());
+                    Items.Give(c, role, true, Items.ByName(cnf.Reward));
                 }
                 return new ResPutEquipOn { NewCnf = set };
             });
@@ -41,7 +40,7 @@ namespace GameServer
                 bool diamond = req.PickType >= PickType.DiamondSinglePick, ten = req.PickType == PickType.GoldTenPick || req.PickType == PickType.DiamondTenPick;
                 int payId = req.UseItem ? int.Parse(glb.LotterNeed.Split('#')[diamond ? 1 : 0]) : diamond ? ServerData.gameGoldId : ServerData.gameCoinId;
                 long price = req.UseItem ? (ten ? 10 : 1) : long.Parse(glb.LotterGoodNeed.Split('#')[(diamond ? 2 : 0) + (ten ? 1 : 0)]);
-                Items.Pay(c, role, payId, price, Name(payId) + "不足");
+                Items.Pay(c, role, payId, price, Items.Name(payId) + "不足");
                 var pool = ConfigManager.GetInstance().GetConfigList<Lottery>().FindAll(l => l.Diamond == diamond);
                 Items.Give(c, role, true, Enumerable.Range(0, ten ? 10 : 1).Select(_ =>
                 {
@@ -76,8 +75,8 @@ namespace GameServer
                 if (World.NowMills() - role.InstanceLeftAt < 5000) throw new Refusal("操作过于频繁，稍后5秒");
                 if (role.Info.Level < cnf.EnterMinLv) throw new Refusal($"进入需求等级 {cnf.EnterMinLv}");
                 var needs = cnf.EnterNeed.Select(v => v.SplitAttribute()).ToArray();
-                foreach (var (id, count) in needs) if (Items.Count(role, id) < count) throw new Refusal(Name(id) + "不足");
-                foreach (var (id, count) in needs) Items.Pay(c, role, id, count, Name(id) + "不足");
+                foreach (var (id, count) in needs) if (Items.Count(role, id) < count) throw new Refusal(Items.Name(id) + "不足");
+                foreach (var (id, count) in needs) Items.Pay(c, role, id, count, Items.Name(id) + "不足");
                 role.InstanceMap = cnf.Id;
                 role.InstanceMId = req.MId;
                 return new ResGameInstanceEnterMap();
@@ -90,7 +89,5 @@ namespace GameServer
                 return new ResGameInstanceLeave();
             });
         }
-
-        static string Name(int itemId) => ConfigManager.GetInstance().GetConfigById<PlanTable.Item>(itemId).Name;
     }
 }

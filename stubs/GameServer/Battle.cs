@@ -70,7 +70,7 @@ namespace GameServer
                 Select(GameLogic.Role(c), req.TargetUid);
                 return new ResSelectTarget();
             });
-            timer = new Timer(_ => { lock (World.Lock) Tick(); }, null, TickMs, TickMs);
+            timer ??= new Timer(_ => { lock (World.Lock) Tick(); }, null, TickMs, TickMs);   // one clock, also when `start` registers the servers again
         }
 
         /// <summary>The role entered the game on this connection (again after a reconnect): its battles start over.</summary>
@@ -91,17 +91,19 @@ namespace GameServer
         /// <summary>The role's forced target, in its instance battle when it is in one, else in its main battle.</summary>
         public static void Select(RoleState role, long targetUid)
         {
-            var field = role.InstanceMap != 0 ? instances.GetValueOrDefault(role.InstanceMap) : mains.GetValueOrDefault(role);
-            var self = field?.Fighters.GetValueOrDefault(role.Info.UUID);
+            var field = Watched(role);
+            var self = Self(role);
             if (self == null || !field.Fighters.TryGetValue(targetUid, out var target) || !target.Alive || target == self) throw new Refusal("目标不在范围内");
             if (target.Role != null && !field.Pk) throw new Refusal("该地图禁止PK");
             self.Target = targetUid;
             self.Notified = false;
         }
 
-        /// <summary>The fighter of a role in the battle it watches (the instance one when it is in an instance), or null.</summary>
-        public static Fighter Self(RoleState role) =>
-            (role.InstanceMap != 0 ? instances.GetValueOrDefault(role.InstanceMap) : mains.GetValueOrDefault(role))?.Fighters.GetValueOrDefault(role.Info.UUID);
+        /// <summary>The battle a role watches: the instance one when it is in an instance, else its main battle.</summary>
+        static Field Watched(RoleState role) => role.InstanceMap != 0 ? instances.GetValueOrDefault(role.InstanceMap) : mains.GetValueOrDefault(role);
+
+        /// <summary>The fighter of a role in the battle it watches, or null.</summary>
+        public static Fighter Self(RoleState role) => Watched(role)?.Fighters.GetValueOrDefault(role.Info.UUID);
 
         static void Tick()
         {

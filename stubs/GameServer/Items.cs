@@ -64,6 +64,25 @@ namespace GameServer
             c?.Send(MsgId.AttributeNotify, notify);
         }
 
+        /// <summary>Items written "itemId#count", several joined by ','; a malformed line or an unknown item is refused.</summary>
+        public static Item[] Parse(string line)
+        {
+            var items = new List<Item>();
+            foreach (var p in line.Split(',').Select(s => s.Split('#')))
+            {
+                if (p.Length != 2 || !int.TryParse(p[0], out var id) || !int.TryParse(p[1], out var n) || ConfigManager.GetInstance().GetConfigById<PlanTable.Item>(id) == null || n <= 0)
+                    throw new Refusal("格式错误");
+                items.Add(World.MakeItem(id, n));
+            }
+            return items.ToArray();
+        }
+
+        /// <summary>Items written "item name#count", as the tables' reward lists name them.</summary>
+        public static Item[] ByName(IEnumerable<string> lines) => lines.Select(v => v.Split('#'))
+            .Select(v => World.MakeItem(ConfigManager.GetInstance().GetItemCnfByName(v[0]).Id, long.Parse(v[1]))).ToArray();
+
+        public static string Name(int itemId) => ConfigManager.GetInstance().GetConfigById<PlanTable.Item>(itemId)?.Name ?? "物品";
+
         /// <summary>Takes count of an item (gold, diamonds, tickets…) or refuses with the reason when the role has less.</summary>
         public static void Pay(Conn c, RoleState role, int itemId, long count, string refusal)
         {

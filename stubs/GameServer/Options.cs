@@ -29,7 +29,7 @@ namespace GameServer
                 var role = GameLogic.Role(c);
                 var key = settings.CdKeys.Split(';').Select(k => k.Split('=')).FirstOrDefault(k => k.Length == 2 && k[0] == req.Key);
                 if (key == null) throw new Refusal("激活码不存在");
-                var items = ParseItems(key[1]);
+                var items = Items.Parse(key[1]);
                 if (!role.UsedCdKeys.Add(req.Key)) throw new Refusal("激活码已使用");
                 // The client books the reply's list itself, so no ItemChangeNotify goes with it.
                 Items.Give(null, role, false, items);
@@ -58,7 +58,7 @@ namespace GameServer
                         var to = World.FindRole(part[0], gm.Server) ?? throw new Refusal("玩家不存在");
                         var mail = new Mail { MailId = World.NewUid().ToString(), Title = part.Length > 1 ? part[1] : "系统邮件", Msg = part.Length > 2 ? part[2] : "",
                             EndTime = DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds() };
-                        if (part.Length > 3) mail.ItemList.AddRange(ParseItems(part[3]).Select(i => new MailAttachment { ItemId = i.ItemId, Count = (int)i.Count }));
+                        if (part.Length > 3) mail.ItemList.AddRange(Items.Parse(part[3]).Select(i => new MailAttachment { ItemId = i.ItemId, Count = (int)i.Count }));
                         Mails.Send(c, to, mail);
                         break;
                     case 2: // item: {item name, count} to the GM's own role
@@ -69,7 +69,7 @@ namespace GameServer
                         var at = value.Value.IndexOf('#');
                         if (at < 0) throw new Refusal("格式错误");
                         var target = Named(value.Value.Substring(0, at));
-                        Items.Give(ConnOf(host, target), target, true, ParseItems(value.Value.Substring(at + 1)));
+                        Items.Give(ConnOf(host, target), target, true, Items.Parse(value.Value.Substring(at + 1)));
                         break;
                     case 5: // ban-login: {role name, seconds}
                         Named(value.Value).BanLoginUntil = DateTime.UtcNow.AddSeconds(value.Count);
@@ -88,19 +88,6 @@ namespace GameServer
         }
 
         static long Power(LogicSer.Attribute a) => a.HpMax + a.MpMax + a.AtkMin + a.AtkMax + a.DefMin + a.DefMax;
-
-        /// <summary>Items written "itemId#count", several joined by ','.</summary>
-        static Item[] ParseItems(string line)
-        {
-            var items = new List<Item>();
-            foreach (var p in line.Split(',').Select(s => s.Split('#')))
-            {
-                if (p.Length != 2 || !int.TryParse(p[0], out var id) || !int.TryParse(p[1], out var n) || ConfigManager.GetInstance().GetConfigById<PlanTable.Item>(id) == null || n <= 0)
-                    throw new Refusal("格式错误");
-                items.Add(World.MakeItem(id, n));
-            }
-            return items.ToArray();
-        }
 
         static Conn ConnOf(Host host, RoleState role)
         {

@@ -18,7 +18,7 @@ namespace GameServer
                 if (role.SignedOn == DateTime.UtcNow.Date) throw new Refusal("今日已签到");
                 var cnf = ConfigManager.GetInstance().GetConfigById<Sign>(role.Info.SignDay + 1) ?? throw new Refusal("签到奖励已全部领取");
                 var res = new ResSignDay { SignDay = ++role.Info.SignDay };
-                res.List.AddRange(Parse(cnf.Reward));
+                res.List.AddRange(Items.Parse(cnf.Reward));
                 role.SignedOn = DateTime.UtcNow.Date;
                 // The client adds the sign-in reward itself: no ItemChangeNotify.
                 Items.Give(null, role, false, res.List.Select(i => i.Clone()).ToArray());
@@ -30,7 +30,7 @@ namespace GameServer
                 var cnf = ConfigManager.GetInstance().GetConfigById<Sevenday>(req.Day) ?? throw new Refusal("没有该天的奖励");
                 if (role.Info.SevenDayTaked.Contains(req.Day)) throw new Refusal("该天奖励已领取");
                 role.Info.SevenDayTaked.Add(req.Day);
-                Items.Give(c, role, true, Parse(cnf.Reward));
+                Items.Give(c, role, true, Items.Parse(cnf.Reward));
                 return new ResSevenDayRewardTake();
             });
             host.On<ReqDailyTaskList>(MsgId.DailyTaskList, (c, req) =>
@@ -51,7 +51,7 @@ namespace GameServer
                 if (Kills(role, "") < cnf.RequireCount) throw new Refusal("任务未完成");
                 if (role.TasksTaken.TryGetValue(cnf.Id, out var p) && p == Period(cnf)) throw new Refusal("奖励已领取");
                 role.TasksTaken[cnf.Id] = Period(cnf);
-                Items.Give(c, role, true, cnf.RewardItem.SelectMany(Parse).ToArray());
+                Items.Give(c, role, true, cnf.RewardItem.SelectMany(Items.Parse).ToArray());
                 return new ResTakeDailyTaskReward();
             });
             host.On<ReqAchievementData>(MsgId.AchievementData, (c, req) =>
@@ -74,7 +74,7 @@ namespace GameServer
                           ?? throw new Refusal("该成就已全部领取");
                 if (Count(role, cnf.Type) < cnf.Count) throw new Refusal("成就未达成");
                 role.AchievementsTaken.Add(cnf.Id);
-                Items.Give(c, role, true, cnf.RewardItem.SelectMany(Parse).ToArray());
+                Items.Give(c, role, true, cnf.RewardItem.SelectMany(Items.Parse).ToArray());
                 AddAttributes(c, role, cnf.RewardAttribute);
                 return new ResTakeAchievementReward { Succeed = true };
             });
@@ -96,18 +96,10 @@ namespace GameServer
                           ?? throw new Refusal("奖励已领完");
                 if (Kills(role, req.MonName) < cnf.RewardNeed) throw new Refusal("击杀数不足");
                 role.TujianTaken[req.MonName] = cnf.RewardNeed;
-                Items.Give(c, role, true, cnf.Reward.Select(r => r.Split('#'))
-                    .Select(r => World.MakeItem(ConfigManager.GetInstance().GetItemCnfByName(r[0]).Id, long.Parse(r[1]))).ToArray());
+                Items.Give(c, role, true, Items.ByName(cnf.Reward));
                 AddAttributes(c, role, cnf.RewardAttribute);
                 return new ResTujianRewardTake { Succeed = true };
             });
-        }
-
-        /// <summary>Items written "itemId#count".</summary>
-        static Item[] Parse(string reward)
-        {
-            var r = reward.Split('#');
-            return new[] { World.MakeItem(int.Parse(r[0]), long.Parse(r[1])) };
         }
 
         /// <summary>Kills of one monster (its id), or of all when monster is "".</summary>

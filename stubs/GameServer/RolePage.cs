@@ -75,11 +75,8 @@ namespace GameServer
                 skill.Level++;
                 return new ResLevelUpSkill();
             });
-            host.On<ReqAutoGameOption>(MsgId.AutoGameOption, (c, req) =>
-            {
-                GameLogic.Role(c).AutoSell = req;
-                return new ResAutoGameOption();
-            });
+            // ItemSell keeps the automatic selling rule itself; the stand-in's drops hold no equipment for it to sell
+            host.On<ReqAutoGameOption>(MsgId.AutoGameOption, (c, req) => { GameLogic.Role(c); return new ResAutoGameOption(); });
         }
 
         static PlanTable.Item Cnf(int itemId) => ConfigManager.GetInstance().GetConfigById<PlanTable.Item>(itemId);

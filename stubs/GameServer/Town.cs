@@ -31,7 +31,7 @@ namespace GameServer
                 var cnf = ConfigManager.GetInstance().GetConfigById<GroceryStore>(req.CnfId) ?? throw new Refusal("商品不存在");
                 if (req.Count <= 0) throw new Refusal("购买数量错误");
                 var info = cnf.ShopInfo.Split('#').Select(int.Parse).ToArray();
-                Items.Pay(c, role, info[2], (long)info[3] * req.Count, NameOf(info[2]) + "不足");
+                Items.Pay(c, role, info[2], (long)info[3] * req.Count, Items.Name(info[2]) + "不足");
                 Items.Give(c, role, true, World.MakeItem(info[0], (long)info[1] * req.Count));
                 return new ResBuyShopItem();
             });
@@ -61,7 +61,7 @@ namespace GameServer
                 if (slot == null) role.Info.SlotList.Add(slot = new LogicSer.EquipSlotStrength { Index = req.Index });
                 var cnf = ConfigManager.GetInstance().GetConfigById<PlanTable.EquipSlotStrength>(slot.StrengthLevel + 1) ?? throw new Refusal("已强化到最高等级");
                 var (goods, need) = cnf.Item.SplitAttribute();
-                if (Items.Count(role, goods) < need) throw new Refusal(NameOf(goods) + "不足");
+                if (Items.Count(role, goods) < need) throw new Refusal(Items.Name(goods) + "不足");
                 Items.Pay(c, role, ServerData.gameCoinId, cnf.NeedGold, "金币不足");
                 Items.Take(c, role, World.MakeItem(goods, need));
                 // RewardAttribute is the slot's whole bonus at a level: the role gains what the new level adds
@@ -73,7 +73,5 @@ namespace GameServer
                 return new ResStrengthEquipSlot { CurLevel = slot.StrengthLevel, Index = slot.Index };
             });
         }
-
-        static string NameOf(int itemId) => ConfigManager.GetInstance().GetConfigById<PlanTable.Item>(itemId)?.Name ?? "物品";
     }
 }

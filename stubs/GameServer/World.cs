@@ -28,8 +28,6 @@ namespace GameServer
         public DateTime BanLoginUntil;
         /// <summary>The day the role last took its guild's reward.</summary>
         public DateTime GuildRewardDay;
-        /// <summary>The automatic selling rule the role set on the role page (Lv 0: off), for the drops to follow.</summary>
-        public ReqAutoGameOption AutoSell;
         /// <summary>The UTC date of the last sign-in (Info.SignDay counts the days signed).</summary>
         public DateTime? SignedOn;
         /// <summary>Tasks whose reward is taken: task id → the day (daily) or week (weekly) it was taken in.</summary>
