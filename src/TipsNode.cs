@@ -295,7 +295,7 @@ public class TipsNode : MonoBehaviour
 			ItemSlot lastSlot = null;
 			foreach (var item in items)
 			{
-				// Only items whose ChangeType is Plus get a slot; other items are skipped.
+				// Only items whose ChangeType is Add get a slot; other items are skipped.
 				if (item.ChangeType != LogicSer.ChangeType.Add)
 					continue;
 				Utils.ReloadViewListWithOldChild(itemLayOut, ref index, ResourcesLoader.getItemSlotPrefab(), child =>
