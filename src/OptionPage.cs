@@ -84,6 +84,7 @@ public class OptionPage:MonoBehaviour
             PlayerCache.StoreInUnity("skillEffect",val);
         });
         switch_SE.isOn=isSE;
+        Utils.Find<Toggle>(skillEffect,"switch/off").isOn=!isSE;
         if(!PlayerCache.HasKey("dmgTextBtn")){
             PlayerCache.StoreInUnity("dmgTextBtn",true);
         }
@@ -98,6 +99,7 @@ public class OptionPage:MonoBehaviour
             Game.Role.dmgTextSwitch=val;
         });
         switch_DT.isOn=isDT;
+        Utils.Find<Toggle>(dmgText,"switch/off").isOn=!isDT;
 
         var auto=transform.Find("page/autoRedCard");
         // No HasKey check is made here, so a missing key gives whatever RestoreInUnity returns as

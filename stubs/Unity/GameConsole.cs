@@ -1,4 +1,4 @@
-// Stand-in for Unity's screen and input: a text console over the scene (show, click, type, key, wait, quit).
+// Stand-in for Unity's screen and input: a text console over the scene (show, click, type, drag, key, wait, quit).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -10,7 +10,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// One command a line. A path joins node names from a scene root with '/'; "name#k" is the k-th (0-based)
-    /// sibling of that name, as <c>show</c> prints it. <c>type</c> takes the path up to the first space, then the text.
+    /// sibling of that name, as <c>show</c> prints it. <c>type</c> takes the path up to the first space, then the text (a
+    /// slider's number, a dropdown's option index); <c>drag</c> takes two paths.
     /// </summary>
     public static class GameConsole
     {
@@ -47,6 +48,7 @@ namespace UnityEngine
                     case "show": return Show(arg);
                     case "click": return Click(arg);
                     case "type": return Type(arg);
+                    case "drag": return Drag(arg);
                     case "key":
                         if (!Enum.TryParse<KeyCode>(arg, true, out var k)) return "error: unknown key " + arg + "\n";
                         Input.held.Add(k);
@@ -94,6 +96,8 @@ namespace UnityEngine
             if (g.Has<Text>() is Text x) sb.Append(" text=\"").Append((x.text ?? "").Replace("\n", "\\n")).Append('"');
             if (g.Has<InputField>() is InputField f) sb.Append(" input=\"").Append(f.text).Append('"');
             if (g.Has<Toggle>() is Toggle o) sb.Append(o.isOn ? " toggle=on" : " toggle=off");
+            if (g.Has<Slider>() is Slider sl) sb.Append(" slider=").Append(sl.value.ToString(CultureInfo.InvariantCulture));
+            if (g.Has<Dropdown>() is Dropdown dd) sb.Append(" dropdown=").Append(dd.value).Append(" options=\"").Append(string.Join("|", dd.options.Select(i => i.text))).Append('"');
             if (g.Has<Button>() is Button b) sb.Append(b.Usable ? " button" : " button(disabled)");
             if (g.Has<EventTrigger>() is EventTrigger e && e.triggers.Any(i => i.eventID == EventTriggerType.PointerClick)) sb.Append(" clickable");
             sb.Append('\n');
@@ -123,16 +127,63 @@ namespace UnityEngine
             return "error: nothing to click at " + path + "\n";
         }
 
+        // Sets an input field's text, a slider's value or a dropdown's option, as the player's edit, drag or pick does.
         static string Type(string arg)
         {
             var w = arg.Split(' ', 2);
             var t = Node(w[0], out var error);
             if (error != null) return error;
-            var f = t.gameObject.Has<InputField>();
-            if (f == null || !f.Usable) return "error: no input field at " + w[0] + "\n";
-            f.text = w.Length > 1 ? w[1] : "";
-            f.onEndEdit.Invoke(f.text);
+            var text = w.Length > 1 ? w[1] : "";
+            var g = t.gameObject;
+            if (g.Has<InputField>() is InputField f && f.Usable)
+            {
+                f.text = text;
+                f.onEndEdit.Invoke(f.text);
+            }
+            else if (g.Has<Slider>() is Slider s && s.Usable)
+            {
+                if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var v)) return "error: not a number: " + text + "\n";
+                s.value = v;
+            }
+            else if (g.Has<Dropdown>() is Dropdown d && d.Usable)
+            {
+                if (!int.TryParse(text, out var i) || i < 0 || i >= d.options.Count) return "error: no option " + text + " at " + w[0] + "\n";
+                d.value = i;
+            }
+            else return "error: no input field, slider or dropdown at " + w[0] + "\n";
             return "";
+        }
+
+        // A pointer's drag: it enters the first node and drags it, leaves it for the second, drags on and ends the drag
+        // there. Each event goes to the nearest node up from the path that handles it.
+        static string Drag(string arg)
+        {
+            var w = arg.Split(' ', 2);
+            var from = Node(w[0], out var error);
+            if (error != null) return error;
+            if (w.Length < 2) return "error: drag needs two paths\n";
+            var to = Node(w[1].Trim(), out error);
+            if (error != null) return error;
+            if (Handler(from, EventTriggerType.Drag) == null) return "error: nothing to drag at " + w[0] + "\n";
+            void Fire(Transform at, Transform t, EventTriggerType type)
+            {
+                Input.mousePosition = at.position;
+                Handler(t, type)?.Fire(type, new PointerEventData(EventSystem.current) { position = at.position });
+            }
+            Fire(from, from, EventTriggerType.PointerEnter);
+            Fire(from, from, EventTriggerType.Drag);
+            Fire(to, from, EventTriggerType.PointerExit);
+            Fire(to, to, EventTriggerType.PointerEnter);
+            Fire(to, from, EventTriggerType.Drag);
+            Fire(to, from, EventTriggerType.EndDrag);
+            return "";
+        }
+
+        static EventTrigger Handler(Transform t, EventTriggerType type)
+        {
+            for (; t is not null; t = t.parent)
+                if (t.gameObject.Has<EventTrigger>() is EventTrigger e && e.IsActiveAndEnabled() && e.triggers.Any(i => i.eventID == type)) return e;
+            return null;
         }
 
         static bool IsActiveAndEnabled(this Behaviour b) => b.enabled && b.gameObject.activeInHierarchy;

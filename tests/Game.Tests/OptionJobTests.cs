@@ -28,11 +28,10 @@ namespace Game.Tests
         {
             Start();
             EnterGame();
-            var page = OpenOptions();
+            OpenOptions();
             foreach (var s in new[] { "closeDrop", "closeSkillEffect", "closeDmageText", "autoAttack" }) Do($"click {Option}/page/{s}/switch/off");
-            // the slider and the dropdown, as the player drags and picks them
-            page.Find("page/closeSound/sound").GetComponent<Slider>().value = 0.3f;
-            page.Find("page/qualitySetting/dropDown").GetComponent<Dropdown>().value = 1;
+            Do($"type {Option}/page/closeSound/sound 0.3");
+            Do($"type {Option}/page/qualitySetting/dropDown 1");
             Assert.Equal(30, Application.targetFrameRate);
 
             var prefs = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS");
@@ -42,14 +41,14 @@ namespace Game.Tests
             Start(prefs);
             Assert.Equal(0.3f, AudioListener.volume);
             EnterGame();
-            page = OpenOptions();
+            OpenOptions();
             var shown = Do($"show {Option}/page");
             foreach (var s in new[] { "closeDrop", "closeSkillEffect", "closeDmageText", "autoAttack" })
-                Assert.Contains($"{s}\n    switch\n      on toggle=off", shown);
+                Assert.Contains($"{s}\n    switch\n      on toggle=off\n      off toggle=on", shown);
             Assert.False(Game.Role.dmgTextSwitch);
             Assert.False(PlayerCache.RestoreInUnity<bool>("物品掉落"));
-            Assert.Equal(0.3f, page.Find("page/closeSound/sound").GetComponent<Slider>().value);
-            Assert.Equal(1, page.Find("page/qualitySetting/dropDown").GetComponent<Dropdown>().value);
+            Assert.Contains("sound slider=0.3\n", shown);
+            Assert.Contains("dropDown dropdown=1 options=\"流畅模式|省电模式\"", shown);
             Assert.Equal(30, Application.targetFrameRate);
         }
 

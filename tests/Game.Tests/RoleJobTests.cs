@@ -2,7 +2,6 @@ using System.Linq;
 using GameServer;
 using LogicSer;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 using static Game.Tests.GameScene;
 
@@ -25,23 +24,6 @@ namespace Game.Tests
         }
 
         static string Slot(int k) => Pack + (k == 0 ? "/cell" : k == 1 ? "/cell(Clone)" : "/cell(Clone)#" + (k - 1)) + "/itemSlot(Clone)";
-
-        static void Fire(string path, EventTriggerType type)
-        {
-            var t = UIManager.GetInstance().transform.Find(path.Substring("Canvas/".Length));
-            foreach (var e in t.GetComponent<EventTrigger>().triggers.Where(e => e.eventID == type).ToList()) e.callback.Invoke(new PointerEventData(EventSystem.current));
-        }
-
-        /// <summary>Drags one package slot onto another as the pointer does (it leaves the first and enters the second), or over it and off.</summary>
-        static void Drag(string from, string to, bool drop = true)
-        {
-            Fire(from, EventTriggerType.PointerEnter);
-            Fire(from, EventTriggerType.Drag);
-            Fire(from, EventTriggerType.PointerExit);
-            Fire(to, EventTriggerType.PointerEnter);
-            if (!drop) Fire(to, EventTriggerType.PointerExit);
-            Fire(from, EventTriggerType.EndDrag);
-        }
 
         [Fact]
         public void RolePageShowsTheItemCardTheTimesAndTheAttributes()
@@ -125,12 +107,13 @@ namespace Game.Tests
             Start();
             var role = RoleWith((20, 1), (20, 1), (21, 1));
             Assert.True(Shows(Slot(2), "布衣(男)"));
-            Drag(Slot(0), Slot(2));
+            Do($"drag {Slot(0)} {Slot(2)}");
             Assert.True(Shows("Canvas", "不同类装备无法合成"));
-            Drag(Slot(0), Slot(1), false);
+            // dropped outside any slot
+            Do($"drag {Slot(0)} {Pack}");
             PlayerLoop.RunUntil(() => false, 0.3f);
             Assert.Equal(2, ServerData.GetRoleData().Package.Items.Count(i => i.ItemId == 20));
-            Drag(Slot(0), Slot(1));
+            Do($"drag {Slot(0)} {Slot(1)}");
             Assert.True(Shows(Slot(0), "青铜剑"));
             Assert.DoesNotContain("木剑", Do($"show {Pack}"));
             Assert.Equal(new[] { 21, 1100 }, role.Info.Package.Items.Select(i => i.ItemId).Where(i => i > 3));
