@@ -1,5 +1,6 @@
 // Stand-in for the game server's battles: a role's idle main battle and the instance battles, fought on a timer and pushed as
-// BattleDataNotify/RecoverNotify; quick-use potions, forced PK targets and the attacked notice.
+// BattleDataNotify/RecoverNotify; the role's on-position skills cast and trained, quick-use potions, forced PK targets and the
+// attacked notice.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +14,7 @@ namespace GameServer
     public static class Battle
     {
         const int TickMs = 500;
-        const int WaveSize = 3, BossWave = 5, ReviveSeconds = 20, DropChance = 10;
+        const int WaveSize = 3, BossWave = 5, ReviveSeconds = 20, DropChance = 10, SkillTrain = 25, TrainedLevel = 3;
         static readonly Random rnd = new Random();
         static readonly Dictionary<RoleState, Conn> inGame = new Dictionary<RoleState, Conn>();
         static readonly Dictionary<RoleState, Field> mains = new Dictionary<RoleState, Field>();
@@ -233,12 +234,14 @@ namespace GameServer
 
         static void Attack(Field field, Fighter self, Fighter target)
         {
-            int dmg;
+            int dmg, mp = self.Mp;
             bool crit = false;
+            var skill = ConfigManager.GetInstance().GetConfigById<Magic>(1);
             if (self.Role != null)
             {
                 var a = self.Role.Info.RoleAttribute;
-                dmg = rnd.Next(a.AtkMin, a.AtkMax + 1) * (100 + a.DmgIncr) / 100;
+                skill = Cast(self) ?? skill;
+                dmg = rnd.Next(a.AtkMin, a.AtkMax + 1) * rnd.Next(skill.Power, skill.Power + skill.FixPower + 1) / 100 * (100 + a.DmgIncr) / 100;
                 if (crit = rnd.Next(100) < a.Critical) dmg = dmg * (150 + a.CriticalDmg) / 100;
             }
             else dmg = self.Atk;
@@ -251,7 +254,7 @@ namespace GameServer
             dmg = Math.Clamp(dmg, 0, target.Hp);
             target.Hp -= dmg;
             var hit = new BattleDamage { Uid = target.Uid, Dmg = dmg, Critical = crit, HpCur = target.Hp };
-            Data(field).ListOfDmg.Add(new BattleAttack { Attacker = self.Uid, UseSkill = 1, MaxHp = self.MaxHp, AttackerMp = self.Mp, TargetDmg = { hit } });
+            Data(field).ListOfDmg.Add(new BattleAttack { Attacker = self.Uid, UseSkill = skill.Id, CostMp = mp - self.Mp, MaxHp = self.MaxHp, AttackerMp = self.Mp, TargetDmg = { hit } });
             if (self.Role != null && target.Role != null && !self.Notified)
             {
                 self.Notified = true;
@@ -278,6 +281,28 @@ namespace GameServer
             dead.ItemList.AddRange(Drops(role, target));
             // the client adds BattleRoleDead.ItemList to its package itself (BattleInstance.DropFunc): no ItemChangeNotify
             Items.Give(null, role, false, dead.ItemList.ToArray());
+        }
+
+        /// <summary>The role's first on-position damage skill (SkillType and EffectType 1) that its MP pays for, with the MP spent and
+        /// the skill trained: SkillTrain a cast, and at its level's LvTrain entry a level, up to TrainedLevel (the level-up request
+        /// takes it on from there). Null when none is cast.</summary>
+        static Magic Cast(Fighter self)
+        {
+            var info = self.Role.Info;
+            foreach (var pos in info.OnPosSkill.OrderBy(p => p.Key))
+            {
+                var cnf = ConfigManager.GetInstance().GetConfigById<Magic>(pos.Value);
+                var skill = info.SkillList.FirstOrDefault(s => s.SkillId == pos.Value);
+                if (cnf == null || skill == null || cnf.SkillType != 1 || cnf.EffectType != 1 || cnf.CostMp > self.Mp) continue;
+                self.Mp -= cnf.CostMp;
+                if (skill.Level < TrainedLevel && (skill.CurExp += SkillTrain) >= long.Parse(cnf.LvTrain.Split('#')[skill.Level]))
+                {
+                    skill.CurExp = 0;
+                    skill.Level++;
+                }
+                return cnf;
+            }
+            return null;
         }
 
         /// <summary>Gold 10 and experience 20 a monster level (ExpUp in percent, a boss five times), one drop in DropChance a potion of the Item table.</summary>

@@ -26,7 +26,7 @@ namespace GameServer
                 if (!(c.Session is ValueTuple<string, string> t)) throw new Refusal("请先登录");
                 if (string.IsNullOrWhiteSpace(req.Name)) throw new Refusal("名字不能为空");
                 if (World.Roles.Exists(r => r.Info.Name == req.Name)) throw new Refusal("名字已被使用");
-                var role = new RoleState { Account = t.Item1, Server = t.Item2, Info = NewRole(req.Name) };
+                var role = new RoleState { Account = t.Item1, Server = t.Item2, Info = NewRole(req.Name, t.Item1) };
                 World.Roles.Add(role);
                 Mails.Send(c, role, Mails.Welcome());
                 c.Session = role;
@@ -87,11 +87,12 @@ namespace GameServer
         /// <summary>The role of a connection that has logged in; anything else is refused.</summary>
         public static RoleState Role(Conn c) => c.Session as RoleState ?? throw new Refusal("请先登录");
 
-        static AccountInfo NewRole(string name)
+        /// <summary>A new role; its SdkName is the account it logs in with (the client keeps the GM page for "sdkuser01").</summary>
+        static AccountInfo NewRole(string name, string account)
         {
             var info = new AccountInfo
             {
-                UUID = World.NewUid(), Name = name, Level = 1, MapId = 1, Package = new Package(), LeftGoldAdTimes = 5, RankBtn = true,
+                UUID = World.NewUid(), Name = name, SdkName = account, Level = 1, MapId = 1, Package = new Package(), LeftGoldAdTimes = 5, RankBtn = true,
                 ServerTime = World.NowMills(),
                 RoleAttribute = new LogicSer.Attribute { HpMax = 100, MpMax = 50, AtkMin = 5, AtkMax = 10, DefMin = 1, DefMax = 3 },
             };

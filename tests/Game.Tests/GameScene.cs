@@ -53,28 +53,28 @@ namespace Game.Tests
             return account;
         }
 
-        /// <summary>Registers a new account and confirms the alert that tells of it.</summary>
-        public static string Registered(string pwd)
+        /// <summary>Registers an account (a new name when none is given) and confirms the alert that tells of it.</summary>
+        public static string Registered(string pwd, string account = null)
         {
-            var account = Register(pwd, pwd);
+            account = Register(pwd, pwd, account);
             Assert.True(Shows("Canvas", "注册成功"));
             Do("click Canvas/tipPage(Clone)/window/confirmBtn");
             return account;
         }
 
         /// <summary>Registers a new account and logs in with it.</summary>
-        public static string RegisterAndLogIn()
+        public static string RegisterAndLogIn(string account = null)
         {
-            var account = Registered("pw");
+            account = Registered("pw", account);
             Do($"click {LoginRoot}/prelogin/loginBtn");
             Assert.True(Shows($"{LoginRoot}/serverList", "一区"));
             return account;
         }
 
         /// <summary>A new account with a new role on the first server, in the game with the offline window confirmed.</summary>
-        public static string EnterGame()
+        public static string EnterGame(string account = null)
         {
-            var account = RegisterAndLogIn();
+            account = RegisterAndLogIn(account);
             CreateRole(account);
             Do("click Canvas/tipPage(Clone)/window/confirmBtn");
             return account;

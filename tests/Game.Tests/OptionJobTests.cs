@@ -141,13 +141,18 @@ namespace Game.Tests
         public void GmCommandsBehindTheGate()
         {
             Start();
-            var account = EnterGame();
+            EnterGame();
+            OpenOptions();
+            PlayerLoop.Step(1);
+            Assert.DoesNotContain("gm", Do($"show {Option}/page"));
+
+            Start();
+            var account = EnterGame("sdkuser01");
             var other = "gm" + Guid.NewGuid().ToString("N");
             lock (World.Lock) World.Roles.Add(new GameServer.RoleState { Account = other, Server = "1", Info = new AccountInfo { Name = "侠" + other, Package = new Package() } });
             OpenOptions();
             PlayerLoop.Step(1);
-            Assert.DoesNotContain("gm", Do($"show {Option}/page"));
-            UIManager.OpenPanel(UIManager.UIType.GM);
+            Do($"click {Option}/page/gm");
             const string Gm = "Canvas/uiGroup/gm(Clone)";
             GameServer.RoleState Role(string acc) { lock (World.Lock) return World.Roles.Find(r => r.Account == acc); }
 

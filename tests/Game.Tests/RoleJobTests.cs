@@ -128,7 +128,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SkillsAreLearntPutOnATakenOffAndLevelledUp()
+        public void SkillsAreLearntPutOnTrainedInBattleTakenOffAndLevelledUp()
         {
             Start();
             var role = RoleWith((1102, 1), (30, 5));
@@ -145,6 +145,11 @@ namespace Game.Tests
             Do($"click {Skills}/posSkillList/pos(Clone)#1");
             Assert.True(Shows($"{Skills}/posSkillList/pos(Clone)#1", "火球术"));
             Assert.Equal(2, role.Info.OnPosSkill[2]);
+            // cast in the idle battle, each cast trains it
+            Assert.True(PlayerLoop.RunUntil(() => { lock (World.Lock) return role.Info.SkillList[0].Level > 0; }, 10));
+            Do($"click {Page}/titleBtnGroup/packBtn");
+            Do($"click {Page}/titleBtnGroup/skillBtn");
+            Assert.True(Shows($"{Skills}/skillList", "技能等级Lv.1"));
             Do($"click {Skills}/skillList/view/Content/skill");
             Do($"click {Skills}/posSkillList/pos(Clone)#1");
             Do($"click {Tip}/yesBtn");
