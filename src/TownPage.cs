@@ -6,12 +6,13 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Town screen whose tab buttons depend on the GameTown config for curTown; the post station and
-/// shop tabs are always built, storage and blacksmith only when the config allows them.
+/// shop tabs are always built, storage and blacksmith only when the config allows them, then trade.
 /// </summary>
 public class TownPage : MonoBehaviour
 {
     public int curTown;
     public static TownPage instance;
+    private Transform trade;
 
     private void Awake()
     {
@@ -38,10 +39,16 @@ public class TownPage : MonoBehaviour
         // Existing buttons are hidden and reused in order through index, so a town with fewer tabs
         // leaves the extra old buttons hidden.
         Utils.CloseAllChild(btnList, false);
-        // These three pages start hidden and are shown only when their toggle turns on.
+        // These pages start hidden and are shown only when their toggle turns on; the trade view is
+        // loaded into contentView the first time.
         pageList.Find("strength").gameObject.SetActive(false);
         pageList.Find("storagePage").gameObject.SetActive(false);
         pageList.Find("shopList").gameObject.SetActive(false);
+        if (trade == null)
+        {
+            trade = Instantiate(ResourcesLoader.LoadPrefab("trade/trade"), pageList);
+        }
+        trade.gameObject.SetActive(false);
 
         Utils.ReloadViewListWithOldChild(btnList, ref index, (child) =>
         {
@@ -95,6 +102,17 @@ public class TownPage : MonoBehaviour
                 });
             });
         }
+
+        Utils.ReloadViewListWithOldChild(btnList, ref index, (child) =>
+        {
+            Utils.Find<Text>(child, "Text").text = "交易";
+            var tog = child.GetComponent<Toggle>();
+            tog.onValueChanged.RemoveAllListeners();
+            tog.onValueChanged.AddListener((val) =>
+            {
+                trade.gameObject.SetActive(val);
+            });
+        });
 
         // Turning the post station toggle on fires its listener, so that page is visible when the
         // screen opens.

@@ -16,6 +16,8 @@ namespace GameServer
         public string[] Servers = { "一区", "二区" };
         /// <summary>The CD keys and their items: "KEY=itemId#count,itemId#count;KEY2=…".</summary>
         public string CdKeys = Environment.GetEnvironmentVariable("GAMESERVER_CDKEYS") ?? "XIAKE2026=2#100,1#5000";
+        /// <summary>Goods on the trade market beside the roles' own: "itemId#count=priceItemId#count;…" (none when unset).</summary>
+        public string Trade = Environment.GetEnvironmentVariable("GAMESERVER_TRADE") ?? "";
 
         public static Settings FromAddrFile()
         {
@@ -45,7 +47,7 @@ namespace GameServer
             ChatServer.Register(s.Chat);
             Options.Register(s.Game, settings);
             Activities.Register(s.Game);
-            Trade.Register(s.Game);
+            Trade.Register(s.Game, settings);
             s.Login.Start();
             s.Game.Start();
             s.Chat.Start();

@@ -1,4 +1,4 @@
-// Stand-in for the game server's trade market: the goods roles put up for sale and their prices, shown by equipment kind.
+// Stand-in for the game server's trade market: the goods of the GAMESERVER_TRADE setting and those roles put up for sale, with their prices, shown by equipment kind.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +10,10 @@ namespace GameServer
     {
         public static readonly List<SellBean> Listings = new List<SellBean>();
 
-        public static void Register(Host host)
+        public static void Register(Host host, Settings settings)
         {
+            var market = settings.Trade.Split(';', StringSplitOptions.RemoveEmptyEntries).Select(g => g.Split('='))
+                .Select(g => new SellBean { Good = Items.Parse(g[0])[0], Price = Items.Parse(g[1])[0] }).ToList();
             host.On<ReqPutOnItemForSell>(MsgId.PutOnItemForSell, (c, req) =>
             {
                 var role = GameLogic.Role(c);
@@ -26,7 +28,7 @@ namespace GameServer
             {
                 GameLogic.Role(c);
                 var res = new ResShowSellItem();
-                res.List.AddRange(Listings.Where(s => s.Good.ItemType == req.Tp));
+                res.List.AddRange(market.Concat(Listings).Where(s => s.Good.ItemType == req.Tp));
                 return res;
             });
         }

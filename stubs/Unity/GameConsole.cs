@@ -94,6 +94,7 @@ namespace UnityEngine
             var k = sibs.TakeWhile(s => s != g).Count(s => s.name == g.name);
             sb.Append(' ', depth * 2).Append(k > 0 ? g.name + "#" + k : g.name);
             if (g.Has<Text>() is Text x) sb.Append(" text=\"").Append((x.text ?? "").Replace("\n", "\\n")).Append('"');
+            if (g.Has<Image>() is Image im && im.sprite != null) sb.Append(" image=").Append(im.sprite.name);
             if (g.Has<InputField>() is InputField f) sb.Append(" input=\"").Append(f.text).Append('"');
             if (g.Has<Toggle>() is Toggle o) sb.Append(o.isOn ? " toggle=on" : " toggle=off");
             if (g.Has<Slider>() is Slider sl) sb.Append(" slider=").Append(sl.value.ToString(CultureInfo.InvariantCulture));

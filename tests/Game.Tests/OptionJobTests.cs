@@ -71,8 +71,8 @@ namespace Game.Tests
             var content = $"{Option}/rank/page/list/view/Content";
             Assert.True(Shows(content, "榜3"));
             var rows = Do("show " + content);
-            Assert.Contains("row\n    name text=\"榜0\"\n    val text=\"等级:90\"\n    rank text=\"1\"", rows);
-            Assert.Contains("row(Clone)#2\n    name text=\"榜3\"\n    val text=\"等级:87\"\n    rank text=\"<color=white>4</color>\"", rows);
+            Assert.Contains("row image=0\n    name text=\"榜0\"\n    val text=\"等级:90\"\n    rank text=\"1\"", rows);
+            Assert.Contains("row(Clone)#2 image=3\n    name text=\"榜3\"\n    val text=\"等级:87\"\n    rank text=\"<color=white>4</color>\"", rows);
             var list = page.Find("rank/page/list/view/Content");
             Assert.Equal(new[] { "0", "1", "2", "3" }, new[] { 0, 1, 2, 3 }.Select(i => list.GetChild(i).GetComponent<Image>().sprite.name));
 

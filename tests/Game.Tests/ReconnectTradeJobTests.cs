@@ -63,29 +63,31 @@ namespace Game.Tests
         [Fact]
         public void KindButtonsListTheGoodsOfThatKindWithPrices()
         {
+            server?.Stop();
+            var settings = Settings.FromAddrFile();
+            settings.Trade = "20#1=1#300;21#1=2#20";
+            server = Server.Start(settings);
             Start();
             EnterGame();
-            var seller = server.Game.Conns[^1];
-            var sword = World.MakeItem(20, 1);
-            lock (World.Lock) Items.Give(seller, (GameServer.RoleState)seller.Session, false, sword);
-            LogicService.GetInstance().net.SendDataToServer<LogicSer.ReqPutOnItemForSell>(LogicSer.MsgId.PutOnItemForSell, req =>
-            {
-                req.ItemUid = sword.ItemUUID;
-                req.Count = 1;
-                req.NeedItemId = 2;
-                req.NeedCnt = 30;
-            });
-            Object.Instantiate(Resources.Load<GameObject>("prefab/trade/trade"), Utils.GetCanvas().transform);
-            const string Kinds = "Canvas/trade(Clone)/kindGroup/view/Content", Goods = "Canvas/trade(Clone)/goodList/view/Content";
+            const string Town = "Canvas/uiGroup/mapPage(Clone)/town", Trade = Town + "/contentView/trade(Clone)",
+                Kinds = Trade + "/kindGroup/view/Content", Goods = Trade + "/goodList/view/Content";
+            Do("click Canvas/stateUI/bottomUI/mapBtn");
+            Do("click Canvas/uiGroup/mapPage(Clone)/mapPage/mainTown/view/Content/row");
+            Do($"click {Town}/btnGroup/Viewport/Content/tab(Clone)#3");
             Assert.Contains("Text text=\"男衣\"", Do($"show {Kinds}/btn(Clone)"));
+            Assert.DoesNotContain("MailBoxPage", Do($"show {Town}/contentView"));
 
             Do($"click {Kinds}/btn");
             Assert.True(Shows(Goods, "itemName text=\"木剑\""));
             var row = Do($"show {Goods}");
             Assert.Contains("itemCnt text=\"+0\"", row);
-            Assert.Contains("cnt text=\"30\"", row);
+            Assert.Contains("priceItem image=1", row);
+            Assert.Contains("cnt text=\"300\"", row);
             Do($"click {Kinds}/btn(Clone)");
-            Assert.True(PlayerLoop.RunUntil(() => !Do($"show {Goods}").Contains("木剑"), 5));
+            Assert.True(Shows(Goods, "itemName text=\"布衣(男)\""));
+            Assert.Contains("cnt text=\"20\"", Do($"show {Goods}"));
+            Do($"click {Kinds}/btn(Clone)#5");
+            Assert.True(PlayerLoop.RunUntil(() => !Do($"show {Goods}").Contains("itemName"), 5));
         }
     }
 }
