@@ -12,9 +12,11 @@ namespace GameServer
     {
         public static long Count(RoleState role, int itemId) => role.Info.Package.Items.Where(i => i.ItemId == itemId).Sum(i => i.Count);
 
-        /// <summary>Adds the items to the role's package (experience raises the level over LvCnf) and pushes the notice that tells the client.</summary>
-        public static void Give(Conn c, RoleState role, bool show, params Item[] items)
+        /// <summary>Adds the items to the role's package (equipment given n at once as n pieces, each its own UUID; experience raises the level over LvCnf), pushes the notice that tells the client and returns the items as given.</summary>
+        public static Item[] Give(Conn c, RoleState role, bool show, params Item[] items)
         {
+            items = items.SelectMany(i => i.ItemType < EquipType.ItemTypeDrug && i.Count > 1
+                ? Enumerable.Range(0, (int)i.Count).Select(_ => { var p = i.Clone(); p.ItemUUID = World.NewUid(); p.Count = 1; return p; }) : new[] { i }).ToArray();
             var info = role.Info;
             foreach (var itm in items)
             {
@@ -38,6 +40,7 @@ namespace GameServer
             var notify = new ItemChangeNotify { Show = show };
             notify.List.AddRange(items);
             c?.Send(MsgId.ItemChangeNotify, notify);
+            return items;
         }
 
         /// <summary>Takes the items from the role's package (stackables by id and count, the rest by UUID, whole) and pushes the notice, one an item: the client stops at a currency.</summary>

@@ -32,9 +32,8 @@ namespace GameServer
                 var items = Items.Parse(key[1]);
                 if (!role.UsedCdKeys.Add(req.Key)) throw new Refusal("激活码已使用");
                 // The client books the reply's list itself, so no ItemChangeNotify goes with it.
-                Items.Give(null, role, false, items);
                 var res = new ResCdKeyReward();
-                res.List.AddRange(items);
+                res.List.AddRange(Items.Give(null, role, false, items));
                 return res;
             });
             host.On<ReqWatchAd>(MsgId.WatchAd, (c, req) =>

@@ -168,9 +168,10 @@ namespace Game.Tests
             Do($"click {Gm}/item/btn");
             Assert.True(Shows("Canvas/TopUI/topUI/diamond", "107"));
             Do($"type {Gm}/give/name 侠{account}");
-            Do($"type {Gm}/give/cnt 1#5");
+            Do($"type {Gm}/give/cnt 20#3,1#5");
             Do($"click {Gm}/give/btn");
             Assert.True(Shows("Canvas/TopUI/topUI/gold", "1005"));
+            Assert.Equal(3, ServerData.GetRoleData().Package.Items.Where(i => i.ItemId == 20).Select(i => i.ItemUUID).Distinct().Count());
 
             Do($"type {Gm}/banlogin/name 侠{other}");
             Do($"type {Gm}/banlogin/long 60");
