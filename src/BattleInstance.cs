@@ -200,10 +200,9 @@ public class BattleInstance : MonoBehaviour
         gapSize.y /= y;
 
         // Grid origin is the centre of cell (0,0), offset by the panel's own anchored position.
-        // With an 800x800 panel and an 8x8 grid each cell is 100x100, so x starts at -400+50 =
-        // -350 and y at -400-100 = -500, one full cell below the bottom edge rather than half a
-        // cell.
-        startPoint = new Vector2(-x * .5f * gapSize.x + gapSize.x * .5f, -y * .5f * gapSize.y - gapSize.y);
+        // With an 800x800 panel and an 8x8 grid each cell is 100x100, so x and y both start at
+        // -400+50 = -350.
+        startPoint = new Vector2(-x * .5f * gapSize.x + gapSize.x * .5f, -y * .5f * gapSize.y + gapSize.y * .5f);
         startPoint += GetComponent<RectTransform>().anchoredPosition;
 
         //战斗信息
@@ -540,8 +539,8 @@ public class BattleInstance : MonoBehaviour
 
                 var skill = extendOfConfig.GetConfigById<PlanTable.Magic>(dmg.UseSkill);
                 self.FlashMaxHp(dmg.MaxHp);
-                // Skill id 1 shows no name text over the caster.
-                if (skill.Id != 1)
+                // Skill id 1, and a skill with no config row, show no name text over the caster.
+                if (skill != null && skill.Id != 1)
                 {
                     self.FlyText(skill.MagName, Color.magenta);
                 }

@@ -21,14 +21,17 @@ public class EquipCollection : MonoBehaviour
         Utils.CloseAllChild(transform.Find("list/view/con"), false);
     }
 
+    private Coroutine loading;
+
     private void OnEnable()
     {
         var uiManager = UIManager.GetInstance();
 
-        // loadAll() builds a new enumerator, so this stop does not reach a run already under way;
-        // two quick enables can leave two loads filling the same list.
-        uiManager.StopCoroutine(loadAll());
-        uiManager.StartCoroutine(loadAll());
+        // The load under way is stopped first, so two quick enables never leave two loads filling
+        // the same list.
+        if (loading != null)
+            uiManager.StopCoroutine(loading);
+        loading = uiManager.StartCoroutine(loadAll());
     }
 
     private IEnumerator loadAll()

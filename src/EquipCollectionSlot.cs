@@ -27,6 +27,9 @@ public class EquipCollectionSlot : MonoBehaviour
 
     private bool init;
 
+    // The unlock header of the last Show.
+    private Transform unlockText;
+
     /// <summary>
     /// Runs only once, so Show can be called again after each server reply without searching the
     /// hierarchy a second time.
@@ -52,6 +55,13 @@ public class EquipCollectionSlot : MonoBehaviour
             return;
         }
 
+        // The last header goes first, so the first reward row is the template again and headers do
+        // not pile up.
+        if (unlockText != null)
+        {
+            unlockText.SetParent(null);
+            Destroy(unlockText.gameObject);
+        }
         if (cnf.Reward0.Count > 0)
         {
             var extend = new LogicSer.Attribute();
@@ -74,7 +84,7 @@ public class EquipCollectionSlot : MonoBehaviour
 
         // A clone of the first reward row, moved to the top, carries the unlock level and both
         // reward lines; for example "a#5" shows as "a * 5".
-        var getText = Instantiate<Transform>(rewardContent.GetChild(0), rewardContent);
+        var getText = unlockText = Instantiate<Transform>(rewardContent.GetChild(0), rewardContent);
         getText.GetComponent<Text>().text = $"等级{cnf.LevelNeed}时解锁\n普通奖励:{Utils.Format(cnf.Reward, ",").Replace("#", " * ")}\n特殊奖励:\n";
         getText.SetAsFirstSibling();
 

@@ -255,7 +255,7 @@ public static class Extend
         int rank = (int)item.ItemType;
         if ((int)item.ItemType > (int)LogicSer.EquipType.ItemTypeBook)
         {
-            rank *= 100000 + item.ItemId;
+            rank = rank * 100000 + item.ItemId;
             return rank;
         }
         else

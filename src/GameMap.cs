@@ -1,5 +1,6 @@
 using LogicSer;
 using PlanTable;
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,6 +12,8 @@ public class GameMap : MonoBehaviour
     Transform mainTownContent;
 
     GameObject lastMapOn;
+    // The towns' mail listeners, removed when the page is destroyed.
+    List<Action<EventCenter.EventArgs>> mailListeners = new List<Action<EventCenter.EventArgs>>();
     void Awake()
     {
         jiaoquContent = transform.Find("mapPage/outSide/view/Content");
@@ -52,7 +55,7 @@ public class GameMap : MonoBehaviour
                     {
                         Extend.SetRedDotOff(child);
                     }
-                    EventCenter.EM.Singleton.Add(EventCenter.EType.Mail_StateChanged, (EventCenter.EventArgs _) =>
+                    Action<EventCenter.EventArgs> onMail = (EventCenter.EventArgs _) =>
                     {
                         if (ServerData.HaveNotTakeMail())
                         {
@@ -62,7 +65,9 @@ public class GameMap : MonoBehaviour
                         {
                             Extend.SetRedDotOff(child);
                         }
-                    });
+                    };
+                    mailListeners.Add(onMail);
+                    EventCenter.EM.Singleton.Add(EventCenter.EType.Mail_StateChanged, onMail);
                     Extend.SetLockOff(child);
                 }
 
@@ -80,6 +85,11 @@ public class GameMap : MonoBehaviour
                 });
             });
         }
+    }
+    void OnDestroy()
+    {
+        foreach (var onMail in mailListeners)
+            EventCenter.EM.Singleton.Remove(EventCenter.EType.Mail_StateChanged, onMail);
     }
     IEnumerator loadAll()
     {

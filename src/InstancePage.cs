@@ -109,7 +109,7 @@ public class InstancePage : MonoBehaviour {
 									ExtentOfTips.Fly( "操作过于频繁，稍后5秒" );
 								} else {
 									List<Item> items = new List<Item>();
-									foreach( string needInfo in cnf.EnterNeed ) {
+									foreach( string needInfo in cnf.EnterNeed ?? new List<string>() ) {
 										( int,int ) item = Extend.SplitAttribute( needInfo );
 										items.Add( new Item {
 											ItemId = item.Item1,

@@ -36,8 +36,8 @@ public class ItemShow : MonoBehaviour
         var rect = content.GetComponent<RectTransform>();
         if (list.Length > 2)
         {
-            // Width grows by only one unit per item past two: three items give 1081.
-            rect.sizeDelta = new Vector2(1080 + (list.Length - 2), 200);
+            // Width grows by one 360-unit cell per item past three: four items give 1440.
+            rect.sizeDelta = new Vector2(1080 + (list.Length - 3) * 360, 200);
         }
         else
         {

@@ -173,11 +173,11 @@ public class ItemShowCell : MonoBehaviour
                     }
                 case EquipType.ItemTypeDrug:
                     {
+                        itemNeed.text = "";
                         // Shape 0 heals over five seconds, so Ac is divided by 5: Ac 100 shows
                         // 20/s. Other shapes heal the full amount at once.
                         if(cnfItem.Shape == 0)
                         {
-                            // Drugs leave the level line unchanged from its previous text.
                             itemDesc.text += "\n" +(cnfItem.Ac > 0 ? "血量恢复{0}/s\n".Format(cnfItem.Ac /5) : "") + (cnfItem.Ac2 > 0 ? "魔法恢复{0}/s".Format(cnfItem.Ac2/5) : "") + "\n共5秒";
                         }
                         else

@@ -57,6 +57,8 @@ public class ItemSlot : MonoBehaviour
         {
             this.itemImg.sprite = null;
             effect.gameObject.SetActive(false);
+            count.text = "";
+            flashBg(0);
             return;
         }
 

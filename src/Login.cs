@@ -277,6 +277,7 @@ public class Login : MonoBehaviour
             {
                 Extend.SetOnRedDot(bulletinBtn);
                 PlayerCache.StoreInUnity("bulletin",LoginService .GetInstance().bulletin);
+                last = LoginService.GetInstance().bulletin;
                 
             }
         });

@@ -34,12 +34,17 @@ public class MailBoxPage : MonoBehaviour
         _get = transform.Find("GetAll");
         Utils.ButtonEvent(_get, GetAllAppend);
 
-        // These handlers reload the list even while the page is inactive, since nothing here
-        // removes them on disable.
+        // These handlers reload the list even while the page is inactive; they are removed only
+        // when the page is destroyed.
         EventCenter.EM.Singleton
             .Add(EventCenter.EType.NewMail_Received, OnNewMailReceived);
         EventCenter.EM.Singleton
             .Add(EventCenter.EType.Mail_StateChanged, OnMailStateChanged);
+    }
+    private void OnDestroy()
+    {
+        EventCenter.EM.Singleton.Remove(EventCenter.EType.NewMail_Received, OnNewMailReceived);
+        EventCenter.EM.Singleton.Remove(EventCenter.EType.Mail_StateChanged, OnMailStateChanged);
     }
     private void OnEnable()
     {

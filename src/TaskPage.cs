@@ -132,8 +132,9 @@ public class TaskPage : MonoBehaviour
             }
 
             timeText.gameObject.SetActive(false);
-            // These listeners are added on every reply, so each refresh adds more handlers to the
-            // toggles.
+            // Each reply replaces the toggles' handlers, so a refresh draws only its own lists.
+            this.daily.onValueChanged.RemoveAllListeners();
+            weekly.onValueChanged.RemoveAllListeners();
             this.daily.onValueChanged.AddListener(delegate (bool isOn)
             {
                 if (!isOn)

@@ -135,7 +135,7 @@ namespace Game
                     ResourcesLoader.Load<AudioClip>($"sound/mon/{monster.MoSound}", (AudioClip clip) => PlaySound(clip), true);
                     SetRoleName(Utils.replaceAllDigt(monster.Name) + (string.IsNullOrEmpty(info.SummonPersonName) ? "" : "\n" + Utils.ColorText(info.SummonPersonName, "green")));
                 }
-                else if (role.BattleKind == null)
+                else
                 {
                     SetRoleName("未知怪物");
                 }
@@ -331,7 +331,7 @@ namespace Game
             });
             if (roleStateInfo == null || (roleStateInfo != null && roleStateInfo.BattleKind.RoleKind == RoleKind.RoleTypeMonster))
             {
-                var monster = extendOfConfig.GetConfigById<PlanTable.Monster>(roleStateInfo.BattleKind.MonId);
+                var monster = extendOfConfig.GetConfigById<PlanTable.Monster>(roleStateInfo?.BattleKind.MonId ?? 0);
                 if (monster != null)
                 {
                     ResourcesLoader.Load<AudioClip>($"sound/mon/{monster.DcSound}", (AudioClip clip) => PlaySound(clip), true);
@@ -401,7 +401,7 @@ namespace Game
             {
                 if (roleStateInfo == null || (roleStateInfo != null && roleStateInfo.BattleKind.RoleKind == RoleKind.RoleTypeMonster))
                 {
-                    var monster = extendOfConfig.GetConfigById<PlanTable.Monster>(roleStateInfo.BattleKind.MonId);
+                    var monster = extendOfConfig.GetConfigById<PlanTable.Monster>(roleStateInfo?.BattleKind.MonId ?? 0);
                     if (monster == null)
                     {
                         ResourcesLoader.Load<AudioClip>($"sound/skill/12011", (AudioClip clip) => PlaySound(clip), true);

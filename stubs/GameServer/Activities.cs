@@ -74,7 +74,7 @@ namespace GameServer
                 var cnf = ConfigManager.GetInstance().GetConfigById<Instance>(req.CnfMapId) ?? throw new Refusal("没有这个副本");
                 if (World.NowMills() - role.InstanceLeftAt < 5000) throw new Refusal("操作过于频繁，稍后5秒");
                 if (role.Info.Level < cnf.EnterMinLv) throw new Refusal($"进入需求等级 {cnf.EnterMinLv}");
-                var needs = cnf.EnterNeed.Select(v => v.SplitAttribute()).ToArray();
+                var needs = (cnf.EnterNeed ?? Enumerable.Empty<string>()).Select(v => v.SplitAttribute()).ToArray();
                 foreach (var (id, count) in needs) if (Items.Count(role, id) < count) throw new Refusal(Items.Name(id) + "不足");
                 foreach (var (id, count) in needs) Items.Pay(c, role, id, count, Items.Name(id) + "不足");
                 role.InstanceMap = cnf.Id;

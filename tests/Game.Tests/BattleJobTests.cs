@@ -39,6 +39,15 @@ namespace Game.Tests
             var drops = Do($"show {Battle}/textLayOut");
             Assert.Contains("金币 * 10  被发现", drops);
             Assert.Contains("经验增加20", drops);
+
+            // the grid is centred on the panel
+            var battle = BattleAreaManager.GetBattle(BattleType.MainBattle);
+            Assert.Equal(Vector2.zero, battle.GetPostionByXY(0, 0) + battle.GetPostionByXY(7, 7));
+            // a cast of a skill with no config row still costs its MP
+            var (role, conn) = ServerRole(account);
+            lock (World.Lock) conn.Send(MsgId.BattleDataNotify, new BattleDataNotify { BattleTp = BattleType.MainBattle,
+                ListOfDmg = { new BattleAttack { Attacker = role.Info.UUID, UseSkill = 9999, CostMp = 777 } } });
+            Assert.True(Shows(Battle, "-777"));
         }
 
         [Fact]

@@ -91,6 +91,7 @@ namespace Game.Tests
             Assert.Contains("双倍经验卷", Do($"show {Slot(0)}"));
             Do($"click {Slot(1)}");
             Assert.DoesNotContain("用1个", Do($"show {Card}/btnGroup"));
+            Assert.DoesNotContain("需求等级", Do($"show {Card}"));
             Do($"click {Slot(0)}");
             Do($"click {Card}/btnGroup/btn(Clone)");
             Assert.True(PlayerLoop.RunUntil(() => ServerData.GetRoleData().LeftDoubleTime > Utils.CurTimeOfSeconds() + 3500, 5));
