@@ -117,7 +117,7 @@ public class ChatService : MonoBehaviour
             });
             net.RegistFunc<ResChat>(Chat.MsgId.Chat, res =>
             {
-                if (chatcall != null)
+                if (chatcall != null && res.SelfName == ServerData.GetRoleData().Name)
                 {
                     chatcall.Invoke();
                     chatcall = null;

@@ -70,7 +70,7 @@ public static class PlayerCache
         {
             return (T)bean.Data;
         }
-        else
+        else if (bean.Data != null)
         {
 
             #region 基础
@@ -133,7 +133,7 @@ public static class PlayerCache
             #endregion
 
         }
-        // Any other type that is not already T comes back as default.
+        // Any other type that is not already T, and a null value, come back as default.
         return default(T);
     }
 }

@@ -50,7 +50,7 @@ public class SceneLoader : MonoBehaviour
     {
         curLoadSceneName = sceneName;
         curAction = action;
-        SceneManager.sceneLoaded += loadedLevelEve;
+        SceneManager.sceneLoaded += loadedNameEve;
         yield return new WaitForEndOfFrame();
         async = SceneManager.LoadSceneAsync(sceneName);
         yield return async;
@@ -100,14 +100,19 @@ public class SceneLoader : MonoBehaviour
                 invoke = false;
             }
         }
+        else if (invoke)
+        {
+            // A synchronous load has no async operation: the loaded scene's event starts the wait.
+            invoke = false;
+            StartCoroutine(WaitTask(0.1f));
+        }
     }
     public static IEnumerator WaitTask(float sec)
     {
         yield return new WaitForSeconds(sec);
         curAction?.Invoke();
         curAction = null;
-        // Only the name handler is removed here; a level handler added by these methods stays
-        // subscribed.
         SceneManager.sceneLoaded -= loadedNameEve;
+        SceneManager.sceneLoaded -= loadedLevelEve;
     }
 }

@@ -473,6 +473,12 @@ public class ServerData
 
         while (roleInfo.CurExp >= extendOfConfig.GetConfigById<LvCnf>(roleInfo.Level).upNeed)
         {
+            // At the top configured level the loop exits without subtracting, sound or LevelUp, so
+            // CurExp can stay above upNeed.
+            if (extendOfConfig.GetConfigById<LvCnf>(roleInfo.Level + 1) == null)
+            {
+                break;
+            }
             AudioSource source = UIManager.GetInstance().GetComponent<AudioSource>();
             ResourcesLoader.Load<AudioClip>("sound/lvup", (AudioClip a) =>
             {
@@ -482,12 +488,6 @@ public class ServerData
                 source.Play();
             }, true);
             levelUp = true;
-            // At the top configured level the loop exits without subtracting, so CurExp can stay
-            // above upNeed.
-            if (extendOfConfig.GetConfigById<LvCnf>(roleInfo.Level + 1) == null)
-            {
-                break;
-            }
 
             // The current level's cost is subtracted before the level is incremented. Reversing
             // these two lines would subtract the next level's cost instead.
@@ -592,15 +592,14 @@ public class ServerData
                         source.loop = false;
                         source.Play();
                     }, true);
-                    // This return leaves the whole method, so any items listed after a gold or
-                    // diamond entry are not processed.
-                    return;
+                    // Gold and diamonds are counters, not package entries: go on with the next item.
+                    continue;
                 }
 
                 if (itm.ItemId == gameGoldId)
                 {
                     diamondCnt -= itm.Count;
-                    return;
+                    continue;
                 }
 
                 // Stackables are reduced by ItemId, and the entry is dropped when its count

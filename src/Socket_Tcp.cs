@@ -91,6 +91,7 @@ public class Socket_Tcp
             {
                 disconnected?.Invoke();
                 connectError = false;
+                init = false;
             }
         }
         void OnApplicationQuit()
@@ -180,10 +181,10 @@ public class Socket_Tcp
         if (needWait)
         {
             var tips = TipsManager.GetInstance().Loading(Utils.ColorText("connecting...", "white"), 10);
-            waitingEvent.Add(msgId.ToInt(), () =>
+            waitingEvent[msgId.ToInt()] = () =>
             {
                 tips.EndMask();
-            });
+            };
         }
     }
     /// <summary>
@@ -408,7 +409,7 @@ public class Socket_Tcp
     }
 
     static int heartBeatId = 10;
-    static byte[] heartBeatBytes = new byte[] { 4, 0, 0, 0, (byte)heartBeatId, 0, 0, 0 };
+    static byte[] heartBeatBytes = new byte[] { 0, 0, 0, 4, 0, 0, 0, (byte)heartBeatId };
     void CheckHearBeat()
     {
         Thread.Sleep(15000);

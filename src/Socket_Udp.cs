@@ -4,15 +4,20 @@ using System.Net.Sockets;
 
 public class Socket_Udp : MonoBehaviour
 {
+    UdpClient client;
     // Start is called before the first frame update
     void Start()
     {
-        var client = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.1"), 9560));
+        client = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.1"), 9560));
 
-        IPEndPoint ipep = new IPEndPoint(IPAddress.Any, 0);
-        //接收
-        client.Receive(ref ipep);
+        //接收（不阻塞主线程）
+        client.ReceiveAsync();
 
+    }
+
+    void OnDestroy()
+    {
+        client?.Close();
     }
 
     // Update is called once per frame

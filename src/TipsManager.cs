@@ -29,7 +29,7 @@ public class TipsManager
 		return instance;
 	}
 
-	[RuntimeInitializeOnLoadMethod]
+	[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
 	private static void Awake()
 	{
 		// Runs once before the first scene loads, so instance is set before any caller reaches

@@ -90,6 +90,9 @@ public class TipsNode : MonoBehaviour
 
 	void CloseTips()
 	{
+		// A node already closed is already back in the pool.
+		if (!gameObject.activeSelf)
+			return;
 		gameObject.SetActive(false);
 		// The node goes back to the pool as soon as it closes, so later calls on a reference the
 		// caller kept act on whatever pop-up now uses this node.
@@ -235,8 +238,8 @@ public class TipsNode : MonoBehaviour
 			 else if (confirm(inputField.text))
 			 {
 				 CloseTips();
-				 // The text is cleared only after a successful confirm; after cancel it stays and
-				 // shows up in the next input prompt on this node.
+				 // The text is cleared after a successful confirm and after cancel, so the next
+				 // input prompt on this node starts empty.
 				 inputField.text = "";
 			 }
 
@@ -245,6 +248,7 @@ public class TipsNode : MonoBehaviour
 		 {
 			 CloseTips();
 			 cancel?.Invoke(inputField.text);
+			 inputField.text = "";
 		 });
 	}
 	/// <summary>

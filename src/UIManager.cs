@@ -24,7 +24,7 @@ public class UIManager : MonoBehaviour
     int completeCnt;
     UnityAction completLoading;
     static Dictionary<UIType, GameObject> uiList = new Dictionary<UIType, GameObject>();
-    static Dictionary<long, bool> roundTask = new Dictionary<long, bool>();
+    static ConcurrentDictionary<long, bool> roundTask = new ConcurrentDictionary<long, bool>();
     static ConcurrentQueue<UnityAction> listOfTask = new ConcurrentQueue<UnityAction>();
     bool lastLoad;
     private static UIManager instance;
@@ -582,12 +582,12 @@ public class UIManager : MonoBehaviour
         // key, starting at 1.
         key++;
         long taskKey = key;
-        roundTask.Add(taskKey, true);
+        roundTask.TryAdd(taskKey, true);
         Task.Run(async () =>
         {
             // The loop stops only after DelRoundTask removes the key. The key is checked after
-            // each delay, so one more call can still be queued after removal. roundTask is a plain
-            // Dictionary that is read here and changed on the main thread.
+            // each delay, so one more call can still be queued after removal. roundTask is read here
+            // and changed on the main thread, so it is a ConcurrentDictionary.
             do
             {
                 await Task.Delay(gap);
@@ -603,7 +603,7 @@ public class UIManager : MonoBehaviour
     public void DelRoundTask(long key)
     {
         if (roundTask.ContainsKey(key))
-            roundTask.Remove(key);
+            roundTask.TryRemove(key, out _);
     }
 
     static long key;

@@ -58,7 +58,7 @@ public class VideoAd : MonoBehaviour
 
         isLoaded = false;
         fullScreenVideoAd = new UnifiedInterstitialAd(Constants.intersititialFullScreenVideoPosId);
-        var listener = new UnifiedInterstitialAdListener(loaded, complete, close, error);
+        var listener = new UnifiedInterstitialAdListener(loaded, complete, close, error) { fullScreen = true };
         fullScreenVideoAd.SetListener(listener);
         fullScreenVideoAd.SetVideoMuted(false);
         fullScreenVideoAd.SetMaxVideoDuration(60);
@@ -103,6 +103,9 @@ public class VideoAd : MonoBehaviour
 
         private bool completeAd;
 
+        // Set on the full-screen ad's listener: only that one drops the shared full-screen ad.
+        internal bool fullScreen;
+
         private long timeShow;
 
         public UnifiedInterstitialAdListener(UnityAction loaded, UnityAction<int> complete,
@@ -121,9 +124,10 @@ public class VideoAd : MonoBehaviour
 
         public void OnError(AdError error)
         {
-            // The full-screen ad is dropped on any error, which forces a reload before the next
-            // show.
-            VideoAd.fullScreenVideoAd = null;
+            // The full-screen ad is dropped on any of its errors, which forces a reload before the
+            // next show.
+            if (fullScreen)
+                VideoAd.fullScreenVideoAd = null;
             this.error?.Invoke(error.GetErrorMsg() + "错误码" + error.GetErrorCode());
         }
 
@@ -152,8 +156,8 @@ public class VideoAd : MonoBehaviour
             }
 
             // Play time in milliseconds, measured from OnVideoStarted. If the video never started,
-            // timeShow is 0 and the value is the raw current time.
-            long passTime = Utils.CurTimeOfMills() - timeShow;
+            // timeShow is 0 and the play time is 0.
+            long passTime = timeShow == 0 ? 0 : Utils.CurTimeOfMills() - timeShow;
             this.completeAction.Invoke((int) passTime);
         }
 
@@ -184,7 +188,8 @@ public class VideoAd : MonoBehaviour
         public void OnVideoCompleted()
         {
             // A completed full-screen ad is single-use. Clearing it forces a new load.
-            VideoAd.fullScreenVideoAd = null;
+            if (fullScreen)
+                VideoAd.fullScreenVideoAd = null;
             this.completeAd = true;
         }
 

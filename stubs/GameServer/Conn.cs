@@ -17,7 +17,7 @@ namespace GameServer
     public class Conn
     {
         static readonly byte[] key = Encoding.Default.GetBytes("KEY_HERE"), iv = Encoding.Default.GetBytes("IV__HERE");
-        static readonly byte[] heartBeat = { 4, 0, 0, 0, 10, 0, 0, 0 };
+        const int heartBeatId = 10;   // the client's heartbeat: a frame with no body, answered by nothing
         readonly Socket socket;
         readonly Host host;
         public object Session;
@@ -36,24 +36,18 @@ namespace GameServer
                     cache.AddRange(new ArraySegment<byte>(buf, 0, n));
                     while (cache.Count >= 8)
                     {
-                        if (IsHeartBeat(cache)) { cache.RemoveRange(0, 8); continue; }
                         int len = Utils.BytesToIntBigEnd(cache.GetRange(0, 4).ToArray());
                         if (cache.Count < 4 + len) break;
                         int id = Utils.BytesToIntBigEnd(cache.GetRange(4, 4).ToArray());
                         var body = cache.GetRange(8, len - 4).ToArray();
                         cache.RemoveRange(0, 4 + len);
+                        if (id == heartBeatId) continue;
                         host.Dispatch(this, id, body.Length == 0 ? body : Utils.DecryptFromBytes(body, key, iv));
                     }
                 }
             }
             catch (Exception e) when (e is SocketException || e is ObjectDisposedException) { }
             finally { socket.Close(); host.Closed(this); }
-        }
-
-        static bool IsHeartBeat(List<byte> cache)
-        {
-            for (int i = 0; i < 8; i++) if (cache[i] != heartBeat[i]) return false;
-            return true;
         }
 
         public void Send(Enum msgId, IMessage msg)

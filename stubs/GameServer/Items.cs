@@ -43,19 +43,19 @@ namespace GameServer
             return items;
         }
 
-        /// <summary>Takes the items from the role's package (stackables by id and count, the rest by UUID, whole) and pushes the notice, one an item: the client stops at a currency.</summary>
+        /// <summary>Takes the items from the role's package (stackables by id and count, the rest by UUID, whole) and pushes one notice of them all.</summary>
         public static void Take(Conn c, RoleState role, params Item[] items)
         {
+            var notify = new ItemChangeNotify();
             foreach (var itm in items)
             {
                 itm.ChangeType = ChangeType.Del;
                 bool stacks = itm.ItemType > EquipType.ItemTypeDrug;
                 var old = role.Info.Package.Items.FirstOrDefault(i => stacks ? i.ItemId == itm.ItemId : i.ItemUUID == itm.ItemUUID);
                 if (old != null && (!stacks || (old.Count -= itm.Count) <= 0)) role.Info.Package.Items.Remove(old);
-                var notify = new ItemChangeNotify();
                 notify.List.Add(itm);
-                c?.Send(MsgId.ItemChangeNotify, notify);
             }
+            c?.Send(MsgId.ItemChangeNotify, notify);
         }
 
         /// <summary>Pushes the role's attributes, skills, month card and double time left as they stand in its AccountInfo (the jobs that change them change RoleAttribute first).</summary>

@@ -62,8 +62,8 @@ namespace GameServer
                 var cnf = ConfigManager.GetInstance().GetConfigById<PlanTable.EquipSlotStrength>(slot.StrengthLevel + 1) ?? throw new Refusal("已强化到最高等级");
                 var (goods, need) = cnf.Item.SplitAttribute();
                 if (Items.Count(role, goods) < need) throw new Refusal(Items.Name(goods) + "不足");
-                Items.Pay(c, role, ServerData.gameCoinId, cnf.NeedGold, "金币不足");
-                Items.Take(c, role, World.MakeItem(goods, need));
+                if (Items.Count(role, ServerData.gameCoinId) < cnf.NeedGold) throw new Refusal("金币不足");
+                Items.Take(c, role, World.MakeItem(ServerData.gameCoinId, cnf.NeedGold), World.MakeItem(goods, need));
                 // RewardAttribute is the slot's whole bonus at a level: the role gains what the new level adds
                 var old = ConfigManager.GetInstance().GetConfigById<PlanTable.EquipSlotStrength>(slot.StrengthLevel);
                 foreach (var (id, val) in cnf.RewardAttribute.Select(Extend.SplitAttribute)) role.Info.RoleAttribute.Add(id, val);

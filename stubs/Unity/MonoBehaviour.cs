@@ -32,6 +32,7 @@ namespace UnityEngine
             if (!awoken)
             {
                 awoken = true;
+                PlayerLoop.LoadScene();
                 PlayerLoop.Send(this, "Awake");
                 if (!gameObject.activeInHierarchy) return;
             }
@@ -114,8 +115,15 @@ namespace UnityEngine
         public float progress => isDone ? 1 : 0;
     }
 
+    public enum RuntimeInitializeLoadType { AfterSceneLoad = 0, BeforeSceneLoad = 1 }
+
     [AttributeUsage(AttributeTargets.Method)]
-    public class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
+    public class RuntimeInitializeOnLoadMethodAttribute : Attribute
+    {
+        public RuntimeInitializeOnLoadMethodAttribute() { }
+        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) => this.loadType = loadType;
+        public RuntimeInitializeLoadType loadType { get; }
+    }
 
     public static class Time
     {
@@ -141,7 +149,7 @@ namespace UnityEngine
         static List<Behaviour> all = new List<Behaviour>();
         static readonly Dictionary<(Type, string), MethodInfo> msgs = new Dictionary<(Type, string), MethodInfo>();
         static readonly string[] loopMsgs = { "Start", "FixedUpdate", "Update", "LateUpdate" };
-        static bool started;
+        static bool started, sceneLoading;
         internal static bool quitting;
         public static bool Quitting => quitting;
         internal static readonly ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
@@ -210,7 +218,7 @@ namespace UnityEngine
         {
             foreach (var g in roots.ToArray()) Kill(g);
             roots.Clear(); coroutines.Clear(); invokes.Clear(); ticking.Clear(); all.Clear();
-            now = 0; frame = 0; started = false; quitting = false;
+            now = 0; frame = 0; started = sceneLoading = false; quitting = false;
             while (lines.TryDequeue(out _)) { }
             Input.held.Clear();
             Resources.cache.Clear();
@@ -226,11 +234,8 @@ namespace UnityEngine
             if (!started)
             {
                 started = true;
-                foreach (var m in AppDomain.CurrentDomain.GetAssemblies()
-                             .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Object).Assembly.GetName().Name))
-                             .SelectMany(View.Types).SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                             .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))))
-                    Guard(() => m.Invoke(null, null));
+                LoadScene();
+                OnLoad(RuntimeInitializeLoadType.AfterSceneLoad);
                 foreach (var b in all.ToArray())
                     if (b.live) Send(b, "OnApplicationFocus", true);
             }
@@ -263,6 +268,23 @@ namespace UnityEngine
         {
             foreach (var b in list)
                 if (b.live && b.started) Send(b, msg);
+        }
+
+        /// <summary>The scene starts loading: the BeforeSceneLoad methods run once, before its first Awake (or its first frame).</summary>
+        internal static void LoadScene()
+        {
+            if (sceneLoading) return;
+            sceneLoading = true;
+            OnLoad(RuntimeInitializeLoadType.BeforeSceneLoad);
+        }
+
+        static void OnLoad(RuntimeInitializeLoadType type)
+        {
+            foreach (var m in AppDomain.CurrentDomain.GetAssemblies()
+                         .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Object).Assembly.GetName().Name))
+                         .SelectMany(View.Types).SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                         .Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()?.loadType == type))
+                Guard(() => m.Invoke(null, null));
         }
 
         internal static void Guard(Action a)

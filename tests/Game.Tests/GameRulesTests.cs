@@ -1,6 +1,7 @@
 using System.Linq;
 using LogicSer;
 using PlanTable;
+using UnityEngine;
 using Xunit;
 using Item = LogicSer.Item;
 
@@ -61,6 +62,36 @@ namespace Game.Tests
             Assert.Equal(3, info.Level);
             Assert.Equal(5, info.CurExp);
             Assert.Empty(info.Package.Items);
+
+            // the top level keeps its experience without levelling up again
+            int levelUps = 0;
+            EventCenter.EM.Singleton.Add(EventCenter.EType.LevelUp, _ => levelUps++);
+            info.Level = 60;
+            info.CurExp = 360000;
+            ServerData.AddItemToPackage(new[] { new Item { ItemId = ServerData.gameExpId, Count = 1, ItemType = EquipType.ItemTypeRubbish } });
+            Assert.Equal((60, 360001L, 0), (info.Level, info.CurExp, levelUps));
+        }
+
+        [Fact]
+        public void PackageRanksByTypeBeforeItemId()
+        {
+            var scroll = new Item { ItemId = 20000, ItemType = EquipType.ItemTypeScroll };
+            var expBall = new Item { ItemId = 1, ItemType = EquipType.ItemTypeExpBall };
+            Assert.True(Extend.ItemPoint(expBall) > Extend.ItemPoint(scroll));
+        }
+
+        [Fact]
+        public void ATipNodeClosedTwiceIsPooledOnce()
+        {
+            GameScene.Start();
+            var loading = TipsManager.GetInstance().Loading("loading", 0.1f);
+            PlayerLoop.Step(10);
+            loading.EndMask();
+            TipsManager.GetInstance().Alert("甲");
+            TipsManager.GetInstance().Alert("乙");
+            var shown = GameScene.Do("show Canvas");
+            Assert.Contains("甲", shown);
+            Assert.Contains("乙", shown);
         }
     }
 }

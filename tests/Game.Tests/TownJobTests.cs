@@ -140,6 +140,9 @@ namespace Game.Tests
 
             Do($"click {goods}/good(Clone)#1");
             Do($"click {Card}/btn(Clone)#1");
+            // bought again before the reply
+            Do($"click {goods}/good(Clone)#1");
+            Assert.DoesNotContain("error", Do($"click {Card}/btn(Clone)#1"));
             Answer("金币不足");
             Server(() => Assert.Equal(500, Items.Count(role, ServerData.gameCoinId)));
         }
@@ -198,6 +201,7 @@ namespace Game.Tests
             Do($"click {Smith}/strengthBtn");
             Assert.True(Shows(Smith + "/weapon", "+1"));
             Assert.True(Shows("Canvas/TopUI/topUI/gold", "\"0\""));
+            Assert.True(PlayerLoop.RunUntil(() => ServerData.GetRoleData().Package.Items.Single(p => p.ItemId == 30).Count == 1, 5));
             Assert.Contains("部位全属性增加1%", Do("show " + Smith));
             Server(() => Assert.Equal((6, 11), (role.Info.RoleAttribute.AtkMin, role.Info.RoleAttribute.AtkMax)));
 
