@@ -133,6 +133,8 @@ namespace Game.Tests
             var goods = Town + "/contentView/shopList/view/con";
             Assert.True(Shows(goods, "黑铁矿石"));
             Do($"click {goods}/good(Clone)#1");
+            // the card shows the goods' count (1), not the price (100)
+            Assert.Contains("count text=\"\"", Do("show Canvas/itemShow(Clone)/view/Viewport/Content/cell/itemBg"));
             Do($"click {Card}/btn(Clone)");
             Answer("恭喜获得");
             Assert.True(Shows("Canvas/TopUI/topUI/gold", "\"500\""));
