@@ -10,7 +10,7 @@ public class AchieveSlot : MonoBehaviour
 {
 	private Text achieveName;
 	private Text reward;
-	private Text desr;
+	private Text desc;
 	private Transform takeBtn;
 
 	private bool init;
@@ -27,7 +27,7 @@ public class AchieveSlot : MonoBehaviour
 
 		achieveName = Utils.Find<Text>(transform, "name");
 		reward = Utils.Find<Text>(transform, "reward");
-		desr = Utils.Find<Text>(transform, "desc");
+		desc = Utils.Find<Text>(transform, "desc");
 		takeBtn = transform.Find("takeBtn");
 	}
 
@@ -69,7 +69,7 @@ public class AchieveSlot : MonoBehaviour
 		}
 
 		// Progress text reads as description(done/required), for example "(3/10)".
-		desr.text = string.Format("{0}({1}/{2})", cnf.CompleteDesc, completeCnt, cnf.Count);
+		desc.text = string.Format("{0}({1}/{2})", cnf.CompleteDesc, completeCnt, cnf.Count);
 		if (completeCnt >= cnf.Count)
 		{
 			takeBtn.gameObject.SetActive(true);

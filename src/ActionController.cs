@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ActionController:MonoBehaviour
 {
-	PlayerAnimationController weaopn;
+	PlayerAnimationController weapon;
     PlayerAnimationController role;
     PlayerAnimationController wing;
     void Awake(){

@@ -194,7 +194,7 @@ public class BattleInstance : MonoBehaviour
         recyclePool = transform.Find("recyclePool");
 
         // Cell size is the panel rect divided by the fixed 8x8 grid; this must run before any role
-        // is placed, because GetPostionByXY reads gapSize and startPoint.
+        // is placed, because GetPositionByXY reads gapSize and startPoint.
         gapSize = GetComponent<RectTransform>().rect.size;
         gapSize.x /= x;
         gapSize.y /= y;
@@ -342,14 +342,14 @@ public class BattleInstance : MonoBehaviour
     Vector2 startPoint;
     Vector2 gapSize;
 
-    public Vector2 GetPostionByXY(int x, int y)
+    public Vector2 GetPositionByXY(int x, int y)
     {
         return startPoint + new Vector2(gapSize.x * x, gapSize.y * y);
     }
 
-    public Vector2 GetPostionByXY(Vector2 p)
+    public Vector2 GetPositionByXY(Vector2 p)
     {
-        return GetPostionByXY((int)p.x, (int)p.y);
+        return GetPositionByXY((int)p.x, (int)p.y);
     }
 
     public Role FindRoleInMap(Int64 uid)
@@ -698,7 +698,7 @@ public class BattleInstance : MonoBehaviour
             if (hasRole)
             {
                 role.InitHUD(roleInfo, this);
-                role.transform.localPosition = GetPostionByXY(Extend.Convert(roleInfo.Location));
+                role.transform.localPosition = GetPositionByXY(Extend.Convert(roleInfo.Location));
             }
             else
             {
@@ -710,7 +710,7 @@ public class BattleInstance : MonoBehaviour
     private Game.Role MakeBattleRole(LogicSer.SpawnRole roleInfo)
     {
         var entity = GetFromRolePool().GetComponent<Role>();
-        entity.transform.localPosition = GetPostionByXY(Extend.Convert(roleInfo.Location));
+        entity.transform.localPosition = GetPositionByXY(Extend.Convert(roleInfo.Location));
         entity.InitHUD(roleInfo, this);
         return entity;
     }

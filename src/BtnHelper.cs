@@ -16,7 +16,7 @@ public class BtnHelper : MonoBehaviour
     private GameObject roleBtn;
     private GameObject shopBtn;
     private GameObject mainTownBtn;
-    private Tweener shwoAnima;
+    private Tweener showAnima;
     private bool show;
 
     void Awake()
@@ -28,12 +28,12 @@ public class BtnHelper : MonoBehaviour
         mainTownBtn = transform.Find("list/mainTownBtn").gameObject;
         // The tween has auto-kill turned off and starts paused, so it can be replayed. It moves to
         // world Y 500 over 1 second.
-        shwoAnima = transform.DOMoveY(500, 1).SetAutoKill(false).Pause();
+        showAnima = transform.DOMoveY(500, 1).SetAutoKill(false).Pause();
         Image img = btnShow.GetComponent<Image>();
         up = img.sprite;
         // Each completed step flips the show flag and the sprite, so both stay in sync with the
         // tween direction.
-        shwoAnima.onStepComplete += () =>
+        showAnima.onStepComplete += () =>
         {
             if (!show)
             {

@@ -177,7 +177,7 @@ public class Guild : MonoBehaviour {
 							net2.SendDataToServer<ReqGuildRequestOption>( MsgId.GuildRequestOption, delegate (ReqGuildRequestOption req) {
 								req.UserId.Add( p.RoleId );
 							}, false );
-							net2.RegistFunc<ResGuildRequestOption>( MsgId.GuildRequestOption, delegate (ResGuildRequestOption uesless) {
+							net2.RegistFunc<ResGuildRequestOption>( MsgId.GuildRequestOption, delegate (ResGuildRequestOption useless) {
 								// Only the handled row is hidden; the list is not reloaded.
 								child.gameObject.SetActive( false );
 							} );
@@ -189,7 +189,7 @@ public class Guild : MonoBehaviour {
 								req.Reject = true;
 								req.UserId.Add( p.RoleId );
 							}, false );
-							net3.RegistFunc<ResGuildRequestOption>( MsgId.GuildRequestOption, delegate (ResGuildRequestOption uesless) {
+							net3.RegistFunc<ResGuildRequestOption>( MsgId.GuildRequestOption, delegate (ResGuildRequestOption useless) {
 								child.gameObject.SetActive( false );
 							} );
 						} );

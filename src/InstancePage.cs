@@ -23,7 +23,7 @@ public class InstancePage : MonoBehaviour {
 	private void Awake() {
 		this.content = this.transform.Find( "page/view/Content" );
 		this.childContent = this.transform.Find( "childPage/view/Content" );
-		this.loadBigWolrdList();
+		this.loadBigWorldList();
 		this.maskBtn = this.transform.Find( "mask" );
 		this.maskBtn.gameObject.SetActive( false );
 		Utils.ButtonEvent( this.maskBtn, delegate {
@@ -40,7 +40,7 @@ public class InstancePage : MonoBehaviour {
 		this.LoadMapList(this.thisCnf);
 	}
 
-	private void loadBigWolrdList() {
+	private void loadBigWorldList() {
 		this.transform.Find( "close" ).gameObject.SetActive( false );
 		this.transform.Find( "childPage" ).gameObject.SetActive( false );
 		this.transform.Find( "page" ).gameObject.SetActive( true );
@@ -83,7 +83,7 @@ public class InstancePage : MonoBehaviour {
 			Transform closeBtn = this.transform.Find( "close" );
 			closeBtn.gameObject.SetActive( true );
 			Utils.ButtonEvent( closeBtn, delegate {
-				this.loadBigWolrdList();
+				this.loadBigWorldList();
 			} );
 			GameInstanceBigWorld instanceWorld;
 			// A world missing from the server data leaves an empty child page, still with its

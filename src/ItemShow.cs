@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using LogicSer;
 using PlanTable;
 /// <summary>
-/// Scrollable popup that lays out one ItemShowCell per item passed to OpenDailog; reached through
+/// Scrollable popup that lays out one ItemShowCell per item passed to OpenDialog; reached through
 /// the static instance set in Awake.
 /// </summary>
 public class ItemShow : MonoBehaviour
@@ -28,7 +28,7 @@ public class ItemShow : MonoBehaviour
     /// Returns the first cell shown, so callers can add buttons to it; returns null for an empty
     /// list.
     /// </summary>
-    public ItemShowCell OpenDailog(params LogicSer.Item[] list)
+    public ItemShowCell OpenDialog(params LogicSer.Item[] list)
     {
         int i = 0;
         ItemShowCell cell = null;

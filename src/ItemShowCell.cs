@@ -23,7 +23,7 @@ public class ItemShowCell : MonoBehaviour
     /// <summary>
     /// Card height; each hidden attribute page is subtracted, and OnDisable resets it to 800.
     /// </summary>
-    float curHeigh = normalSize;
+    float curHeight = normalSize;
     Transform contentPage;
     Transform baseAttributeContent;
     Transform superAttributeContent;
@@ -54,10 +54,10 @@ public class ItemShowCell : MonoBehaviour
     void closePage(Transform page)
     {
         var rect = page.GetComponent<RectTransform>().rect.size;
-        curHeigh -= rect.y;
+        curHeight -= rect.y;
         var size = GetComponent<RectTransform>();
         var sizeVal = size.sizeDelta;
-        sizeVal.y = curHeigh;
+        sizeVal.y = curHeight;
         size.sizeDelta = sizeVal;
         page.gameObject.SetActive(false);
     }
@@ -217,10 +217,10 @@ public class ItemShowCell : MonoBehaviour
     {
         Utils.CloseAllChild(btnGroup);
         actionList.Clear();
-        curHeigh = normalSize;
+        curHeight = normalSize;
         var size = GetComponent<RectTransform>();
         var sizeVal = size.sizeDelta;
-        sizeVal.y = curHeigh;
+        sizeVal.y = curHeight;
         size.sizeDelta = sizeVal;
         baseAttribute.SetActive(true);
         superAttribute.SetActive(true);
@@ -233,7 +233,7 @@ public static class extendItemShowCell
 {
     public static ItemShowCell OpenDialog(this LogicSer.Item item)
     {
-        return ItemShow.GetInstance().OpenDailog(item);
+        return ItemShow.GetInstance().OpenDialog(item);
     }
     public static void PutAttributeInContentView(this Attribute a, Transform content, Transform prefab)
     {

@@ -249,7 +249,7 @@ public class LogicService : MonoBehaviour
     /// 从仓库取出实例
     /// </summary>
     /// <param name="item"></param>
-    public void TakeItemFormStorage(LogicSer.Item item, UnityAction call)
+    public void TakeItemFromStorage(LogicSer.Item item, UnityAction call)
     {
         net.SendDataToServer<ReqTakeItemFormStorage>(MsgId.TakeItemFormStorage, (req) =>
         {
@@ -257,7 +257,7 @@ public class LogicService : MonoBehaviour
         }, false);
         net.RegistFunc<ResTakeItemFormStorage>(MsgId.TakeItemFormStorage, (res) =>
         {
-            ServerData.DelFormStorage(item);
+            ServerData.DelFromStorage(item);
             call.Invoke();
         });
     }

@@ -8,7 +8,7 @@ using UnityEngine.Events;
 /// </summary>
 public class LoginService : MonoBehaviour
 {
-    private static LoginService instace;
+    private static LoginService instance;
     public Socket_Tcp net;
     /// <summary>
     /// ip地址
@@ -31,7 +31,7 @@ public class LoginService : MonoBehaviour
     public string bulletin;
     private void Awake()
     {
-        instace = this;
+        instance = this;
         ResourcesLoader.Load<TextAsset>("addr", (data) =>
         {
             // In the Windows editor with useDefault set, the built-in address and port are kept
@@ -130,7 +130,7 @@ public class LoginService : MonoBehaviour
     /// <returns></returns>
     public static LoginService GetInstance()
     {
-        return instace;
+        return instance;
     }
 
 

@@ -22,7 +22,7 @@ public class MailBoxPage : MonoBehaviour
     //use to delete maill list
     private List<Mail> _canDeleteMailList = new List<Mail>();
     //use to receive maill list
-    private List<Mail> _canReceivMailList = new List<Mail>();
+    private List<Mail> _canReceiveMailList = new List<Mail>();
     
     public void Awake()
     {
@@ -116,7 +116,7 @@ public class MailBoxPage : MonoBehaviour
             _delete.SetRedDotOff();
         }
 
-        if (_canReceivMailList.Count > 0)
+        if (_canReceiveMailList.Count > 0)
         {
             _get.SetOnRedDot();
         }
@@ -132,16 +132,16 @@ public class MailBoxPage : MonoBehaviour
     private void FilterMailData()
     {
         _canDeleteMailList.Clear();
-        _canReceivMailList.Clear();
+        _canReceiveMailList.Clear();
         foreach (Mail mail in ServerData.mailBox)
         {
             if (CanDelete(mail))
             {
                 this._canDeleteMailList.Add(mail);
             }
-            if (CanReceiv(mail))
+            if (CanReceive(mail))
             {
-                this._canReceivMailList.Add(mail);
+                this._canReceiveMailList.Add(mail);
             }
         }
     }
@@ -169,7 +169,7 @@ public class MailBoxPage : MonoBehaviour
     /// <summary>
     /// Claimable means it has items, they are not yet taken, and the mail has not expired.
     /// </summary>
-    private bool CanReceiv(Mail mail)
+    private bool CanReceive(Mail mail)
     {
         if (mail.ItemList.Count == 0)
         {
@@ -246,17 +246,17 @@ public class MailBoxPage : MonoBehaviour
     /// </summary>
     private void GetAllAppend()
     {
-        if (_canReceivMailList.Count <= 0)
+        if (_canReceiveMailList.Count <= 0)
         {
             ExtentOfTips.Fly("没有可以领取的附件");
             return;
         }
         
         // Only the ids are sent; the server's answer decides which mails count as claimed.
-        List<string> canReceivList = new List<string>();
-        foreach (Mail mail in _canReceivMailList)
+        List<string> canReceiveList = new List<string>();
+        foreach (Mail mail in _canReceiveMailList)
         {
-            canReceivList.Add(mail.MailId);
+            canReceiveList.Add(mail.MailId);
         }
         
         LogicService.GetInstance().TakeMailReward((res) =>
@@ -276,6 +276,6 @@ public class MailBoxPage : MonoBehaviour
             // calling LoadMailList directly.
             EventCenter.EM.Singleton.Invoke(EventCenter.EType.Mail_StateChanged);
             RedDotManager.Singleton.NotifyHandler(RedDotType.Mail_UnRead);
-        },canReceivList.ToArray());
+        },canReceiveList.ToArray());
     }
 }

@@ -17,5 +17,5 @@ public interface RoleAnimation
     void Skill(UnityAction endEvent = null, UnityAction middle = null);
     void BigSkill(UnityAction endEvent = null, UnityAction middle = null);
 
-    Material ChangeShder(Material mat);
+    Material ChangeShader(Material mat);
  }

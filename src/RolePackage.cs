@@ -257,7 +257,7 @@ public class RolePackage : MonoBehaviour
                         if (equip.Item.ItemType == item.ItemType)
                             items.Add(equip.Item);
                     }
-                    ItemShowCell itemDialog = ItemShow.GetInstance().OpenDailog(items.ToArray());
+                    ItemShowCell itemDialog = ItemShow.GetInstance().OpenDialog(items.ToArray());
                     //出售
                     itemDialog.AddBtnEvent(() =>
                     {
@@ -313,7 +313,7 @@ public class RolePackage : MonoBehaviour
                 Utils.ButtonEvent(p.transform, () =>
                 {
                     //--> 道具项细化为样式项
-                    ItemShowCell itemDialog = ItemShow.GetInstance().OpenDailog(new Item[] { item });
+                    ItemShowCell itemDialog = ItemShow.GetInstance().OpenDialog(new Item[] { item });
 
                     // Rubbish gets only "sell all". Other props also get "use 1" and "use all".
                     if (item.ItemType == EquipType.ItemTypeRubbish || item.ItemType == EquipType.ItemTypeDrug)

@@ -75,7 +75,7 @@ public class RoleStateShow : MonoBehaviour
                 NodePool.Put(transform);
                 return;
         }
-        transform.localPosition = Utils.ObjPositonToUILocalPosition(target, transform.parent);
+        transform.localPosition = Utils.ObjPositionToUILocalPosition(target, transform.parent);
     }
 
     private void LateUpdate()

@@ -132,7 +132,7 @@ public class ServerData
         storage.Add(thing);
     }
 
-    public static void DelFormStorage(Item p)
+    public static void DelFromStorage(Item p)
     {
         // Matches are gathered first and removed afterwards, so the list is never modified while
         // it is being enumerated.

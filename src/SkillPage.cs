@@ -26,7 +26,7 @@ public class SkillPage:MonoBehaviour
             roleData.SkillList.AddRange(dataList);
             flashSkillList();
         });
-        loadPosLis();
+        loadPosList();
     }
 
     void flashSkillList()
@@ -91,7 +91,7 @@ public class SkillPage:MonoBehaviour
     /// Rebuilds the five fixed position slots; index is copied per iteration so each click closure
     /// keeps its own slot number.
     /// </summary>
-    void loadPosLis()
+    void loadPosList()
     {
         var trans = transform.Find("posSkillList");
         var roleData = ServerData.GetRoleData();
@@ -132,7 +132,7 @@ public class SkillPage:MonoBehaviour
                                     }, res =>
                                     {
                                         roleData.OnPosSkill.Remove(index);
-                                        loadPosLis();
+                                        loadPosList();
                                     }, true);
                             });
                         }
@@ -161,7 +161,7 @@ public class SkillPage:MonoBehaviour
                                 }
                             }
                             roleData.OnPosSkill[index] = this.info.SkillId;
-                            loadPosLis();
+                            loadPosList();
                             flashSkillList();
                                   
                                   

@@ -221,7 +221,7 @@ public class Socket_Tcp
         }
     }
 
-    public void Reconnect(UnityAction connted = null)
+    public void Reconnect(UnityAction connected = null)
     {
         if (socket != null && socket.Connected)
             return;
@@ -230,13 +230,13 @@ public class Socket_Tcp
         {
             while (heartBeat == Thread.CurrentThread)
             {
-                CheckHearBeat();
+                CheckHeartBeat();
             }
         });
         lastComponent = obj.gameObject.AddComponent<Updater>();
         lastComponent.SetTcp(this);
         OnDisconnected(disEvent);
-        ConnectToServer(connted);
+        ConnectToServer(connected);
         heartBeat.IsBackground = true;
     }
 
@@ -276,7 +276,7 @@ public class Socket_Tcp
         {
             while (tcp.heartBeat == Thread.CurrentThread)
             {
-                tcp.CheckHearBeat();
+                tcp.CheckHeartBeat();
             }
         });
         tcp.lastComponent = trans.gameObject.AddComponent<Updater>();
@@ -410,7 +410,7 @@ public class Socket_Tcp
 
     static int heartBeatId = 10;
     static byte[] heartBeatBytes = new byte[] { 0, 0, 0, 4, 0, 0, 0, (byte)heartBeatId };
-    void CheckHearBeat()
+    void CheckHeartBeat()
     {
         Thread.Sleep(15000);
         try

@@ -35,7 +35,7 @@ public class TujianSlot : MonoBehaviour
     {
         load();
         gameObject.SetActive(true);
-        monName = monName.replaceAllDigt();
+        monName = monName.replaceAllDigit();
         PlanTable.TujianShow CurCnf = null;
         // A null tier list hides the row entirely.
         if (showListTmp == null)

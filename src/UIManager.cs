@@ -22,7 +22,7 @@ public class UIManager : MonoBehaviour
     public Transform btnGroup;
     int loadingCnt;
     int completeCnt;
-    UnityAction completLoading;
+    UnityAction completeLoading;
     static Dictionary<UIType, GameObject> uiList = new Dictionary<UIType, GameObject>();
     static ConcurrentDictionary<long, bool> roundTask = new ConcurrentDictionary<long, bool>();
     static ConcurrentQueue<UnityAction> listOfTask = new ConcurrentQueue<UnityAction>();
@@ -146,8 +146,8 @@ public class UIManager : MonoBehaviour
         // loading pass starts from zero, and the callback is cleared so it cannot fire twice.
         if (loadingCnt <= completeCnt)
         {
-            completLoading?.Invoke();
-            completLoading = null;
+            completeLoading?.Invoke();
+            completeLoading = null;
             completeCnt = 0;
             loadingCnt = 0;
         }
@@ -224,7 +224,7 @@ public class UIManager : MonoBehaviour
         // This is set after the three requests are sent, so it relies on their responses arriving
         // later, on a subsequent frame. If one completed synchronously, the count would reach zero
         // with no callback set.
-        completLoading = () =>
+        completeLoading = () =>
          {
              logic.EnterGame();
              loadingPage.SetActive(false);
@@ -360,8 +360,8 @@ public class UIManager : MonoBehaviour
             GameObject page = Instantiate(ui, uiGroup);
 
             SetUI(page, UIType.GamePlay);
-            var gamPlayBtn = Utils.Find<Toggle>(btnGroup, "missionBtn");
-            gamPlayBtn.onValueChanged.AddListener(on =>
+            var gamePlayBtn = Utils.Find<Toggle>(btnGroup, "missionBtn");
+            gamePlayBtn.onValueChanged.AddListener(on =>
             {
                 if (on)
                 {

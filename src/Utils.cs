@@ -137,7 +137,7 @@ public static class Utils
         return Input.mousePosition - rect.position;
     }
 
-    public static Vector3 ObjPositonToUILocalPosition(Transform target, Transform uiParent)
+    public static Vector3 ObjPositionToUILocalPosition(Transform target, Transform uiParent)
     {
         return target.position - uiParent.position;
     }
@@ -271,7 +271,7 @@ public static class Utils
         return m.Success ? int.Parse(m.Value) : 0;
     }
 
-    public static string replaceAllDigt(string s)
+    public static string replaceAllDigit(string s)
     {
         return Regex.Replace(s, @"\d", "");
     }

@@ -28,9 +28,9 @@ namespace Unity.Scripts.Service
             Utils.ReloadViewListWithOldChild(content, ref index, prefab, fill);
         }
 
-        public static string replaceAllDigt(this string s)
+        public static string replaceAllDigit(this string s)
         {
-            return Utils.replaceAllDigt(s);
+            return Utils.replaceAllDigit(s);
         }
     }
 }

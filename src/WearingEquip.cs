@@ -198,7 +198,7 @@ public class WearingEquip : MonoBehaviour
                 // The click closure captures e, so removing it from the role's Equip list after
                 // the server reply takes off exactly this entry.
                 Utils.ButtonEvent(itemSlot.transform, () =>
-                {   ItemShowCell equipInfo = ItemShow.GetInstance().OpenDailog(new LogicSer.Item[] { e.Item });
+                {   ItemShowCell equipInfo = ItemShow.GetInstance().OpenDialog(new LogicSer.Item[] { e.Item });
                     equipInfo.setWearing(true);
                     equipInfo.AddBtnEvent(()=>{
                         LogicService.GetInstance().net.SendAndListen<ReqEquipItem, ResEquipItem>(MsgId.EquipItem,req=>

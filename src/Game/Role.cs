@@ -133,7 +133,7 @@ namespace Game
                             break;
                     }
                     ResourcesLoader.Load<AudioClip>($"sound/mon/{monster.MoSound}", (AudioClip clip) => PlaySound(clip), true);
-                    SetRoleName(Utils.replaceAllDigt(monster.Name) + (string.IsNullOrEmpty(info.SummonPersonName) ? "" : "\n" + Utils.ColorText(info.SummonPersonName, "green")));
+                    SetRoleName(Utils.replaceAllDigit(monster.Name) + (string.IsNullOrEmpty(info.SummonPersonName) ? "" : "\n" + Utils.ColorText(info.SummonPersonName, "green")));
                 }
                 else
                 {
@@ -320,7 +320,7 @@ namespace Game
 
         Tween shakeTween;
 
-        public void TakeDmg(int dmg, bool criticl, int curHp)
+        public void TakeDmg(int dmg, bool critical, int curHp)
         {
             // Killing with complete set first ends the previous shake so the scale returns before
             // a new shake starts.
@@ -337,7 +337,7 @@ namespace Game
                     ResourcesLoader.Load<AudioClip>($"sound/mon/{monster.DcSound}", (AudioClip clip) => PlaySound(clip), true);
                 }
             }
-            DmgTextFloat(dmg, criticl);
+            DmgTextFloat(dmg, critical);
             if (roleStateInfo != null)
                 roleStateInfo.Hp = curHp;
         }
@@ -448,7 +448,7 @@ namespace Game
 
         public void MakeMoving(Position position)
         {
-            var newPos = manager.GetPostionByXY(position.Convert());
+            var newPos = manager.GetPositionByXY(position.Convert());
             transform.DOLocalMove(newPos, 0.5f).SetEase(Ease.InOutExpo);
             roleStateInfo.Location = position;
 
@@ -458,19 +458,19 @@ namespace Game
         {
             // The return point is taken from the stored grid location, not the current transform,
             // so a role caught in an earlier move still returns to its cell.
-            var oldPosition = manager.GetPostionByXY(roleStateInfo.Location.Convert());
+            var oldPosition = manager.GetPositionByXY(roleStateInfo.Location.Convert());
             transform.DOLocalMove(target.transform.localPosition, 0.1f).SetEase(Ease.InOutExpo).OnComplete(()=> {
                 afterCall.Invoke();
                 transform.DOLocalMove(oldPosition, 0.05f);
             });
         }
 
-        void DmgTextFloat(int dmg, bool critcal)
+        void DmgTextFloat(int dmg, bool critical)
         {
             // A damage of 0 is shown as a miss.
             if (dmg == 0)
                 FlyText("miss", Color.gray);
-            else if (critcal)
+            else if (critical)
                 FlyText($"暴击 -{dmg}", Color.yellow);
             else
                 FlyText($"-{dmg}", Color.red);

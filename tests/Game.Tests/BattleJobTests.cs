@@ -42,7 +42,7 @@ namespace Game.Tests
 
             // the grid is centred on the panel
             var battle = BattleAreaManager.GetBattle(BattleType.MainBattle);
-            Assert.Equal(Vector2.zero, battle.GetPostionByXY(0, 0) + battle.GetPostionByXY(7, 7));
+            Assert.Equal(Vector2.zero, battle.GetPositionByXY(0, 0) + battle.GetPositionByXY(7, 7));
             // a cast of a skill with no config row still costs its MP
             var (role, conn) = ServerRole(account);
             lock (World.Lock) conn.Send(MsgId.BattleDataNotify, new BattleDataNotify { BattleTp = BattleType.MainBattle,
