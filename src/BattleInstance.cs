@@ -11,8 +11,8 @@ using Random = UnityEngine.Random;
 
 public class BattleInstance : MonoBehaviour
 {
-    private static int x = 8;
-    private static int y = 8;
+    private static int gridColumns = 8;
+    private static int gridRows = 8;
 
     public bool canPk;
     public bool mute;
@@ -66,8 +66,7 @@ public class BattleInstance : MonoBehaviour
         }
         else
         {
-            var img = Instantiate(ResourcesLoader.LoadPrefab("fly"), UIManager.GetInstance().transform);
-            return img;
+            return Instantiate(ResourcesLoader.LoadPrefab("fly"), UIManager.GetInstance().transform);
         }
     }
 
@@ -196,13 +195,13 @@ public class BattleInstance : MonoBehaviour
         // Cell size is the panel rect divided by the fixed 8x8 grid; this must run before any role
         // is placed, because GetPositionByXY reads gapSize and startPoint.
         gapSize = GetComponent<RectTransform>().rect.size;
-        gapSize.x /= x;
-        gapSize.y /= y;
+        gapSize.x /= gridColumns;
+        gapSize.y /= gridRows;
 
         // Grid origin is the centre of cell (0,0), offset by the panel's own anchored position.
         // With an 800x800 panel and an 8x8 grid each cell is 100x100, so x and y both start at
         // -400+50 = -350.
-        startPoint = new Vector2(-x * .5f * gapSize.x + gapSize.x * .5f, -y * .5f * gapSize.y + gapSize.y * .5f);
+        startPoint = new Vector2(-gridColumns * .5f * gapSize.x + gapSize.x * .5f, -gridRows * .5f * gapSize.y + gapSize.y * .5f);
         startPoint += GetComponent<RectTransform>().anchoredPosition;
 
         //战斗信息
@@ -215,8 +214,8 @@ public class BattleInstance : MonoBehaviour
         if (!once)
         {
             once = true;
-            LogicService l = LogicService.GetInstance();
-            l.net.RegistFunc<LogicSer.BattleDataNotify>(MsgId.BattleDataNotify, n => {
+            LogicService logic = LogicService.GetInstance();
+            logic.net.RegistFunc<LogicSer.BattleDataNotify>(MsgId.BattleDataNotify, n => {
                 Queue<object> data;
                 var hasInfo = MsgData.TryGetValue(n.BattleTp, out data);
                 if (hasInfo)
@@ -225,7 +224,7 @@ public class BattleInstance : MonoBehaviour
                 }
             });
 
-            l.net.RegistFunc<LogicSer.RecoverNotify>(MsgId.RecoverNotify, n => {
+            logic.net.RegistFunc<LogicSer.RecoverNotify>(MsgId.RecoverNotify, n => {
                 Queue<object> data;
                 var hasInfo = MsgData.TryGetValue(n.BattleTp, out data);
                 if (hasInfo)
@@ -334,7 +333,7 @@ public class BattleInstance : MonoBehaviour
 
     private Queue<object> queueMsg = new Queue<object>();
 
-    public void RemoveBattleByUid(long uid)
+    public void RemoveRoleByUid(long uid)
     {
         RoleMap.Remove(uid);
     }
@@ -441,7 +440,7 @@ public class BattleInstance : MonoBehaviour
         var drop = PlayerCache.RestoreInUnity<bool>("物品掉落");
         if (gameObject.activeInHierarchy)
         {
-            Vector3 node = UIManager.GetInstance().btnGroup.Find("roleBtn").position;
+            Vector3 roleBtnPos = UIManager.GetInstance().btnGroup.Find("roleBtn").position;
             foreach (Item each in dropList)
             {
                 PlanTable.Item config = extendOfConfig.GetConfigById<PlanTable.Item>(each.ItemId);
@@ -464,7 +463,7 @@ public class BattleInstance : MonoBehaviour
                             // 10 units of the death position. It then follows a curve to the role
                             // button and goes back to the fly pool.
                             img.transform.DOMove(p + new Vector3(-10 + Random.Range(0, 20), -10 + Random.Range(0, 20)), 1).OnComplete(() => {
-                                var path = Utils.DrawCurve(img.transform.position, node, 150);
+                                var path = Utils.DrawCurve(img.transform.position, roleBtnPos, 150);
                                 img.transform.DOPath(path, .5f).OnComplete(() => {
                                     putInFlyPool(img.transform);
                                 });
@@ -549,19 +548,19 @@ public class BattleInstance : MonoBehaviour
                 self.FlashRoleStateBar();
                 SkillCastEffect(skill, self.transform.localPosition, () => {
                     self.PlaySkillSound(dmg.UseSkill);
-                    var x = self.transform.localPosition;
+                    var rangeCenter = self.transform.localPosition;
                     // The range effect is centred on the first target that is still on screen. If
                     // no target is found, it falls back to the caster's position.
-                    var isFirst = false;
+                    var foundFirst = false;
                     foreach (var targetDmg in dmg.TargetDmg)
                     {
                         var hasTarget = RoleMap.TryGetValue(targetDmg.Uid, out var target);
                         if (hasTarget)
                         {
-                            if (!isFirst)
+                            if (!foundFirst)
                             {
-                                isFirst = true;
-                                x = target.transform.localPosition;
+                                foundFirst = true;
+                                rangeCenter = target.transform.localPosition;
                             }
 
                             if (string.IsNullOrEmpty(skill.FlyEffect))
@@ -589,7 +588,7 @@ public class BattleInstance : MonoBehaviour
                         }
                     }
 
-                    SkillCastRangeEffect(skill, x);
+                    SkillCastRangeEffect(skill, rangeCenter);
                 });
             }
         }
@@ -629,30 +628,30 @@ public class BattleInstance : MonoBehaviour
 
     private void BattleRoleDead(IEnumerable<LogicSer.BattleRoleDead> deadRoles)
     {
-        foreach (var drop in deadRoles)
+        foreach (var deadInfo in deadRoles)
         {
-            bool has = RoleMap.TryGetValue(drop.RoleUid, out var deadRole);
+            bool has = RoleMap.TryGetValue(deadInfo.RoleUid, out var deadRole);
             if (has)
             {
                 // A key that maps to a null role is logged and left in RoleMap.
                 if (deadRole==null)
                 {
-                    Log.Error("error in remove" + drop);
+                    Log.Error("error in remove" + deadInfo);
                     continue;
                 }
                 
-                RoleMap.Remove(drop.RoleUid);
+                RoleMap.Remove(deadInfo.RoleUid);
                 // Because && binds tighter than ||, loot shows in main battles for any death.
                 // In instance battles it shows only for deaths whose Belong is the player.
-                if ((drop.Belong == ServerData.GetRoleUid() && tp == LogicSer.BattleType.InstanceBattle || tp == LogicSer.BattleType.MainBattle))
+                if ((deadInfo.Belong == ServerData.GetRoleUid() && tp == LogicSer.BattleType.InstanceBattle || tp == LogicSer.BattleType.MainBattle))
                 {
-                    DropFunc(drop.ItemList, deadRole.transform.position);
+                    DropFunc(deadInfo.ItemList, deadRole.transform.position);
                 }
 
-                deadRole.Dead(drop.RemoveDead, () => {
+                deadRole.Dead(deadInfo.RemoveDead, () => {
                     deadRole.Release();
                 });
-                if (drop.RoleUid == ServerData.GetRoleUid())
+                if (deadInfo.RoleUid == ServerData.GetRoleUid())
                 {
                     if (tp == LogicSer.BattleType.MainBattle)
                     {
@@ -709,13 +708,13 @@ public class BattleInstance : MonoBehaviour
 
     private Game.Role MakeBattleRole(LogicSer.SpawnRole roleInfo)
     {
-        var entity = GetFromRolePool().GetComponent<Role>();
+        var entity = GetFromRolePool();
         entity.transform.localPosition = GetPositionByXY(Extend.Convert(roleInfo.Location));
         entity.InitHUD(roleInfo, this);
         return entity;
     }
 
-    public void SkillHitEffect(PlanTable.Magic skill, Vector3 target)
+    public void SkillHitEffect(PlanTable.Magic skill, Vector3 targetPosition)
     {
         var effect = PlayerCache.RestoreInUnity<bool>("skillEffect");
         if (!effect)
@@ -730,13 +729,13 @@ public class BattleInstance : MonoBehaviour
 
         ResourcesLoader.LoadAll<Sprite>("skill/" + skill.HitEffect, list => {
             var node = getEffectImg();
-            node.localPosition = target;
+            node.localPosition = targetPosition;
             var src = node.GetComponent<SrcAnimator>().SetClips(list, animationSpeed).setNativeSize();
             src.OnComplete(() => { putInEffectPool(node); }, true);
         });
     }
 
-    public void SkillCastEffect(PlanTable.Magic skill, Vector3 castRole, UnityAction endAction)
+    public void SkillCastEffect(PlanTable.Magic skill, Vector3 castPosition, UnityAction endAction)
     {
         var effect = PlayerCache.RestoreInUnity<bool>("skillEffect");
         if (!effect)
@@ -753,7 +752,7 @@ public class BattleInstance : MonoBehaviour
 
         var has = ResourcesLoader.LoadAll<Sprite>("skill/" + skill.Atfirst, list => {
             var node = getEffectImg();
-            node.localPosition = castRole;
+            node.localPosition = castPosition;
             var src = node.GetComponent<SrcAnimator>().SetClips(list, animationSpeed).setNativeSize();
             src.OnComplete(() => {
                 putInEffectPool(node);
@@ -778,7 +777,7 @@ public class BattleInstance : MonoBehaviour
         ResourcesLoader.LoadAll<Sprite>("skill/" + buff.effectId, list => {
             var node = getEffectImg();
             // Buff animations play at a quarter of the normal frame speed.
-            var src = node.GetComponent<SrcAnimator>().SetClips(list, animationSpeed / 4).setNativeSize();
+            node.GetComponent<SrcAnimator>().SetClips(list, animationSpeed / 4).setNativeSize();
 
             Tween animation = null;
             void destroyCallback()
@@ -848,7 +847,7 @@ public class BattleInstance : MonoBehaviour
                 putInEffectPool(node);
                 endAction?.Invoke();
             });
-            var src = node.GetComponent<SrcAnimator>().SetClips(list, animationSpeed).setNativeSize();
+            node.GetComponent<SrcAnimator>().SetClips(list, animationSpeed).setNativeSize();
         });
         if (!has)
         {

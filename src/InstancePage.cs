@@ -18,7 +18,7 @@ public class InstancePage : MonoBehaviour {
 	/// <summary>
 	/// Time of the last confirmed exit from an instance, in ms; zero until the first exit.
 	/// </summary>
-	private long thisTime;
+	private long lastExitTime;
 
 	private void Awake() {
 		this.content = this.transform.Find( "page/view/Content" );
@@ -91,37 +91,37 @@ public class InstancePage : MonoBehaviour {
 			if( !InstancePage.resData.InstanceList.TryGetValue( cnf.Id, out instanceWorld ) ) {
 				return;
 			} else {
-				List<int> integers = new List<int>( instanceWorld.InstanceList.Keys );
+				List<int> mapKeys = new List<int>( instanceWorld.InstanceList.Keys );
 				// Keys are sorted so map numbers show in order; the label adds 1, so key 0 shows
 				// as map 1.
-				integers.Sort();
-				using( IEnumerator<int> enumerator = integers.GetEnumerator() ) {
+				mapKeys.Sort();
+				using( IEnumerator<int> enumerator = mapKeys.GetEnumerator() ) {
 					while( enumerator.MoveNext() ) {
-						instanceWorld.InstanceList.TryGetValue( enumerator.Current, out int num );
+						instanceWorld.InstanceList.TryGetValue( enumerator.Current, out int playerCount );
 						int key = enumerator.Current;
 						Utils.ReloadViewListWithOldChild( this.childContent, ref index, delegate (Transform child) {
 							Utils.Find<Text>( child, "name" ).text = string.Format( "{0}{1}号", cnf.Name, key + 1 );
-							Utils.Find<Text>( child, "desc" ).text = string.Format( "当前人数 ：{0}", num );
+							Utils.Find<Text>( child, "desc" ).text = string.Format( "当前人数 ：{0}", playerCount );
 							Utils.ButtonEvent( child.Find( "btn" ), delegate {
 								// Entering is blocked for 5000 ms after leaving; e.g. an exit at
 								// t=10000 allows entry from t=15000.
-								if( Utils.CurTimeOfMills() - this.thisTime < 5000L ) {
+								if( Utils.CurTimeOfMills() - this.lastExitTime < 5000L ) {
 									ExtentOfTips.Fly( "操作过于频繁，稍后5秒" );
 								} else {
 									List<Item> items = new List<Item>();
 									foreach( string needInfo in cnf.EnterNeed ?? new List<string>() ) {
-										( int,int ) item = Extend.SplitAttribute( needInfo );
+										( int,int ) need = Extend.SplitAttribute( needInfo );
 										items.Add( new Item {
-											ItemId = item.Item1,
-											Count = item.Item2,
-											ItemType = ItemShow.GetItemType( item.Item1 )
+											ItemId = need.Item1,
+											Count = need.Item2,
+											ItemType = ItemShow.GetItemType( need.Item1 )
 										} );
 									}
 									// An empty need list reads as free entry; an EnterTimeLimit of
 									// 0 or less shows as no limit.
 									TipsManager.GetInstance().ItemShowWindows( items, ( items.Count == 0 ? Utils.ColorText( "免费进入", "green" ) : Utils.ColorText( "需求下列物品进入该副本", "red" ) ) + "\n副本停留时间 " +( cnf.EnterTimeLimit > 0 ? string.Format( "{0}分钟", cnf.EnterTimeLimit ) : "无限制" ), delegate {
 										Socket_Tcp net = LogicService.GetInstance().net;
-										GamePlay gamePlayer = UIManager.GetUI<GamePlay>( UIManager.UIType.GamePlay );
+										GamePlay gamePlay = UIManager.GetUI<GamePlay>( UIManager.UIType.GamePlay );
 										net.SendAndListen<ReqGameInstanceEnterMap, ResGameInstanceEnterMap>( MsgId.GameInstanceEnterMap, delegate (ReqGameInstanceEnterMap req) {
 											req.CnfMapId = cnf.Id;
 											req.MId = key;
@@ -130,19 +130,19 @@ public class InstancePage : MonoBehaviour {
 											// PK rule is applied to the instance battle before its
 											// page is shown.
 											BattleAreaManager.GetBattle( BattleType.InstanceBattle ).canPk = cnf.PK;
-											gamePlayer.transform.Find( "instanceBattlePage" ).gameObject.SetActive( true );
-											Utils.ButtonEvent( gamePlayer.transform.Find( "instanceBattlePage/close" ), delegate
+											gamePlay.transform.Find( "instanceBattlePage" ).gameObject.SetActive( true );
+											Utils.ButtonEvent( gamePlay.transform.Find( "instanceBattlePage/close" ), delegate
 												{
 												ExtentOfTips.Confirm( "是否确定退出副本？", delegate
 												{
 													// Stamped when the exit is confirmed, before the
 													// reply, so the cooldown starts even if leaving
 													// fails.
-													this.thisTime = Utils.CurTimeOfMills();
+													this.lastExitTime = Utils.CurTimeOfMills();
 													this.maskBtn.gameObject.SetActive( false );
 													net.SendAndListen<ReqGameInstanceLeave, ResGameInstanceLeave>( MsgId.GameInstanceLeave, delegate (ResGameInstanceLeave _) {
-														gamePlayer.transform.Find( "instanceBattlePage" ).gameObject.SetActive( false );
-														Utils.Find<BattleInstance>( gamePlayer.transform, "instanceBattlePage/battle" ).ClearAllMon();
+														gamePlay.transform.Find( "instanceBattlePage" ).gameObject.SetActive( false );
+														Utils.Find<BattleInstance>( gamePlay.transform, "instanceBattlePage/battle" ).ClearAllMon();
 													}, true );
 												}, null );
 											} );

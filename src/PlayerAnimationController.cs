@@ -19,7 +19,7 @@ public class PlayerAnimationController : MonoBehaviour
     /// <summary>
     /// Set once init has run, to keep it from running again.
     /// </summary>
-    private bool i = false;
+    private bool initDone = false;
 
     /// <summary>
     /// Base name of the sprite set; each action folder is this name plus an action suffix.
@@ -45,8 +45,8 @@ public class PlayerAnimationController : MonoBehaviour
     /// </summary>
     private void init()
     {
-        if (i) return;
-        i = true;
+        if (initDone) return;
+        initDone = true;
         animationCtrl = this.GetComponent<SrcAnimator>();
         // Adds an animator when the object has none, so the prefab does not need one set up.
         if (animationCtrl == null)
@@ -63,7 +63,7 @@ public class PlayerAnimationController : MonoBehaviour
     {
         InitRole(imagePath);
         // The starting pose is idle facing up, frames 0 to 4, looping.
-        animationCtrl.SetClips(GetIdle(idleList, 0, 4), 0, true);
+        animationCtrl.SetClips(GetFrames(idleList, 0, 4), 0, true);
     }
 
     /// <summary>
@@ -144,38 +144,38 @@ public class PlayerAnimationController : MonoBehaviour
                         // Scale is reset on every non-mirrored direction; without it a sprite
                         // turned left would stay mirrored when it turns right again.
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 0, 4), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 0, 4), 0, true);
                         break;
                     case "right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 9, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 9, 12), 0, true);
                         break;
                     case "left":
                         // A negative x scale mirrors the right-facing frames, so left-facing
                         // directions reuse the frames of their right-facing twins and no separate
                         // left frames are loaded.
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 9, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 9, 12), 0, true);
                         break;
                     case "down":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 17, 20), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 17, 20), 0, true);
                         break;
                     case "down_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 13, 16), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 16), 0, true);
                         break;
                     case "down_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 13, 16), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 16), 0, true);
                         break;
                     case "up_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 5, 8), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 5, 8), 0, true);
                         break;
                     case "up_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 5, 8), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 5, 8), 0, true);
                         break;
                 }
                 break;
@@ -185,35 +185,35 @@ public class PlayerAnimationController : MonoBehaviour
                 {
                     case "up":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 0, 6), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 0, 6), 0, true);
                         break;
                     case "right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 13, 18), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 18), 0, true);
                         break;
                     case "left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 13, 18), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 18), 0, true);
                         break;
                     case "down":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 25, 30), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 25, 30), 0, true);
                         break;
                     case "down_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 19, 24), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 19, 24), 0, true);
                         break;
                     case "down_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 19, 24), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 19, 24), 0, true);
                         break;
                     case "up_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 7, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 7, 12), 0, true);
                         break;
                     case "up_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 7, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 7, 12), 0, true);
                         break;
                 }
                 break;
@@ -223,35 +223,35 @@ public class PlayerAnimationController : MonoBehaviour
                 {
                     case "up":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 0, 6), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 0, 6), 0, true);
                         break;
                     case "right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 13, 18), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 18), 0, true);
                         break;
                     case "left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 13, 18), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 18), 0, true);
                         break;
                     case "down":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 25, 30), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 25, 30), 0, true);
                         break;
                     case "down_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 19, 24), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 19, 24), 0, true);
                         break;
                     case "down_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 19, 24), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 19, 24), 0, true);
                         break;
                     case "up_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 7, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 7, 12), 0, true);
                         break;
                     case "up_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 7, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 7, 12), 0, true);
                         break;
                 }
                 break;
@@ -261,35 +261,35 @@ public class PlayerAnimationController : MonoBehaviour
                 {
                     case "up":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 0, 6), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 0, 6), 0, true);
                         break;
                     case "right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 13, 18), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 18), 0, true);
                         break;
                     case "left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 13, 18), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 18), 0, true);
                         break;
                     case "down":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 25, 30), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 25, 30), 0, true);
                         break;
                     case "down_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 19, 24), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 19, 24), 0, true);
                         break;
                     case "down_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 19, 24), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 19, 24), 0, true);
                         break;
                     case "up_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 7, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 7, 12), 0, true);
                         break;
                     case "up_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 7, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 7, 12), 0, true);
                         break;
                 }
                 break;
@@ -299,35 +299,35 @@ public class PlayerAnimationController : MonoBehaviour
                 {
                     case "up":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 0, 6), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 0, 6), 0, true);
                         break;
                     case "right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 13, 18), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 18), 0, true);
                         break;
                     case "left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 13, 18), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 13, 18), 0, true);
                         break;
                     case "down":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 25, 30), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 25, 30), 0, true);
                         break;
                     case "down_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 19, 24), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 19, 24), 0, true);
                         break;
                     case "down_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 19, 24), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 19, 24), 0, true);
                         break;
                     case "up_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 7, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 7, 12), 0, true);
                         break;
                     case "up_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 7, 12), 0, true);
+                        animationCtrl.SetClips(GetFrames(list, 7, 12), 0, true);
                         break;
                 }
                 break;
@@ -339,35 +339,35 @@ public class PlayerAnimationController : MonoBehaviour
                         transform.localScale = Vector3.one;
                         // Death passes 10 and false where every other action passes 0 and true, so
                         // it plays once and holds instead of looping.
-                        animationCtrl.SetClips(GetIdle(list, 0, 4), 10, false);
+                        animationCtrl.SetClips(GetFrames(list, 0, 4), 10, false);
                         break;
                     case "right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 9, 12), 10, false);
+                        animationCtrl.SetClips(GetFrames(list, 9, 12), 10, false);
                         break;
                     case "left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 9, 12), 10, false);
+                        animationCtrl.SetClips(GetFrames(list, 9, 12), 10, false);
                         break;
                     case "down":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 17, 20), 10, false);
+                        animationCtrl.SetClips(GetFrames(list, 17, 20), 10, false);
                         break;
                     case "down_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 13, 16), 10, false);
+                        animationCtrl.SetClips(GetFrames(list, 13, 16), 10, false);
                         break;
                     case "down_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 13, 16), 10, false);
+                        animationCtrl.SetClips(GetFrames(list, 13, 16), 10, false);
                         break;
                     case "up_right":
                         transform.localScale = Vector3.one;
-                        animationCtrl.SetClips(GetIdle(list, 5, 8), 10, false);
+                        animationCtrl.SetClips(GetFrames(list, 5, 8), 10, false);
                         break;
                     case "up_left":
                         transform.localScale = new Vector3(-1, 1, 1);
-                        animationCtrl.SetClips(GetIdle(list, 5, 8), 10, false);
+                        animationCtrl.SetClips(GetFrames(list, 5, 8), 10, false);
                         break;
                 }
                 break;
@@ -377,10 +377,10 @@ public class PlayerAnimationController : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name this serves every action; it returns the sprites whose frame number lies in
-    /// [start, end], and an empty array when none match.
+    /// Returns the sprites whose frame number lies in [start, end], for any action, and an empty
+    /// array when none match.
     /// </summary>
-    private Sprite[] GetIdle(List<RoleBean> list, int start, int end)
+    private Sprite[] GetFrames(List<RoleBean> list, int start, int end)
     {
         List<Sprite> slist = new List<Sprite>();
         list.ForEach(delegate (RoleBean e)
@@ -414,13 +414,13 @@ internal class RoleBean
     {
         if (pool.Count > 0)
         {
-            var bin= pool.Dequeue();
-            bin.sp = sp;
+            var bean= pool.Dequeue();
+            bean.sp = sp;
             // The frame number is the text after the last underscore in the sprite name, so a name
             // like "d_000_0_13" gives 13; a name whose last part is not an integer makes int.Parse
             // throw and stops the whole load.
-            bin.num = int.Parse(sp.name.Substring(sp.name.LastIndexOf("_") + 1));
-            return bin;
+            bean.num = int.Parse(sp.name.Substring(sp.name.LastIndexOf("_") + 1));
+            return bean;
         }
         else
         {

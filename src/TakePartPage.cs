@@ -11,37 +11,37 @@ public class TakePartPage : MonoBehaviour {
 		var content = transform.Find("equipList/view/con");
 		var data = ServerData.GetRoleData();
 		int oldIndex = 0;
-		var sellMap = new Dictionary<long, bool>();
+		var selectedMap = new Dictionary<long, bool>();
 		Utils.CloseAllChild(content, false);
 		// Highest-value items are listed first.
 		foreach (var item in data.Package.Items.OrderByDescending(c => c.ItemPoint()))
 		{
-			// Only item types below 15 with four stars or more are listed, and all start selected
-			// for dismantling.
-			if ((int)item.ItemType < 15 && item.Star >= 4)
+			// Only equipment (types below ItemTypeRecoverRock) with four stars or more is listed, and
+			// all of it starts selected for dismantling.
+			if (item.ItemType < LogicSer.EquipType.ItemTypeRecoverRock && item.Star >= 4)
 			{
-				sellMap[item.ItemUUID] = true;
+				selectedMap[item.ItemUUID] = true;
 				Utils.ReloadViewListWithOldChild(content, oldIndex, prefab, (child) =>
 				{
 					var slot = child.GetComponent<ItemSlot>();
 					slot.Show(item);
-					// The checked state lives in this closure and is mirrored into sellMap, which
+					// The checked state lives in this closure and is mirrored into selectedMap, which
 					// holds only selected uids.
-					bool ch = true;
-					slot.SetCheck(ch);
+					bool isChecked = true;
+					slot.SetCheck(isChecked);
 					Utils.ButtonEvent(child, () =>
 					{
-						ch = !ch;
-						slot.SetCheck(ch);
-						if (ch)
+						isChecked = !isChecked;
+						slot.SetCheck(isChecked);
+						if (isChecked)
 						{
-							sellMap[item.ItemUUID] = true;
+							selectedMap[item.ItemUUID] = true;
 						}
 						else
 						{
-							if (sellMap.ContainsKey(item.ItemUUID))
+							if (selectedMap.ContainsKey(item.ItemUUID))
 							{
-								sellMap.Remove(item.ItemUUID);
+								selectedMap.Remove(item.ItemUUID);
 							}
 						}
 					});
@@ -53,7 +53,7 @@ public class TakePartPage : MonoBehaviour {
 		Utils.ButtonEvent(transform.Find("btn"), () =>
 		{
 			// An empty selection stops before the confirm dialog.
-			if (sellMap.Count == 0)
+			if (selectedMap.Count == 0)
 			{
 				ExtentOfTips.Fly("当前没有选择任何分解物品");
 				return;
@@ -64,7 +64,7 @@ public class TakePartPage : MonoBehaviour {
 
 				conn.SendDataToServer<LogicSer.ReqTakePartEquipRefine>(LogicSer.MsgId.TakePartEquipRefine, (LogicSer.ReqTakePartEquipRefine req) =>
 				{
-					req.ItemUid.AddRange(sellMap.Keys);
+					req.ItemUid.AddRange(selectedMap.Keys);
 				});
 
 				conn.RegistFunc<LogicSer.ResTakePartEquipRefine>(LogicSer.MsgId.TakePartEquipRefine, (LogicSer.ResTakePartEquipRefine res) =>

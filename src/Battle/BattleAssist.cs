@@ -16,7 +16,7 @@ namespace Battle
             for (int i = 0; i < 5; ++i)
             {
                 //寻找新的点
-                float minDistancePoint = 999;
+                float minDistance = 999;
                 Vector2 minDistanceVector = Vector2.zero;
                 List<Vector2> list = EightPointList(start);
                 foreach (Vector2 v in list)
@@ -24,17 +24,17 @@ namespace Battle
                     if (!closePoint.Contains(v))
                     {
                         float dis = Vector2.Distance(end, v);
-                        if (dis < minDistancePoint)
+                        if (dis < minDistance)
                         {
                             minDistanceVector = v;
-                            minDistancePoint = dis;
+                            minDistance = dis;
                         }
                     }
                 }
 
                 // 999 is the starting distance, so it still holding 999 means every neighbour was
                 // in closePoint; start stays put and the later rounds retry the same neighbours.
-                if (minDistancePoint == 999)
+                if (minDistance == 999)
                     continue;
                 resList.Add(minDistanceVector);
                 start = minDistanceVector;

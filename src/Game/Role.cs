@@ -239,7 +239,7 @@ namespace Game
 
             // The uid is cleared after removal so RoleUid reads 0 for a dead role; dead callbacks
             // run once and the list is emptied.
-            manager.RemoveBattleByUid(battleRoleUid);
+            manager.RemoveRoleByUid(battleRoleUid);
             battleRoleUid = 0;
             foreach (var inv in deadInvoker)
             {
@@ -288,10 +288,10 @@ namespace Game
             manager.PutInRolePool(this);
         }
 
-        public void InitHUD(SpawnRole role,BattleInstance m)
+        public void InitHUD(SpawnRole role,BattleInstance battle)
         {
             initAll();
-            manager = m;
+            manager = battle;
             InitBattleState(role);
         }
 
@@ -501,7 +501,7 @@ namespace Game
             var skill = ConfigManager.GetInstance().GetConfigById<PlanTable.Magic>(skillId);
             if (skill.Id != 1)
                 FlyText(skill.MagName, Color.green);
-            var aw = new UnityAction(() =>
+            var playHitEffect = new UnityAction(() =>
             {
                 if (target == null)
                     return;
@@ -516,7 +516,7 @@ namespace Game
                     NodePool.Put(hitEffect);
                 });
             });
-            aw.Invoke();
+            playHitEffect.Invoke();
         }
 
         public void FlyText(string line, Color color)

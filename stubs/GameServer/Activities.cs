@@ -56,7 +56,7 @@ namespace GameServer
             {
                 var role = GameLogic.Role(c);
                 if (req.ItemUid.Count == 0) throw new Refusal("当前没有选择任何分解物品");
-                var items = req.ItemUid.Distinct().Select(uid => role.Info.Package.Items.FirstOrDefault(i => i.ItemUUID == uid && (int)i.ItemType < 15 && i.Star >= 4)
+                var items = req.ItemUid.Distinct().Select(uid => role.Info.Package.Items.FirstOrDefault(i => i.ItemUUID == uid && i.ItemType < EquipType.ItemTypeRecoverRock && i.Star >= 4)
                                                            ?? throw new Refusal("该物品不能分解")).ToArray();
                 // The reply's list carries the change (the client reads it), so no ItemChangeNotify is pushed.
                 Items.Take(null, role, items);
