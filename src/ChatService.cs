@@ -125,8 +125,7 @@ public class ChatService : MonoBehaviour
                 hisChat.Add(res);
                 if (!string.IsNullOrEmpty(res.Msg))
                 {
-                    bool hasMask = false;
-                    res.Msg = maskWords(res.Msg, out hasMask);
+                    res.Msg = maskWords(res.Msg, out var _);
                 }
                 sortChat(hisChat);
                 if (hisChat.Count > 30)

@@ -27,8 +27,7 @@ public class Compress
     /// <returns>压缩前字符串</returns>
     public static string DecompressString(string str)
     {
-        byte[] data = Decompress(Convert.FromBase64String(str));
-        return Encoding.UTF8.GetString(data);
+        return Encoding.UTF8.GetString(Decompress(Convert.FromBase64String(str)));
     }
 
     /// <summary>
@@ -80,12 +79,12 @@ public class Compress
             {
                 // The data is read in 4096-byte chunks until Read returns zero, so output of any
                 // length is collected.
-                int reader = compress.Read(buffer, 0, buffer.Length);
-                if (reader <= 0)
+                int readCount = compress.Read(buffer, 0, buffer.Length);
+                if (readCount <= 0)
                 {
                     break;
                 }
-                msreader.Write(buffer, 0, reader);
+                msreader.Write(buffer, 0, readCount);
             }
             compress.Close();
             ms.Close();

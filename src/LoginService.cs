@@ -43,11 +43,11 @@ public class LoginService : MonoBehaviour
             {
                 if (data != null && data.text != "")
                 {
-                    // The asset must hold "host:port"; text without a colon throws on chip[1], and
+                    // The asset must hold "host:port"; text without a colon throws on parts[1], and
                     // a port that is not a number throws in Int32.Parse.
-                    var chip = data.text.Split(':');
-                    addr = chip[0];
-                    port = Int32.Parse(chip[1]);
+                    var parts = data.text.Split(':');
+                    addr = parts[0];
+                    port = Int32.Parse(parts[1]);
                 }
             }
             

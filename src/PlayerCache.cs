@@ -44,8 +44,8 @@ public static class PlayerCache
     private static Type typeDouble = typeof(double);
     private static Type typeDoubleArray = typeof(double[]);
 
-    private static Type typeBytes = typeof(byte);
-    private static Type typeBytesArray = typeof(byte[]);
+    private static Type typeByte = typeof(byte);
+    private static Type typeByteArray = typeof(byte[]);
 
 
     /// <summary>
@@ -85,7 +85,7 @@ public static class PlayerCache
                 long.TryParse(bean.Data.ToString(), out long value);
                 return (T)(object)value;
             }
-            if (typeBytes == typeof(T))
+            if (typeByte == typeof(T))
             {
                 byte.TryParse(bean.Data.ToString(), out byte value);
                 return (T)(object)value;
@@ -125,7 +125,7 @@ public static class PlayerCache
                 float[] value = bean.Data.ToString().DecodeJson<float[]>();
                 return (T)(object)value;
             }
-            if (typeBytesArray == typeof(T))
+            if (typeByteArray == typeof(T))
             {
                 byte[] value = bean.Data.ToString().DecodeJson<byte[]>();
                 return (T)(object)value;

@@ -397,8 +397,7 @@ public class ServerData
                         // minute.
                         if (passTime > 30)
                         {
-                            double exp1 = goldAdd * 60.0 / ((double)passTime);
-                            ui.SetGoldRateVal((float) exp1);
+                            ui.SetGoldRateVal((float)(goldAdd * 60.0 / passTime));
                         }
                     }
                 }
@@ -464,8 +463,7 @@ public class ServerData
             // seconds have passed.
             if (passTime > 30)
             {
-                double exp1 = expAdd * 60.0 / ((double)passTime);
-                ui.SetExpRateVal((float)exp1);
+                ui.SetExpRateVal((float)(expAdd * 60.0 / passTime));
             }
         }
 

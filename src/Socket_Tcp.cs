@@ -146,11 +146,11 @@ public class Socket_Tcp
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <param name="msgId"></param>
-    /// <param name="val">进行数据代码逻辑处理</param>
-    public void SendDataToServer<T>(Enum msgId, UnityAction<T> val = null, bool needWait = false) where T : IMessage
+    /// <param name="req">进行数据代码逻辑处理</param>
+    public void SendDataToServer<T>(Enum msgId, UnityAction<T> req = null, bool needWait = false) where T : IMessage
     {
         var msg = Activator.CreateInstance<T>();
-        val?.Invoke(msg);
+        req?.Invoke(msg);
 
         byte[] body;
         if (needCode)
@@ -162,11 +162,11 @@ public class Socket_Tcp
             body = msg.ToByteArray();
         }
         byte[] dataLen = Utils.IntoBytesBigEnd(body.Length + TCPMsgIdLen);
-        byte[] bodyLen = Utils.IntoBytesBigEnd(msgId.ToInt());
+        byte[] msgIdBytes = Utils.IntoBytesBigEnd(msgId.ToInt());
         byte[] bytes = new byte[body.Length + TCPMsgIdLen + TCPDataLen];
         dataLen.CopyTo(bytes, 0);
-        bodyLen.CopyTo(bytes, dataLen.Length);
-        body.CopyTo(bytes, dataLen.Length + bodyLen.Length);
+        msgIdBytes.CopyTo(bytes, dataLen.Length);
+        body.CopyTo(bytes, dataLen.Length + msgIdBytes.Length);
         try
         {
             socket.Send(bytes, SocketFlags.None);
@@ -426,25 +426,25 @@ public class Socket_Tcp
     byte[] Cache = new byte[0];
     void ReadBuffer(byte[] buffer)
     {
-        var htlBuff = Join(Cache, buffer);
+        var allBytes = Join(Cache, buffer);
         int i = 0;
-        for (; i < htlBuff.Length; i++)
+        for (; i < allBytes.Length; i++)
         {
-            if (htlBuff.Length < i + TCPMsgIdLen + TCPDataLen)    //8     ///   这句话的意思是如果接收的字节数不满足一个消息的协议长度，但是每次读取消息是需要读取一个消息最少为8字节的，所以表示未接收完，因此跳出循环
+            if (allBytes.Length < i + TCPMsgIdLen + TCPDataLen)    //8     ///   这句话的意思是如果接收的字节数不满足一个消息的协议长度，但是每次读取消息是需要读取一个消息最少为8字节的，所以表示未接收完，因此跳出循环
             {
                 break;
             }
-            var dataLen = Utils.BytesToIntBigEnd(Cut(htlBuff, i, TCPDataLen));     //获取数据长度
+            var dataLen = Utils.BytesToIntBigEnd(Cut(allBytes, i, TCPDataLen));     //获取数据长度
 
             if (dataLen >= TCPMsgIdLen)
             {
-                if (dataLen > htlBuff.Length - i - TCPDataLen)    //12     /// 同样如果不满足一个消息的长度也跳出循环
+                if (dataLen > allBytes.Length - i - TCPDataLen)    //12     /// 同样如果不满足一个消息的长度也跳出循环
                 {
                     break;
                 }
-                var buffer1 = Cut(htlBuff, i + TCPDataLen, dataLen);    //可以把这个理解为最终的长度把前四个字节带进去的
-                var msgId = Utils.BytesToIntBigEnd(Cut(buffer1, 0, TCPMsgIdLen));   //把前四位转换为msg
-                var data = Cut(buffer1, TCPMsgIdLen, buffer1.Length - TCPMsgIdLen);     //从4开始减去4位
+                var packet = Cut(allBytes, i + TCPDataLen, dataLen);    //可以把这个理解为最终的长度把前四个字节带进去的
+                var msgId = Utils.BytesToIntBigEnd(Cut(packet, 0, TCPMsgIdLen));   //把前四位转换为msg
+                var data = Cut(packet, TCPMsgIdLen, packet.Length - TCPMsgIdLen);     //从4开始减去4位
 
                 receiveQueue.Enqueue(new ReceiveData
                 {
@@ -455,13 +455,13 @@ public class Socket_Tcp
                 i = i + dataLen + TCPDataLen - 1;
             }
         }
-        if (i >= htlBuff.Length)
+        if (i >= allBytes.Length)
         {
             Cache = new byte[0];
         }
         else
         {
-            Cache = Cut(htlBuff, i, htlBuff.Length - i);
+            Cache = Cut(allBytes, i, allBytes.Length - i);
         }
     }
 

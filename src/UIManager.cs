@@ -26,7 +26,7 @@ public class UIManager : MonoBehaviour
     static Dictionary<UIType, GameObject> uiList = new Dictionary<UIType, GameObject>();
     static ConcurrentDictionary<long, bool> roundTask = new ConcurrentDictionary<long, bool>();
     static ConcurrentQueue<UnityAction> listOfTask = new ConcurrentQueue<UnityAction>();
-    bool lastLoad;
+    bool loadedOnce;
     private static UIManager instance;
     public enum UIType
     {
@@ -233,7 +233,7 @@ public class UIManager : MonoBehaviour
         // On every load after the first, only the data requests run. The notify handler, the pages
         // and the tab listeners are registered just once, and they would be duplicated if this ran
         // again.
-        if (lastLoad)
+        if (loadedOnce)
             yield break;
         Transform hongbaopool = transform.Find("hongbaopool");//存放红包界面
         Transform hongbao = ResourcesLoader.LoadPrefab("redCard");
@@ -256,7 +256,7 @@ public class UIManager : MonoBehaviour
 
 
 
-        lastLoad = true;
+        loadedOnce = true;
         // The page-building steps count as a single load, which is completed near the end of the
         // coroutine. Until then the loading page cannot close, even if every network reply has
         // arrived.
@@ -273,7 +273,7 @@ public class UIManager : MonoBehaviour
         {
             GameObject page = Instantiate(ui, uiGroup);
 
-            // The battle page stays active (fade false) and is hidden by moving it off-screen
+            // The battle page stays active (hide false) and is hidden by moving it off-screen
             // rather than deactivating it, so its battle keeps running while muted.
             SetUI(page, UIType.BattlePage, false);
             var toggle = Utils.Find<Toggle>(btnGroup, "battleBtn");
@@ -492,10 +492,10 @@ public class UIManager : MonoBehaviour
         return instance;
     }
     //use when some UI params changed
-    public static void SetUI(GameObject obj, UIType type_, bool fade =true)
+    public static void SetUI(GameObject obj, UIType type_, bool hide =true)
     { 
         uiList[type_] = obj;
-        if(fade)
+        if(hide)
         obj.SetActive(false);
     }
 

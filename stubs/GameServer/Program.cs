@@ -22,9 +22,9 @@ namespace GameServer
         public static Settings FromAddrFile()
         {
             var s = new Settings();
-            var chip = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "addr.txt")).Trim().Split(':');
-            s.Addr = chip[0];
-            s.LoginPort = int.Parse(chip[1]);
+            var parts = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "addr.txt")).Trim().Split(':');
+            s.Addr = parts[0];
+            s.LoginPort = int.Parse(parts[1]);
             return s;
         }
     }
