@@ -64,7 +64,7 @@ public class EquipCollectionSlot : MonoBehaviour
         }
         if (cnf.Reward0.Count > 0)
         {
-            var extend = new LogicSer.Attribute();
+            var rewardAttr = new LogicSer.Attribute();
             foreach (var v in cnf.Reward0)
             {
                 // Each Reward0 entry is "type#value"; "3#50" adds 50 to attribute type 3. A part
@@ -72,10 +72,10 @@ public class EquipCollectionSlot : MonoBehaviour
                 var str = v.Split('#');
                 int.TryParse(str[0], out var type);
                 int.TryParse(str[1], out var val);
-                Extend.Add(extend, type, val);
+                Extend.Add(rewardAttr, type, val);
             }
 
-            extendItemShowCell.PutAttributeInContentView(extend, rewardContent, rewardContent.GetChild(0));
+            extendItemShowCell.PutAttributeInContentView(rewardAttr, rewardContent, rewardContent.GetChild(0));
         }
         else
         {
@@ -84,9 +84,9 @@ public class EquipCollectionSlot : MonoBehaviour
 
         // A clone of the first reward row, moved to the top, carries the unlock level and both
         // reward lines; for example "a#5" shows as "a * 5".
-        var getText = unlockText = Instantiate<Transform>(rewardContent.GetChild(0), rewardContent);
-        getText.GetComponent<Text>().text = $"等级{cnf.LevelNeed}时解锁\n普通奖励:{Utils.Format(cnf.Reward, ",").Replace("#", " * ")}\n特殊奖励:\n";
-        getText.SetAsFirstSibling();
+        unlockText = Instantiate<Transform>(rewardContent.GetChild(0), rewardContent);
+        unlockText.GetComponent<Text>().text = $"等级{cnf.LevelNeed}时解锁\n普通奖励:{Utils.Format(cnf.Reward, ",").Replace("#", " * ")}\n特殊奖励:\n";
+        unlockText.SetAsFirstSibling();
 
         int index = 0;
         var complete = false;
@@ -105,21 +105,21 @@ public class EquipCollectionSlot : MonoBehaviour
 
             // The key compared against ItemNameList is the raw config string, not the parsed item
             // id.
-            var notCollection = collection == null || !collection.ItemNameList.ContainsKey(v);
+            var notCollected = collection == null || !collection.ItemNameList.ContainsKey(v);
             Utils.ReloadViewListWithOldChild(content, ref index, ResourcesLoader.getItemSlotPrefab(), child =>
             {
                 var slot = child.GetComponent<ItemSlot>();
 
-                List<LogicSer.Item> itemInpack = null;
+                List<LogicSer.Item> itemsInPack = null;
 
                 Extend.SetRedDotOff(child);
                 
                 if (!complete)
                 {
-                    // itemInpack is filled only while the set is incomplete; the click handler
+                    // itemsInPack is filled only while the set is incomplete; the click handler
                     // reads it after the complete check, so it is never read while still null.
-                    itemInpack = ServerData.GetItemByItemId(itemId);
-                    if (itemInpack.Count > 0 & notCollection)
+                    itemsInPack = ServerData.GetItemByItemId(itemId);
+                    if (itemsInPack.Count > 0 & notCollected)
                     {
                         Extend.SetOnRedDot(child, null);
                     }
@@ -136,11 +136,11 @@ public class EquipCollectionSlot : MonoBehaviour
                         return;
                     }
 
-                    if (itemInpack.Count <= 0)
+                    if (itemsInPack.Count <= 0)
                         return;
-                    if (!notCollection)
+                    if (!notCollected)
                         return;
-                    TipsManager.GetInstance().ItemShowFunctionWin(itemInpack
+                    TipsManager.GetInstance().ItemShowFunctionWin(itemsInPack
                         , "选择投入的装备"
                         , thisItem =>
                         {
@@ -164,7 +164,7 @@ public class EquipCollectionSlot : MonoBehaviour
                 slot.ResetSmallSize(100);
                 // Slots stay black while the role is under the set's level or the piece has not
                 // been handed in.
-                if (cnf.LevelNeed > ServerData.GetRoleLv() | notCollection)
+                if (cnf.LevelNeed > ServerData.GetRoleLv() | notCollected)
                     slot.SetBlack();
                 else
                     slot.SetWhite();

@@ -41,16 +41,16 @@ public static class Extend
         {
             return;
         }
-        var item = new GameObject("red dot", typeof(Image));
-        item.transform.SetParent(parent);
+        var mark = new GameObject("red dot", typeof(Image));
+        mark.transform.SetParent(parent);
 
-        RectTransform rect = item.GetComponent<RectTransform>();
+        RectTransform rect = mark.GetComponent<RectTransform>();
         rect.localPosition = Vector3.zero;
         rect.anchorMin = new Vector2(1, 1);
         rect.anchorMax = new Vector2(1, 1);
         rect.localScale = Vector3.one;
 
-        var img = item.GetComponent<Image>();
+        var img = mark.GetComponent<Image>();
         img.sprite = sp;
         img.SetNativeSize();
         img.maskable = false;
@@ -91,14 +91,14 @@ public static class Extend
         {
             return;
         }
-        var item = new GameObject("locked Mark", typeof(Image));
-        item.transform.SetParent(parent);
+        var mark = new GameObject("locked Mark", typeof(Image));
+        mark.transform.SetParent(parent);
 
-        RectTransform rect = item.GetComponent<RectTransform>();
+        RectTransform rect = mark.GetComponent<RectTransform>();
         rect.localPosition = Vector2.zero;
         rect.localScale = Vector3.one;
 
-        var img = item.GetComponent<Image>();
+        var img = mark.GetComponent<Image>();
         img.sprite = sp;
         img.SetNativeSize();
     }
@@ -116,7 +116,7 @@ public static class Extend
         });
     }
 
-    #region 属性weuo
+    #region 属性
     public static void Rate(this LogicSer.Attribute attribute, float rate)
     {
         attribute.HpMax = (int)(attribute.HpMax * rate);
@@ -236,9 +236,9 @@ public static class Extend
 
     public static float Gap(this LogicSer.Position self, LogicSer.Position other)
     {
-        var lv = new Vector2(self.X, self.Y);
-        var lf = new Vector2(other.X, other.Y);
-        return Vector2.Distance(lv, lf);
+        var selfPos = new Vector2(self.X, self.Y);
+        var otherPos = new Vector2(other.X, other.Y);
+        return Vector2.Distance(selfPos, otherPos);
     }
 
     #endregion
@@ -253,7 +253,7 @@ public static class Extend
         }
         PlanTable.ConfigManager cm = PlanTable.ConfigManager.GetInstance();
         int rank = (int)item.ItemType;
-        if ((int)item.ItemType > (int)LogicSer.EquipType.ItemTypeBook)
+        if (item.ItemType > LogicSer.EquipType.ItemTypeBook)
         {
             rank = rank * 100000 + item.ItemId;
             return rank;

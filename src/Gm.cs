@@ -11,9 +11,9 @@ public class Gm:MonoBehaviour
 {
     void Awake()
     {
-        var net = LogicService.GetInstance();
+        var logic = LogicService.GetInstance();
         Utils.ButtonEvent(transform,()=>gameObject.SetActive(false));
-        net.net.RegistFunc<ResGMControl>(MsgIdCommonProtocol.MsgIdResGmcontrol, res =>
+        logic.net.RegistFunc<ResGMControl>(MsgIdCommonProtocol.MsgIdResGmcontrol, res =>
         {
             ExtentOfTips.Fly("成功");
         });
@@ -21,7 +21,7 @@ public class Gm:MonoBehaviour
         Utils.ButtonEvent(transform.Find("mail/btn"), () =>
         {
             var account = Utils.Find<InputField>(transform, "mail/name").text;
-            net.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
+            logic.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
             {
                 // Command 1 sends mail to the named account.
                 req.GmCommand = 1;
@@ -34,7 +34,7 @@ public class Gm:MonoBehaviour
         {
             var account = Utils.Find<InputField>(transform, "mail1/name").text;
             var count = Utils.Find<InputField>(transform, "mail1/count").text;
-            net.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
+            logic.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
             {
                 req.GmCommand = 1;
                 // The sponsor mail packs account, title, text and "2#count" into one
@@ -52,7 +52,7 @@ public class Gm:MonoBehaviour
             var cnt = Utils.Find<InputField>(transform, "item/cnt").text;
             // An empty count grants one item; non-numeric text throws from int.Parse.
             var ct = cnt == "" ? 1 : int.Parse(cnt);
-            net.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
+            logic.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
             {
                 req.GmCommand = 2;
                 req.Value.Add(new Object(){Value = item,Count = ct});
@@ -62,7 +62,7 @@ public class Gm:MonoBehaviour
         {
             var name = Utils.Find<InputField>(transform, "give/name").text;
             var line = Utils.Find<InputField>(transform, "give/cnt").text;
-            net.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
+            logic.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
             {
                 // Command 3 sends name and line joined by '#'.
                 req.GmCommand = 3;
@@ -76,7 +76,7 @@ public class Gm:MonoBehaviour
             var long_ = Utils.Find<InputField>(transform, "banlogin/long");
             // Ban length must be an integer, or int.Parse throws before anything is sent.
             int l = int.Parse(long_.text);
-            net.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
+            logic.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
             {
                 req.GmCommand = 5;
                 req.Value.Add(new Object(){Value = name.text,Count = l});
@@ -86,7 +86,7 @@ public class Gm:MonoBehaviour
         Utils.ButtonEvent(transform.Find("reset/btn"), () =>
         {
             var name = Utils.Find<InputField>(transform, "reset/name");
-            net.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
+            logic.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
             {
                 req.GmCommand = 6;
                 req.Value.Add(new Object(){Value = name.text});

@@ -403,15 +403,15 @@ public static class extendItemShowCell
     public static string GetAttributeText(this Attribute a)
     {
         string output = "";
-        var val1 = a.HpMax;
-        if (val1 != 0)
+        var val = a.HpMax;
+        if (val != 0)
         {
-            output += "\n血量上限:{0}".Format(val1);
+            output += "\n血量上限:{0}".Format(val);
         }
-        val1 = a.MpMax;
-        if (val1 != 0)
+        val = a.MpMax;
+        if (val != 0)
         {
-            output += "\n蓝量上限:{0}".Format(val1);
+            output += "\n蓝量上限:{0}".Format(val);
         }
         var minVal = a.AtkMin;
         var maxVal = a.AtkMax;
@@ -425,45 +425,45 @@ public static class extendItemShowCell
         {
             output += "\n防御:{0}-{1}".Format(minVal, maxVal);
         }
-        val1 = a.DmgIncr;
-        if (val1 != 0)
+        val = a.DmgIncr;
+        if (val != 0)
         {
-            output += "\n伤害加深:{0}%".Format(val1);
+            output += "\n伤害加深:{0}%".Format(val);
         }
-        val1 = a.DmgDesc;
-        if (val1 != 0)
+        val = a.DmgDesc;
+        if (val != 0)
         {
-            output += "\n伤害减免:{0}%".Format(val1);
+            output += "\n伤害减免:{0}%".Format(val);
         }
-        val1 = a.Critical;
-        if (val1 != 0)
+        val = a.Critical;
+        if (val != 0)
         {
-            output += "\n暴击率:{0}%".Format(val1);
+            output += "\n暴击率:{0}%".Format(val);
         }
-        val1 = a.CriticalDmg;
-        if (val1 != 0)
+        val = a.CriticalDmg;
+        if (val != 0)
         {
-            output += "\n暴击伤害:{0}%".Format(val1);
+            output += "\n暴击伤害:{0}%".Format(val);
         }
-        val1 = a.Hit;
-        if (val1 != 0)
+        val = a.Hit;
+        if (val != 0)
         {
-            output += "\n命中率:{0}%".Format(val1);
+            output += "\n命中率:{0}%".Format(val);
         }
-        val1 = a.Luck;
-        if (val1 != 0)
+        val = a.Luck;
+        if (val != 0)
         {
-            output += "\n幸运值:{0}".Format(val1);
+            output += "\n幸运值:{0}".Format(val);
         }
-        val1 = a.AtkSpeed;
-        if (val1 != 0)
+        val = a.AtkSpeed;
+        if (val != 0)
         {
-            output += "\n攻击速度:{0}ms".Format(val1);
+            output += "\n攻击速度:{0}ms".Format(val);
         }
-        val1 = a.ExpUp;
-        if (val1 != 0)
+        val = a.ExpUp;
+        if (val != 0)
         {
-            output += "\n经验增强:{0}%".Format(val1);
+            output += "\n经验增强:{0}%".Format(val);
         }
         // Trimming removes the leading newline that each entry adds before itself.
         return output.Trim('\n');

@@ -16,17 +16,17 @@ public class ItemSlot : MonoBehaviour
 
     Text itemName;
 
-    bool get_ = false;
+    bool loaded = false;
 
     GameObject check;
 
-    void get()
+    void load()
     {
-        if (get_)
+        if (loaded)
         {
             return;
         }
-        get_ = true;
+        loaded = true;
         this.itemImg = Utils.Find<Image>(transform, "itemMask/item");
         effect = Utils.Find<SrcAnimator>(transform, "effect");
         count = Utils.Find<Text>(transform, "count");
@@ -38,7 +38,7 @@ public class ItemSlot : MonoBehaviour
 
     public void Show(LogicSer.Item item)
     {
-        get();
+        load();
         SetWhite();
         SetCheck(false);
         effect.gameObject.SetActive(false);
@@ -72,9 +72,9 @@ public class ItemSlot : MonoBehaviour
         flashBg(item.Star);
     }
 
-    void flashBg(int lv)
+    void flashBg(int star)
     {
-        switch (lv)
+        switch (star)
         {
             case 0:
                 ResourcesLoader.Load<Sprite>(bgImgRoot + "bai" , (Sprite img) =>

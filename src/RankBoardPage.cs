@@ -112,12 +112,12 @@ public class RankSlot : MonoBehaviour
     private Text roleVal;
     private Text rankIndex;
     private Image bg;
-    private bool load = false;
-    void load_()
+    private bool loaded = false;
+    void load()
     {
-        if (load)
+        if (loaded)
             return;
-        load = true;
+        loaded = true;
         roleName = transform.Find<Text>("name");
         roleVal = transform.Find<Text>("val");
         rankIndex = transform.Find<Text>("rank");
@@ -125,7 +125,7 @@ public class RankSlot : MonoBehaviour
     }
     public void Show(LogicSer.RankBean bean, int index,string prefix)
     {
-        load_();
+        load();
         roleName.text = bean.Name;
         roleVal.text = prefix + Utils.NumShow(bean.Val);
         // Only ranks 4 and below are colored white; the top three keep the default text color.

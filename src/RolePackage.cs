@@ -136,13 +136,13 @@ public class RolePackage : MonoBehaviour
 
         //-----
         //--> 生成列表面板
-        int countOfIndex = data.Package.Items.Count(inPack) / perPackSize;//需创建的背包页数
+        int pageCount = data.Package.Items.Count(inPack) / perPackSize;//需创建的背包页数
         //--> 除不尽，就需要加一页
-        if (data.Package.Items.Count(inPack) - perPackSize * countOfIndex > 0) countOfIndex++;
+        if (data.Package.Items.Count(inPack) - perPackSize * pageCount > 0) pageCount++;
 
-        for (int i = 0; i < countOfIndex; i++)
+        for (int i = 0; i < pageCount; i++)
         {
-            // Reuses page-button children by index. Buttons beyond countOfIndex from an earlier,
+            // Reuses page-button children by index. Buttons beyond pageCount from an earlier,
             // larger bag are left as they are.
             Utils.ReloadViewListWithOldChild(packIndexBtn, i, (child) =>
             {
@@ -160,18 +160,18 @@ public class RolePackage : MonoBehaviour
                         //-----------------------
                         //--> 逻辑代码，按下部分逻辑，整理背包数据
                         //--> 按 ItemPoint 降序重新排序
-                        var tt = data.Package.Items.Where(inPack).OrderByDescending(c => Extend.ItemPoint(c));
-                        int countAll = Utils.Count(tt);
+                        var sortedItems = data.Package.Items.Where(inPack).OrderByDescending(c => Extend.ItemPoint(c));
+                        int countAll = Utils.Count(sortedItems);
 
                         if (countAll == 0)
                         {
                             // An empty bag still goes through loadPackContent so the old slots get
                             // hidden.
-                            UIManager.GetInstance().StartCoroutine(loadPackContent(tt));
+                            UIManager.GetInstance().StartCoroutine(loadPackContent(sortedItems));
                             return;
                         }
 
-                        List<LogicSer.Item> finalList = tt.ToList();
+                        List<LogicSer.Item> finalList = sortedItems.ToList();
                         // Page k begins at k * 42. For example, page 2 (tmpIndex 1) covers items
                         // 42 to 83.
                         int beginIndex = tmpIndex * perPackSize;//开始读取的index
@@ -390,7 +390,7 @@ public class RolePackage : MonoBehaviour
                                     var configData = extendOfConfig.GetConfigById<PlanTable.Item>(item.ItemId);
                                     if (configData != null)
                                     {
-                                        var aa = ServerData.GetRoleData();
+                                        var roleData = ServerData.GetRoleData();
                                         switch (configData.Shape)
                                         {
                                             case 1:
@@ -399,20 +399,20 @@ public class RolePackage : MonoBehaviour
                                                     // end time first moves to now, so new time adds from
                                                     // now and not from the past. For example, ended 100
                                                     // s ago with DurMax 3600 gives now + 3600.
-                                                    if (aa.LeftDoubleTime < Utils.CurTimeOfSeconds())
-                                                        aa.LeftDoubleTime = Utils.CurTimeOfSeconds();//操作时间，只能累乘
-                                                    aa.LeftDoubleTime += configData.DurMax;
+                                                    if (roleData.LeftDoubleTime < Utils.CurTimeOfSeconds())
+                                                        roleData.LeftDoubleTime = Utils.CurTimeOfSeconds();//操作时间，只能累乘
+                                                    roleData.LeftDoubleTime += configData.DurMax;
                                                     break;
                                                 }
                                             case 2:
                                                 {
                                                     // Shape 2 moves the double-time end up to now but
                                                     // adds duration only to the monthly card.
-                                                    if (aa.LeftDoubleTime < Utils.CurTimeOfSeconds())
-                                                        aa.LeftDoubleTime = Utils.CurTimeOfSeconds();
-                                                    if (aa.MonthCardSecLeft < Utils.CurTimeOfSeconds())
-                                                        aa.MonthCardSecLeft = Utils.CurTimeOfSeconds();//操作时间，只能累乘
-                                                    aa.MonthCardSecLeft += configData.DurMax;
+                                                    if (roleData.LeftDoubleTime < Utils.CurTimeOfSeconds())
+                                                        roleData.LeftDoubleTime = Utils.CurTimeOfSeconds();
+                                                    if (roleData.MonthCardSecLeft < Utils.CurTimeOfSeconds())
+                                                        roleData.MonthCardSecLeft = Utils.CurTimeOfSeconds();//操作时间，只能累乘
+                                                    roleData.MonthCardSecLeft += configData.DurMax;
                                                     break;
                                                 }
                                         }
@@ -442,25 +442,25 @@ public class RolePackage : MonoBehaviour
                                     var configData = extendOfConfig.GetConfigById<PlanTable.Item>(item.ItemId);
                                     if (configData != null)
                                     {
-                                        var aa = ServerData.GetRoleData();
+                                        var roleData = ServerData.GetRoleData();
                                         switch (configData.Shape)
                                         {
                                             case 1:
                                                 {
-                                                    if (aa.LeftDoubleTime < Utils.CurTimeOfSeconds())
-                                                        aa.LeftDoubleTime = Utils.CurTimeOfSeconds();//操作时间，只能累乘
+                                                    if (roleData.LeftDoubleTime < Utils.CurTimeOfSeconds())
+                                                        roleData.LeftDoubleTime = Utils.CurTimeOfSeconds();//操作时间，只能累乘
                                                     // For example, 3 scrolls with DurMax 3600 add 10800
                                                     // seconds.
-                                                    aa.LeftDoubleTime += configData.DurMax * tmpCnt;
+                                                    roleData.LeftDoubleTime += configData.DurMax * tmpCnt;
                                                     break;
                                                 }
                                             case 2:
                                                 {
-                                                    if (aa.LeftDoubleTime < Utils.CurTimeOfSeconds())
-                                                        aa.LeftDoubleTime = Utils.CurTimeOfSeconds();
-                                                    if (aa.MonthCardSecLeft < Utils.CurTimeOfSeconds())
-                                                        aa.MonthCardSecLeft = Utils.CurTimeOfSeconds();//操作时间，只能累乘
-                                                    aa.MonthCardSecLeft += configData.DurMax * tmpCnt;
+                                                    if (roleData.LeftDoubleTime < Utils.CurTimeOfSeconds())
+                                                        roleData.LeftDoubleTime = Utils.CurTimeOfSeconds();
+                                                    if (roleData.MonthCardSecLeft < Utils.CurTimeOfSeconds())
+                                                        roleData.MonthCardSecLeft = Utils.CurTimeOfSeconds();//操作时间，只能累乘
+                                                    roleData.MonthCardSecLeft += configData.DurMax * tmpCnt;
                                                     break;
                                                 }
                                         }
@@ -486,10 +486,9 @@ public class RolePackage : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// 拖拽源，拖拽物体，单点也会触发
-    /// 挂载装备的地方
+    /// 指针所在格子的物品，拖拽结束时作为合成的目标
     /// </summary>
-    private Item item;
+    private Item hoverItem;
 
     /// <summary>
     /// 点击各格子对item的操作方法
@@ -511,7 +510,7 @@ public class RolePackage : MonoBehaviour
             {
                 // The floating copy is parented to this page, not the slot, so the slot's mask
                 // does not clip it. Raycasts are off so it does not block the drop target.
-                imgObj = Instantiate(itemImg, transform) as Transform;
+                imgObj = Instantiate(itemImg, transform);
                 var imgUI = imgObj.GetComponent<Image>();
                 imgUI.maskable = false;
                 imgUI.raycastTarget = false;
@@ -533,10 +532,10 @@ public class RolePackage : MonoBehaviour
 
             // A merge happens only if the pointer is over a different slot. Dropping on the same
             // item or outside any slot does nothing.
-            if (this.item != null && this.item != item)
+            if (this.hoverItem != null && this.hoverItem != item)
             {
                 // Only identical item IDs can merge.
-                if (this.item.ItemId != item.ItemId)
+                if (this.hoverItem.ItemId != item.ItemId)
                 {
                     ExtentOfTips.Fly("不同类装备无法合成");
                     return;
@@ -545,7 +544,7 @@ public class RolePackage : MonoBehaviour
                 LogicService.GetInstance().net.SendAndListen<ReqEquipCombine,
                     LogicSer.ResEquipCombine>(MsgId.EquipCombine, (req) =>
                     {
-                        req.ItemUid1 = this.item.ItemUUID;
+                        req.ItemUid1 = this.hoverItem.ItemUUID;
                         req.ItemUid2 = item.ItemUUID;
                     }, (res) =>
                     {
@@ -568,13 +567,13 @@ public class RolePackage : MonoBehaviour
         Utils.OnEvent(slot.transform, UnityEngine.EventSystems.EventTriggerType.PointerEnter,
         (_) =>
         {
-            this.item = item;
+            this.hoverItem = item;
         });
 
         Utils.OnEvent(slot.transform, UnityEngine.EventSystems.EventTriggerType.PointerExit,
         (_) =>
         {
-            this.item = null;
+            this.hoverItem = null;
         });
     }
 }

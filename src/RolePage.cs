@@ -9,7 +9,7 @@ public class RolePage : MonoBehaviour
     /// <summary>
     /// The inventory tab. Its visibility follows the packBtn toggle.
     /// </summary>
-    private RolePackage packageData;
+    private RolePackage packagePage;
 
     private RoleState statePage;
 
@@ -31,7 +31,7 @@ public class RolePage : MonoBehaviour
 
         statePage = Utils.Find<RoleState>(page, "statePage");
 
-        packageData = Utils.Find<RolePackage>(page, "package");
+        packagePage = Utils.Find<RolePackage>(page, "package");
 
 
         var skillPage = page.Find("skillPage").gameObject;
@@ -44,7 +44,7 @@ public class RolePage : MonoBehaviour
         // selected tab stays active.
         Utils.Find<Toggle>(titleGroup, "packBtn").onValueChanged.AddListener((val) =>
         {
-            packageData.gameObject.SetActive(val);
+            packagePage.gameObject.SetActive(val);
         });
 
         Utils.Find<Toggle>(titleGroup, "roleBtn").onValueChanged.AddListener((val) =>

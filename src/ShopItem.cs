@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class ShopItem:MonoBehaviour
 {
-    bool b;
+    bool loaded;
     Image priceImg;
     Transform itemSlot;
     Text priceCnt;
@@ -19,8 +19,8 @@ public class ShopItem:MonoBehaviour
     /// </summary>
     void load()
     {
-        if (b) return;
-        b = true;
+        if (loaded) return;
+        loaded = true;
         var root = transform;
         itemSlot = root.Find("item");
         priceCnt = Utils.Find<Text>(root, "price");
@@ -34,7 +34,6 @@ public class ShopItem:MonoBehaviour
         // ShopInfo holds four '#' fields: goods id, goods count, price item id, price amount.
         // Fields 1 and 3 use int.Parse and throw on bad text, while 0 and 2 fall back to 0.
         var arr = data.ShopInfo.Split('#');
-        var ThintConfig = PlanTable.ConfigManager.GetInstance();
         int goods, count, coin, needCnt;
         int.TryParse(arr[0], out goods);
         count = int.Parse(arr[1]);

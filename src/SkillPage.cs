@@ -11,14 +11,14 @@ using UnityEngine.UI;
 /// </summary>
 public class SkillPage:MonoBehaviour
 {
-    private LogicService net;
+    private LogicService logic;
 
     private void Awake()
     {
-        net = LogicService.GetInstance();
+        logic = LogicService.GetInstance();
         // Each panel open replaces the local skill list with the server's, sorted by descending
         // SkillId, then redraws.
-        net.net.RegistFunc<ResOpenSkillPanel>(MsgId.OpenSkillPanel, res =>
+        logic.net.RegistFunc<ResOpenSkillPanel>(MsgId.OpenSkillPanel, res =>
         {
             var roleData = ServerData.GetRoleData();
             var dataList = res.Info.OrderByDescending(c => c.SkillId);
@@ -71,7 +71,7 @@ public class SkillPage:MonoBehaviour
     private LogicSer.SkillInfo info;
     void OnEnable()
     {
-        net.net.SendDataToServer<ReqOpenSkillPanel>(MsgId.OpenSkillPanel);
+        logic.net.SendDataToServer<ReqOpenSkillPanel>(MsgId.OpenSkillPanel);
         
     }
 

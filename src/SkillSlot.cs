@@ -15,16 +15,16 @@ public class SkillSlot:MonoBehaviour
     private Text skillDamageText;
     private GameObject skillOn;
     private GameObject activeObj;
-    private bool load_;
+    private bool loaded;
     private Transform lvBtn;
     /// <summary>
     /// Resolves child references once; Show calls it so a slot works before Awake would have run.
     /// </summary>
     private void load()
     {
-        if (load_)
+        if (loaded)
             return;
-        load_ = true;
+        loaded = true;
         skillName = Utils.Find<Text>(transform, "nameSlot/name");
         skillOn = transform.Find("nameSlot/skillOn").gameObject;
         skillDesc = Utils.Find<Text>(transform, "info/desc");
@@ -66,7 +66,7 @@ public class SkillSlot:MonoBehaviour
             skillDamageText.text +=
                 $"技能基础伤害百分比{cnf.Power}-{cnf.FixPower+cnf.Power}%";
         
-        LogicService net = LogicService.GetInstance();
+        LogicService logic = LogicService.GetInstance();
         Utils.ButtonEvent(lvBtn, () =>
         {
             var levelUp = PlanTable.ConfigManager.GetInstance()
@@ -80,17 +80,17 @@ public class SkillSlot:MonoBehaviour
             foreach (var v in levelUp.LevelUpNeed)
             {
                 // Each LevelUpNeed entry is "itemId#count"; a part that fails to parse becomes 0.
-                var ns =  v.Split('#');
-                int.TryParse(ns[0], out var x);
-                int.TryParse(ns[1], out var y);
-                items.Add(new LogicSer.Item{ItemId = x,Count =y,ItemType = ItemShow.GetItemType(x)});
+                var parts =  v.Split('#');
+                int.TryParse(parts[0], out var itemId);
+                int.TryParse(parts[1], out var count);
+                items.Add(new LogicSer.Item{ItemId = itemId,Count =count,ItemType = ItemShow.GetItemType(itemId)});
             }
 
             TipsManager.GetInstance()
                 .ItemShowWindows(items, $"升级{cnf.MagName}至{info.Level + 1}需要下列道具",
                     () =>
                     {
-                        net.net.SendAndListen<ReqLevelUpSkill,ResLevelUpSkill>(MsgId.LevelUpSkill,req=>
+                        logic.net.SendAndListen<ReqLevelUpSkill,ResLevelUpSkill>(MsgId.LevelUpSkill,req=>
                         {
                             req.SkillId = info.SkillId;},res=>
                             {

@@ -116,11 +116,11 @@ public class StrengthEquip : MonoBehaviour
         }
         // Cost comes from the next level's config row (at the top level, the level's own row). A
         // level 3 slot reads row 4, and Item "goods#need" gives the material and amount.
-        var cgf = extendOfConfig.GetConfigById<PlanTable.EquipSlotStrength>(sl.StrengthLevel + 1) ?? extendOfConfig.GetConfigById<PlanTable.EquipSlotStrength>(sl.StrengthLevel);
-        var item1 = cgf.Item.Split('#');
+        var costCnf = extendOfConfig.GetConfigById<PlanTable.EquipSlotStrength>(sl.StrengthLevel + 1) ?? extendOfConfig.GetConfigById<PlanTable.EquipSlotStrength>(sl.StrengthLevel);
+        var costParts = costCnf.Item.Split('#');
         int goods, need;
-        int.TryParse(item1[0], out goods);
-        int.TryParse(item1[1], out need);
+        int.TryParse(costParts[0], out goods);
+        int.TryParse(costParts[1], out need);
         ItemSlot slot;
         //显示
         if (needItem.childCount > 0)
@@ -137,15 +137,15 @@ public class StrengthEquip : MonoBehaviour
         if (sl.StrengthLevel > 0)
         {
             var at = new Attribute();
-            var cg = extendOfConfig.GetConfigById<PlanTable.EquipSlotStrength>(sl.StrengthLevel);
-            foreach (var item in cg.RewardAttribute)
+            var levelCnf = extendOfConfig.GetConfigById<PlanTable.EquipSlotStrength>(sl.StrengthLevel);
+            foreach (var item in levelCnf.RewardAttribute)
             {
                 var (k, p) = item.SplitAttribute();
                 at.Add(k, p);
             }
 
             extendItemShowCell.PutAttributeInContentView(at, attributeContent, attributeContent.GetChild(0));
-            percentAttribute.text = $"部位全属性增加{cg.Attribute}%";
+            percentAttribute.text = $"部位全属性增加{levelCnf.Attribute}%";
         }
         else
         {
@@ -154,7 +154,7 @@ public class StrengthEquip : MonoBehaviour
         }
 
         //所需金币属性显示
-        needGold.text =  "需求金币数" + Utils.NumShowChinese(cgf.NeedGold);
+        needGold.text =  "需求金币数" + Utils.NumShowChinese(costCnf.NeedGold);
     }
 
     private void Strength()

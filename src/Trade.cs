@@ -141,17 +141,17 @@ public class Trade : MonoBehaviour
 //交易单个物品信息
 public class TradeGood : MonoBehaviour
 {
-    private bool load = false;
+    private bool loaded = false;
     private Image img;
     private Image priceItem;
     private Text itemName;
     private Text sellPrice;
     private Text sellCnt;
-    private void load_()
+    private void load()
     {
-        if (load)
+        if (loaded)
             return;
-        load = true;
+        loaded = true;
         img = transform.Find<Image>("bgslot/img");
         priceItem = transform.Find<Image>("priceItem");
 
@@ -161,7 +161,7 @@ public class TradeGood : MonoBehaviour
     }
     public void Show(LogicSer.SellBean bean)
     {
-        load_();
+        load();
         var mgr = PlanTable.ConfigManager.GetInstance();
         // Kinds up to ItemTypeShoes are equipment and show their star level as "+N"; other kinds
         // show a stack count.

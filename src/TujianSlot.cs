@@ -14,24 +14,24 @@ public class TujianSlot : MonoBehaviour
     private Text monName;
     private Text need;
     private Text reward;
-    private bool load_ = false;
+    private bool loaded = false;
     /// <summary>
     /// Looks up the child Text fields once; later calls reuse the cached references.
     /// </summary>
     void load()
     {
-        if (load_)
+        if (loaded)
             return;
-        load_ = true;
+        loaded = true;
         monName = transform.Find<Text>("monName");
         need = transform.Find<Text>("need");
         reward = transform.Find<Text>("reward");
     }
     /// <summary>
-    /// takedCnt picks the tier: the first entry whose RewardNeed is above it is current. With needs
-    /// 10, 50, 100 and takedCnt 50, the 100 tier is shown.
+    /// takenCnt picks the tier: the first entry whose RewardNeed is above it is current. With needs
+    /// 10, 50, 100 and takenCnt 50, the 100 tier is shown.
     /// </summary>
-    public void Show(int killCnt, int takedCnt, string monName, UnityAction ResCall, List<PlanTable.TujianShow> showListTmp)
+    public void Show(int killCnt, int takenCnt, string monName, UnityAction ResCall, List<PlanTable.TujianShow> showListTmp)
     {
         load();
         gameObject.SetActive(true);
@@ -46,7 +46,7 @@ public class TujianSlot : MonoBehaviour
         PlanTable.TujianShow lastShowedCnf = null;
         foreach (var handleCnf in showListTmp)
         {
-            if (takedCnt < handleCnf.RewardNeed)
+            if (takenCnt < handleCnf.RewardNeed)
             {
                 CurCnf = handleCnf;
                 break;
@@ -57,24 +57,24 @@ public class TujianSlot : MonoBehaviour
             }
         }
 
-        UnityAction<PlanTable.TujianShow> func = (thisCnf) => {
+        UnityAction<PlanTable.TujianShow> showName = (thisCnf) => {
             this.monName.text = thisCnf.ShowName;
         };
-        // No tier left above takedCnt: the row shows the last passed tier's name, then hides
+        // No tier left above takenCnt: the row shows the last passed tier's name, then hides
         // itself. An empty list returns without touching the texts.
         if (CurCnf == null)
         {
             if (showListTmp.Count > 0)
             {
                 CurCnf = showListTmp[0];
-                func(lastShowedCnf);
+                showName(lastShowedCnf);
                 need.text = "已结束".ColorText("red");
                 reward.text = "";
                 gameObject.SetActive(false);
             }
             return;
         }
-        func(CurCnf);
+        showName(CurCnf);
         need.text = $"{monName}\n{killCnt}/{CurCnf.RewardNeed}击杀".ColorText(killCnt >= CurCnf.RewardNeed ? "green" : "red");
         // The click handler captures killCnt from this Show call, so the check uses the count as
         // of the last refresh.
@@ -110,7 +110,7 @@ public class TujianSlot : MonoBehaviour
         if (CurCnf.RewardAttribute != null && CurCnf.RewardAttribute.Count > 0)
         {
             {//属性增加
-                var td = new LogicSer.Attribute() { };
+                var rewardAttr = new LogicSer.Attribute() { };
                 foreach (var addAttr in CurCnf.RewardAttribute)
                 {
                     // Attribute entries are "type#value"; an unparsable part counts as 0.
@@ -119,9 +119,9 @@ public class TujianSlot : MonoBehaviour
                     int.TryParse(addAttrInfo[0], out attrType);
                     int val = 0;
                     int.TryParse(addAttrInfo[1], out val);
-                    td.Add(attrType, val);
+                    rewardAttr.Add(attrType, val);
                 }
-                reward.text += extendItemShowCell.GetAttributeText(td);
+                reward.text += extendItemShowCell.GetAttributeText(rewardAttr);
             }
 
 

@@ -31,16 +31,16 @@ public class WearingEquip : MonoBehaviour
     private Image baoshi;
     private Text doubleTime;
     private Text monthCard;
-    bool aw;
+    bool awakeDone;
     /// <summary>
     /// Lower-case name, so Unity never calls this as a lifecycle message; it runs from closeAll,
-    /// and the aw flag makes repeated calls resolve the child images only once.
+    /// and the awakeDone flag makes repeated calls resolve the child images only once.
     /// </summary>
     void awake()
     {
-        if (aw)
+        if (awakeDone)
             return;
-        aw = true;
+        awakeDone = true;
         helmat = Utils.Find<Image>(transform, "helmat");
         weapon = Utils.Find<Image>(transform, "weapon");
         necklace= Utils.Find<Image>(transform, "necklace");

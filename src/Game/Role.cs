@@ -27,7 +27,7 @@ namespace Game
 
         public static BattleType activeType;
 
-        bool load_;
+        bool loaded;
 
         List<UnityAction> deadInvoker = new List<UnityAction>();
 
@@ -36,9 +36,9 @@ namespace Game
         void initAll()
         {
             // Looked-up children are kept across pooled reuse, so the lookups run once per object.
-            if (load_)
+            if (loaded)
                 return;
-            load_ = true;
+            loaded = true;
             roleName = Utils.Find<Text>(transform, "roleName");
             hpBar = Utils.Find<Image>(transform, "hp/bar");
             mpBar = Utils.Find<Image>(transform, "mp/bar");

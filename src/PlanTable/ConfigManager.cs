@@ -40,37 +40,36 @@ public class ConfigManager
 
     public void LoadConfig(Type configType, string json)
     {
-		JsonType classType = Utils.StringConvertToEnum<JsonType>(configType.Name);
+		JsonType jsonType = Utils.StringConvertToEnum<JsonType>(configType.Name);
         // A table type is loaded at most once; later JSON for the same type is ignored rather than
         // merged.
-        if (ConfigDic.ContainsKey(classType))
+        if (ConfigDic.ContainsKey(jsonType))
         {
             return;
         }
 
-        var cd = new Dictionary<int, ConfigBase>();
-        ConfigDic[classType] = cd;
+        var table = new Dictionary<int, ConfigBase>();
+        ConfigDic[jsonType] = table;
 
-        var arr = extendOfConfig.DecodeJson(configType.MakeArrayType(), json) as ConfigBase[];
+        var arr = extendOfConfig.DecodeJson(configType.MakeArrayType(), json);
 
         foreach (var item in arr)
         {
             // Duplicate ids are logged but the later row overwrites the earlier one.
-            if (cd.ContainsKey(item.Id))
+            if (table.ContainsKey(item.Id))
             {
-                Debug.LogError(classType + "存在相同的ID ->" + item.Id);
+                Debug.LogError(jsonType + "存在相同的ID ->" + item.Id);
             }
 
-            cd[item.Id] = item;
+            table[item.Id] = item;
         }
     }
 
     public void Init()
     {
-        foreach (JsonType jsonEnum in Enum.GetValues(typeof(JsonType)))
+        foreach (JsonType jsonType in Enum.GetValues(typeof(JsonType)))
         {
-            JsonType ClassType = jsonEnum;
-            if (ConfigDic.ContainsKey(ClassType))
+            if (ConfigDic.ContainsKey(jsonType))
             {
                 // Returns from Init entirely rather than skipping one table, so every later table
                 // and all the name indexes below are left unbuilt.
@@ -79,13 +78,13 @@ public class ConfigManager
 
             try
             {
-                ResourcesLoader.Load<TextAsset>("config/" + ClassType + ".json",new UnityAction<TextAsset>((text)=>{
-                    LoadConfig(Type.GetType("PlanTable." + ClassType), text.text);
+                ResourcesLoader.Load<TextAsset>("config/" + jsonType + ".json",new UnityAction<TextAsset>((text)=>{
+                    LoadConfig(Type.GetType("PlanTable." + jsonType), text.text);
 				}),true);
             }
             catch (Exception e)
             {
-                Debug.LogError(ClassType + ".json.txt配置载入失败" + e);
+                Debug.LogError(jsonType + ".json.txt配置载入失败" + e);
             }
         }
 
@@ -184,11 +183,11 @@ public class ConfigManager
     {
         // The table is found through the type's name, so T's class name must match a JsonType
         // member.
-        var name = Utils.StringConvertToEnum<JsonType>(typeof(T).Name);
-        if (ConfigDic.ContainsKey(name))
+        var jsonType = Utils.StringConvertToEnum<JsonType>(typeof(T).Name);
+        if (ConfigDic.ContainsKey(jsonType))
         {
-            if (ConfigDic[name].ContainsKey(id))
-                return ConfigDic[name][id] as T;
+            if (ConfigDic[jsonType].ContainsKey(id))
+                return ConfigDic[jsonType][id] as T;
             LoggerHelper.Error("没有该配置 T:" + typeof(T).Name + "  ID" + id);
         }
 
@@ -198,10 +197,10 @@ public class ConfigManager
     public List<T> GetConfigList<T>() where T : ConfigBase
     {
         var list = new List<T>();
-        var name = Utils.StringConvertToEnum<JsonType>(typeof(T).Name);
-        if (ConfigDic.ContainsKey(name))
+        var jsonType = Utils.StringConvertToEnum<JsonType>(typeof(T).Name);
+        if (ConfigDic.ContainsKey(jsonType))
         {
-            foreach (var item in ConfigDic[name])
+            foreach (var item in ConfigDic[jsonType])
             {
                 list.Add(item.Value as T);
             }
