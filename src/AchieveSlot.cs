@@ -48,10 +48,10 @@ public class AchieveSlot : MonoBehaviour
 		foreach (var item in cnf.RewardItem)
 		{
 			// Each reward entry is "itemId#count"; the count text is shown as written.
-			string[] ss = item.Split('#');
-			int.TryParse(ss[0], out var id);
-			var cnfe = extendOfConfig.GetConfigById<PlanTable.Item>(id);
-			reward.text += cnfe.Name + " * " + ss[1] + "\t";
+			string[] parts = item.Split('#');
+			int.TryParse(parts[0], out var id);
+			var itemCnf = extendOfConfig.GetConfigById<PlanTable.Item>(id);
+			reward.text += itemCnf.Name + " * " + parts[1] + "\t";
 		}
 
 		if (cnf.RewardAttribute != null && cnf.RewardAttribute.Count > 0)
@@ -59,9 +59,9 @@ public class AchieveSlot : MonoBehaviour
 			LogicSer.Attribute attribute = new LogicSer.Attribute();
 			foreach (var a in cnf.RewardAttribute)
 			{
-				string[] ss = a.Split('#');
-				int.TryParse(ss[0], out var key);
-				int.TryParse(ss[1], out var val);
+				string[] parts = a.Split('#');
+				int.TryParse(parts[0], out var key);
+				int.TryParse(parts[1], out var val);
 				attribute.Add(key, val);
 			}
 			reward.text += "\n" + attribute.GetAttributeText();

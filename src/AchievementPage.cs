@@ -50,10 +50,10 @@ public class AchievementPage : MonoBehaviour
 			  var nameMap = res.Data.List.ToDictionary(key => key.Val == "" ? key.Type.ToString() : key.Type + "#" + key.Val);//属性名字映射
 			  UnityAction call1 = null;
 			  UnityAction call2 = null;
-			  int[] aa = achieve.Keys.ToArray();
+			  int[] groupIds = achieve.Keys.ToArray();
 			  // Groups are sorted by id so the list order is stable.
-			  System.Array.Sort(aa);
-			  foreach (var key in aa)
+			  System.Array.Sort(groupIds);
+			  foreach (var key in groupIds)
 			  {
 				  foreach (var cnf in achieve[key])
 				  {
@@ -61,12 +61,12 @@ public class AchievementPage : MonoBehaviour
 					  {//未领取
 						  Utils.ReloadViewListWithOldChild(content, oldIndex, prefab, (achieveSlot) =>
 						   {
-							   LogicSer.AchievementVal completeCnt;
-							   nameMap.TryGetValue(cnf.Type, out completeCnt);
+							   LogicSer.AchievementVal progress;
+							   nameMap.TryGetValue(cnf.Type, out progress);
 							   // Missing progress is shown as 0.
-							   if (completeCnt != null)
+							   if (progress != null)
 							   {
-								   achieveSlot.GetComponent<AchieveSlot>().Show(cnf, completeCnt.Count, call1 ?? (call1 = () =>
+								   achieveSlot.GetComponent<AchieveSlot>().Show(cnf, progress.Count, call1 ?? (call1 = () =>
 							     {
 								     OnEnable();
 							     }));

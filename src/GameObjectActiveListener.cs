@@ -5,10 +5,10 @@ using UnityEngine.Events;
 public class GameObjectActiveListener : MonoBehaviour
 {
     UnityAction<bool> enableEvent;
-    public void ListenEnableDisableEvent(UnityAction<bool> a)
+    public void ListenEnableDisableEvent(UnityAction<bool> callback)
     {
         // Each call replaces the previous callback; only one listener per object is kept.
-        enableEvent = a;
+        enableEvent = callback;
     }
     private void OnEnable()
     {
@@ -27,8 +27,8 @@ public static class _GameObjectActiveListener
     /// 监听物品的显示和隐藏事件
     /// </summary>
     /// <param name="obj"></param>
-    /// <param name="active"></param>
-    public static void ListenActiveEvent(this GameObject obj, UnityAction<bool> active)
+    /// <param name="callback"></param>
+    public static void ListenActiveEvent(this GameObject obj, UnityAction<bool> callback)
     {
         // The component is added only once, so a later call replaces the callback instead of
         // adding another one.
@@ -37,11 +37,11 @@ public static class _GameObjectActiveListener
         {
             listener = obj.AddComponent<GameObjectActiveListener>();
         }
-        listener.ListenEnableDisableEvent(active);
+        listener.ListenEnableDisableEvent(callback);
     }
 
-    public static void ListenActiveEvent(this Transform obj, UnityAction<bool> active)
+    public static void ListenActiveEvent(this Transform obj, UnityAction<bool> callback)
     {
-        obj.gameObject.ListenActiveEvent(active);
+        obj.gameObject.ListenActiveEvent(callback);
     }
 }

@@ -11,13 +11,13 @@ public class GamePlay : MonoBehaviour
 {
     private void Awake()
     {
-        var page = transform.Find("pageBg/btnGroup");
+        var btnGroup = transform.Find("pageBg/btnGroup");
         var pageContent = transform.Find("pageBg/pageContent");
-        var sort = 0;
+        var tabIndex = 0;
         #region 福利
-        // sort advances with every tab, so the order of these blocks is the tab order, and the
+        // tabIndex advances with every tab, so the order of these blocks is the tab order, and the
         // first block's tab is the one switched on at the end.
-        Utils.ReloadViewListWithOldChild(page, ref sort, child =>
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, child =>
         {
             Utils.Find<Text>(child, "Text").text = "福利";
             var p = pageContent.Find("rewardPage").gameObject;
@@ -28,7 +28,7 @@ public class GamePlay : MonoBehaviour
         });
         #endregion
         #region 成就页面
-        Utils.ReloadViewListWithOldChild(page, ref sort, child =>
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, child =>
         {
             Utils.Find<Text>(child, "Text").text = "成就";
             var
@@ -49,7 +49,7 @@ public class GamePlay : MonoBehaviour
         });
         #endregion
         #region 图鉴页面
-        Utils.ReloadViewListWithOldChild(page, ref sort, child =>
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, child =>
         {
             Utils.Find<Text>(child, "Text").text = "图鉴";
             var p = pageContent.Find("tujian").gameObject;
@@ -60,7 +60,7 @@ public class GamePlay : MonoBehaviour
         });
         #endregion
         #region 收集页面
-        Utils.ReloadViewListWithOldChild(page, ref sort, child =>
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, child =>
         {
             Utils.Find<Text>(child, "Text").text = "收集";
             var
@@ -77,7 +77,7 @@ public class GamePlay : MonoBehaviour
         });
         #endregion
         #region 任务页面
-        Utils.ReloadViewListWithOldChild(page, ref sort, child =>
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, child =>
         {
             Utils.Find<Text>(child, "Text").text = "任务";
             var
@@ -93,7 +93,7 @@ public class GamePlay : MonoBehaviour
         });
         #endregion
         #region 抽奖页面
-        Utils.ReloadViewListWithOldChild(page, ref sort, child =>
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, child =>
         {
             Utils.Find<Text>(child, "Text").text = "抽奖";
             var toggle = child.GetComponent<Toggle>();
@@ -109,7 +109,7 @@ public class GamePlay : MonoBehaviour
         });
         #endregion
         #region 拆解页面
-        Utils.ReloadViewListWithOldChild(page, ref sort, child =>
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, child =>
         {
             Utils.Find<Text>(child, "Text").text = "拆解";
             var p = pageContent.Find("equipTakePartPage").gameObject;
@@ -120,7 +120,7 @@ public class GamePlay : MonoBehaviour
         });
         #endregion
         #region 多人副本
-        Utils.ReloadViewListWithOldChild(page, ref sort, child =>
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, child =>
         {
             Utils.Find<Text>(child, "Text").text = "多人副本";
             var p = pageContent.Find("instancePage").gameObject;
@@ -135,7 +135,7 @@ public class GamePlay : MonoBehaviour
         });
         #endregion
         #region 行会
-        Utils.ReloadViewListWithOldChild(page, ref sort, child =>
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, child =>
         {
             Utils.Find<Text>(child, "Text").text = "行会";
             var p = pageContent.Find("guild").gameObject;
@@ -147,7 +147,7 @@ public class GamePlay : MonoBehaviour
         #endregion
         // Runs after every listener is attached, so turning on the first tab shows its page
         // through the handler above.
-        page.GetChild(0).GetComponent<Toggle>().isOn = true;
+        btnGroup.GetChild(0).GetComponent<Toggle>().isOn = true;
         // The battle page stays active the whole time; min and OpenBattlePage only move it off
         // screen and back, so its state survives being minimised.
         transform.Find("instanceBattlePage").gameObject.SetActive(true);

@@ -51,11 +51,11 @@ public class Gm:MonoBehaviour
             var item = Utils.Find<InputField>(transform, "item/name").text;
             var cnt = Utils.Find<InputField>(transform, "item/cnt").text;
             // An empty count grants one item; non-numeric text throws from int.Parse.
-            var ct = cnt == "" ? 1 : int.Parse(cnt);
+            var count = cnt == "" ? 1 : int.Parse(cnt);
             logic.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
             {
                 req.GmCommand = 2;
-                req.Value.Add(new Object(){Value = item,Count = ct});
+                req.Value.Add(new Object(){Value = item,Count = count});
             });
         });
         Utils.ButtonEvent(transform.Find("give/btn"), () =>
@@ -73,13 +73,13 @@ public class Gm:MonoBehaviour
         Utils.ButtonEvent(transform.Find("banlogin/btn"), () =>
         {
             var name = Utils.Find<InputField>(transform, "banlogin/name");
-            var long_ = Utils.Find<InputField>(transform, "banlogin/long");
+            var lengthInput = Utils.Find<InputField>(transform, "banlogin/long");
             // Ban length must be an integer, or int.Parse throws before anything is sent.
-            int l = int.Parse(long_.text);
+            int banLength = int.Parse(lengthInput.text);
             logic.net.SendDataToServer<GMControl>(MsgIdCommonProtocol.MsgIdReqGmcontrol, req =>
             {
                 req.GmCommand = 5;
-                req.Value.Add(new Object(){Value = name.text,Count = l});
+                req.Value.Add(new Object(){Value = name.text,Count = banLength});
             });
         });
         

@@ -25,14 +25,14 @@ public class Guild : MonoBehaviour {
 		this.guildList = this.transform.Find( "guildList" );
 		this.memberList = this.guildMemberPage.Find( "memberList/view/Content" );
 		this.optionPage = this.guildMemberPage.Find( "memberOption" );
-		Transform fa = this.guildMemberPage.Find( "btnGroup" );
-		Utils.Find<Toggle>( fa, "memBtn" ).onValueChanged.AddListener( delegate (bool isOn) {
+		Transform btnGroup = this.guildMemberPage.Find( "btnGroup" );
+		Utils.Find<Toggle>( btnGroup, "memBtn" ).onValueChanged.AddListener( delegate (bool isOn) {
 			this.guildMemberPage.Find( "memberList" ).gameObject.SetActive( isOn );
 		} );
-		Utils.Find<Toggle>( fa, "reqBtn" ).onValueChanged.AddListener( delegate (bool isOn) {
+		Utils.Find<Toggle>( btnGroup, "reqBtn" ).onValueChanged.AddListener( delegate (bool isOn) {
 			this.guildMemberPage.Find( "requestList" ).gameObject.SetActive( isOn );
 		} );
-		Utils.Find<Toggle>( fa, "mainBtn" ).onValueChanged.AddListener( delegate (bool isOn) {
+		Utils.Find<Toggle>( btnGroup, "mainBtn" ).onValueChanged.AddListener( delegate (bool isOn) {
 			this.guildMemberPage.Find( "mainPage" ).gameObject.SetActive( isOn );
 		} );
 		Utils.ButtonEvent( this.guildMemberPage.Find( "mainPage/sign" ), delegate {
@@ -45,9 +45,9 @@ public class Guild : MonoBehaviour {
 		} );
 		Utils.ButtonEvent( this.guildMemberPage.Find( "mainPage/exitBtn" ), delegate {
 			TipsManager.GetInstance().Confirm( "是否确定退出行会？", delegate {
-				Socket_Tcp net2 = LogicService.GetInstance().net;
-				net2.SendDataToServer<ReqGuildLeaveGuild>( MsgId.GuildLeaveGuild, null, false );
-				net2.RegistFunc<ResGuildLeaveGuild>( MsgId.GuildLeaveGuild, delegate (ResGuildLeaveGuild res) {
+				Socket_Tcp net = LogicService.GetInstance().net;
+				net.SendDataToServer<ReqGuildLeaveGuild>( MsgId.GuildLeaveGuild, null, false );
+				net.RegistFunc<ResGuildLeaveGuild>( MsgId.GuildLeaveGuild, delegate (ResGuildLeaveGuild res) {
 					ExtentOfTips.Fly( "退出成功" );
 					// Clearing the name makes OnEnable switch back to the guild browser.
 					ServerData.GetRoleData().GuildName = "";
@@ -65,11 +65,11 @@ public class Guild : MonoBehaviour {
 				ExtentOfTips.Fly( "行会名字不规范" );
 			} else {
 				TipsManager.GetInstance().Confirm( "创建行会需要沃玛号角*1 金币*100W,等级达到35级", delegate {
-					Socket_Tcp net3 = LogicService.GetInstance().net;
-					net3.SendDataToServer<ReqGuildCreateGuild>( MsgId.GuildCreateGuild, delegate (ReqGuildCreateGuild req) {
+					Socket_Tcp net = LogicService.GetInstance().net;
+					net.SendDataToServer<ReqGuildCreateGuild>( MsgId.GuildCreateGuild, delegate (ReqGuildCreateGuild req) {
 						req.GuildName = input;
 					}, false );
-					net3.RegistFunc<ResGuildCreateGuild>( MsgId.GuildCreateGuild, delegate (ResGuildCreateGuild res) {
+					net.RegistFunc<ResGuildCreateGuild>( MsgId.GuildCreateGuild, delegate (ResGuildCreateGuild res) {
 						// The name is stored only after the server replies, so a failed create
 						// leaves the role without a guild and the browser stays shown.
 						ServerData.GetRoleData().GuildName = input;
@@ -149,14 +149,14 @@ public class Guild : MonoBehaviour {
 			list.AddRange( res.PersonList );
 			Extend.SortGuildPerson( list );
 			Utils.CloseAllChild( this.memberList, false );
-			int memOfIndex = 0;
+			int memberIndex = 0;
 			using( List<GuildPerson>.Enumerator enumerator = list.GetEnumerator() ) {
 				while( enumerator.MoveNext() ) {
 					GuildPerson person = enumerator.Current;
 					if( person.RoleId == ServerData.GetRoleUid() ) {
 						this.guildPersonSelfType = person.TypeOfPerson;
 					}
-					Utils.ReloadViewListWithOldChild( this.memberList, ref memOfIndex, delegate (Transform child) {
+					Utils.ReloadViewListWithOldChild( this.memberList, ref memberIndex, delegate (Transform child) {
 						child.GetComponent<GuildPersonInfo>().Show( person, false );
 						Utils.ButtonEvent( child, delegate {
 							this.OpenOptionPage( person.RoleId, person.Name );
@@ -164,32 +164,30 @@ public class Guild : MonoBehaviour {
 					} );
 				}
 			}
-			int oriIndex = 0;
+			int requestIndex = 0;
 			// Request rows, like member rows, are hidden before reuse so entries handled since the
 			// last load do not stay visible.
 			Utils.CloseAllChild( requestPage, false );
 			using( IEnumerator<GuildPerson> enumerator2 = res.RequestList.GetEnumerator() ) {
 				while( enumerator2.MoveNext() ) {
 					GuildPerson p = enumerator2.Current;
-					Utils.ReloadViewListWithOldChild( requestPage, ref oriIndex, delegate (Transform child) {
+					Utils.ReloadViewListWithOldChild( requestPage, ref requestIndex, delegate (Transform child) {
 						child.GetComponent<GuildPersonInfo>().Show( p, delegate {
-							Socket_Tcp net2 = net;
-							net2.SendDataToServer<ReqGuildRequestOption>( MsgId.GuildRequestOption, delegate (ReqGuildRequestOption req) {
+							net.SendDataToServer<ReqGuildRequestOption>( MsgId.GuildRequestOption, delegate (ReqGuildRequestOption req) {
 								req.UserId.Add( p.RoleId );
 							}, false );
-							net2.RegistFunc<ResGuildRequestOption>( MsgId.GuildRequestOption, delegate (ResGuildRequestOption useless) {
+							net.RegistFunc<ResGuildRequestOption>( MsgId.GuildRequestOption, delegate (ResGuildRequestOption useless) {
 								// Only the handled row is hidden; the list is not reloaded.
 								child.gameObject.SetActive( false );
 							} );
 						}, delegate {
-							Socket_Tcp net3 = net;
-							net3.SendDataToServer<ReqGuildRequestOption>( MsgId.GuildRequestOption, delegate (ReqGuildRequestOption req) {
+							net.SendDataToServer<ReqGuildRequestOption>( MsgId.GuildRequestOption, delegate (ReqGuildRequestOption req) {
 								// The same message accepts or rejects; Reject set to true turns it
 								// into a refusal.
 								req.Reject = true;
 								req.UserId.Add( p.RoleId );
 							}, false );
-							net3.RegistFunc<ResGuildRequestOption>( MsgId.GuildRequestOption, delegate (ResGuildRequestOption useless) {
+							net.RegistFunc<ResGuildRequestOption>( MsgId.GuildRequestOption, delegate (ResGuildRequestOption useless) {
 								child.gameObject.SetActive( false );
 							} );
 						} );
@@ -208,8 +206,8 @@ public class Guild : MonoBehaviour {
 	/// appear.
 	/// </summary>
 	public void OpenOptionPage(long userId, string roleName) {
-		// The default rank and Officer are refused; any other rank gets the menu.
-		if( this.guildPersonSelfType != default( GuildPersonType ) && this.guildPersonSelfType != GuildPersonType.Officer ) {
+		// Member and Officer are refused; any other rank gets the menu.
+		if( this.guildPersonSelfType != GuildPersonType.Member && this.guildPersonSelfType != GuildPersonType.Officer ) {
 			if( userId == ServerData.GetRoleUid() ) {
 				ExtentOfTips.Fly( "不允许操作自己" );
 			} else {

@@ -18,7 +18,7 @@ public class GuildPersonInfo : MonoBehaviour {
 	/// Runs its lookups once; later calls return at once, so rows reused from a pool keep their
 	/// cached references.
 	/// </summary>
-	private void show() {
+	private void load() {
 		if( this.init ) {
 			return;
 		} else {
@@ -31,10 +31,10 @@ public class GuildPersonInfo : MonoBehaviour {
 		}
 	}
 
-	public void Show(GuildPerson person, bool req = false) {
-		this.show();
+	public void Show(GuildPerson person, bool isRequest = false) {
+		this.load();
 		// Accept and reject buttons appear only for join requests.
-		if( req ) {
+		if( isRequest ) {
 			this.confirm.gameObject.SetActive( true );
 			this.cancel.gameObject.SetActive( true );
 		} else {
@@ -42,8 +42,7 @@ public class GuildPersonInfo : MonoBehaviour {
 			this.cancel.gameObject.SetActive( false );
 		}
 		this.roleName.text = person.Name;
-		GuildPersonType typeOfPerson = person.TypeOfPerson;
-		switch( typeOfPerson ) {
+		switch( person.TypeOfPerson ) {
 			case GuildPersonType.Officer:
 				// Ranks outside these four cases show the bare name.
 				this.roleName.text = this.roleName.text +Utils.ColorText( "\t-->官员", "yellow" );

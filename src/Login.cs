@@ -8,7 +8,7 @@ public class Login : MonoBehaviour
 {
     void Awake()
     {
-        AudioListener.volume = (PlayerCache.HasKey("gameVolume")) ? (float)PlayerCache.RestoreInUnity<float>("gameVolume") : 1f;
+        AudioListener.volume = (PlayerCache.HasKey("gameVolume")) ? PlayerCache.RestoreInUnity<float>("gameVolume") : 1f;
         Transform prelogin = this.transform.Find("prelogin");
         Transform assign = this.transform.Find("assign");
 
@@ -125,13 +125,13 @@ public class Login : MonoBehaviour
             Transform serverContent = serverList.Find("serverBg/listOfSer/Viewport/Content");
             Transform lastNode = null;
             Transform preFab = serverContent.GetChild(0);
-            int view = 0;
+            int index = 0;
             Utils.CloseAllChild(serverContent,false);
             Utils.Find<Text>(serverList, "serverInfo/serName").text = "";
             Utils.Find<Text>(serverList, "serverInfo/state").text = "";
             foreach (var ser in res.ServerList)
             {
-                Utils.ReloadViewListWithOldChild(serverContent, ref view, preFab, delegate (Transform info)
+                Utils.ReloadViewListWithOldChild(serverContent, ref index, preFab, delegate (Transform info)
                 {
                     ServerInfo si = info.GetComponent<ServerInfo>();
                     if (ser.Last)
@@ -173,12 +173,12 @@ public class Login : MonoBehaviour
 
                 LoginService.GetInstance().SwitchToServer(serverUid, (LoginSer.ResChooseGameSer data) =>
                 {
-                    TipsNode node1 = TipsManager.GetInstance().Loading("正在链接", 5f);
+                    TipsNode loadingNode = TipsManager.GetInstance().Loading("正在链接", 5f);
                     LoginService.GetInstance().CloseNet();
                     ChatService.InitSer(data.ChatAddr, data.ChatPort);
                     LogicService.GetInstance().StartNet(data.Addr, data.Port, data.Token, () =>
                     {
-                        node1.EndMask();
+                        loadingNode.EndMask();
                         this.gameObject.SetActive(false);
                         UIManager.GetInstance().EnterGame();
                     });
@@ -189,18 +189,18 @@ public class Login : MonoBehaviour
 
     void changePwdPage()
     {
-        Transform pref = transform.Find("prelogin");
+        Transform prelogin = transform.Find("prelogin");
         Transform pwdPage = transform.Find("pwdPage");
 
-        Utils.ButtonEvent(pref.Find("changePwdBtn"), () =>
+        Utils.ButtonEvent(prelogin.Find("changePwdBtn"), () =>
           {
-              pref.gameObject.SetActive(false);
+              prelogin.gameObject.SetActive(false);
               pwdPage.gameObject.SetActive(true);
           });
 
         Utils.ButtonEvent(pwdPage.Find("backBtn"), () =>
         {
-            pref.gameObject.SetActive(true);
+            prelogin.gameObject.SetActive(true);
             pwdPage.gameObject.SetActive(false);
         });
 
@@ -249,7 +249,7 @@ public class Login : MonoBehaviour
                 {
                     ExtentOfTips.Alert("密码修改成功，请牢记密码", () =>
                     {
-                        pref.gameObject.SetActive(true);
+                        prelogin.gameObject.SetActive(true);
                         pwdPage.gameObject.SetActive(false);
                     });
                 }, true);

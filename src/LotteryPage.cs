@@ -10,20 +10,20 @@ public class LotteryPage : MonoBehaviour
 {
     void Awake()
     {
-        var _groundList = transform.Find("btnGroup");
+        var btnGroup = transform.Find("btnGroup");
 
-        int _maxCount = 0;
-        // Both entries share _maxCount, so the second call builds the next child under btnGroup.
-        // The first child is the gold tab and the second is the diamond tab. Line 39 relies on
-        // this order.
-        Utils.ReloadViewListWithOldChild(_groundList, ref _maxCount, delegate (Transform child) {
+        int tabIndex = 0;
+        // Both entries share tabIndex, so the second call builds the next child under btnGroup.
+        // The first child is the gold tab and the second is the diamond tab; the isOn set at the
+        // end relies on this order.
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, delegate (Transform child) {
             Utils.Find<Text>(child, "Text").text = "金币抽奖";
             child.GetComponent<Toggle>().onValueChanged.AddListener(delegate (bool val) {
                 transform.Find("gold").gameObject.SetActive(val);
             });
         });
 
-        Utils.ReloadViewListWithOldChild(_groundList, ref _maxCount, delegate (Transform child) {
+        Utils.ReloadViewListWithOldChild(btnGroup, ref tabIndex, delegate (Transform child) {
             Utils.Find<Text>(child, "Text").text = "元宝抽奖";
             var toggle = child.GetComponent<Toggle>();
 
@@ -47,7 +47,7 @@ public class LotteryPage : MonoBehaviour
 
         // Setting isOn fires the listener, so the gold panel is shown on open. This must come
         // after the listeners are added.
-        _groundList.GetChild(0).GetComponent<Toggle>().isOn = true;
+        btnGroup.GetChild(0).GetComponent<Toggle>().isOn = true;
         LoadGoldPage();
         LoadDiamondPage();
     }
@@ -61,14 +61,14 @@ public class LotteryPage : MonoBehaviour
         // throws. A field that fails to parse shows as 0. For example, "500#4500#50#450" gives
         // gold prices 500 and 4500.
         string[] need = glbCfg.LotterGoodNeed.Split('#');
-        int.TryParse(need[0], out int need0);
-        int.TryParse(need[1], out int need1);
+        int.TryParse(need[0], out int singlePrice);
+        int.TryParse(need[1], out int tenPrice);
         // Field 0 of LotterNeed is the ticket item id for gold draws, and field 1 is the one for
         // diamond draws. This id selects the icon shown on the ticket buttons btn11 and btn22.
-        int.TryParse(glbCfg.LotterNeed.Split('#')[0], out int need2);
+        int.TryParse(glbCfg.LotterNeed.Split('#')[0], out int ticketItemId);
 
         Utils.Find<Image>(_root, "btn1/price").sprite = ResourcesLoader.LoadItemImg(ServerData.gameCoinId);
-        Utils.Find<Text>(_root, "btn1/price/val").text = Utils.NumShowChinese(need0);
+        Utils.Find<Text>(_root, "btn1/price/val").text = Utils.NumShowChinese(singlePrice);
         var net = LogicService.GetInstance().net;
         Utils.ButtonEvent(_root.Find("btn1"), delegate () {
             // Every draw goes through a confirmation first. The request is only sent if the player
@@ -77,7 +77,7 @@ public class LotteryPage : MonoBehaviour
                 net.SendAndListen<LogicSer.ReqLotteryPick, LogicSer.ResLotteryPick>(LogicSer.MsgId.LotteryPick,
                 delegate (LogicSer.ReqLotteryPick req) {
                     req.PickType = LogicSer.PickType.GoldSinglePick;
-                    // UseItem false spends coins at the need0 price. UseItem true spends the
+                    // UseItem false spends coins at the singlePrice. UseItem true spends the
                     // ticket item.
                     req.UseItem = false;
                 },
@@ -87,7 +87,7 @@ public class LotteryPage : MonoBehaviour
             });
         });
 
-        Utils.Find<Image>(_root, "btn11/price").sprite = ResourcesLoader.LoadItemImg(need2);
+        Utils.Find<Image>(_root, "btn11/price").sprite = ResourcesLoader.LoadItemImg(ticketItemId);
         // One ticket per single draw. This label is fixed text, not read from config.
         Utils.Find<Text>(_root, "btn11/price/val").text = "1";
         Utils.ButtonEvent(_root.Find("btn11"), delegate () {
@@ -105,7 +105,7 @@ public class LotteryPage : MonoBehaviour
         });
 
         Utils.Find<Image>(_root, "btn2/price").sprite = ResourcesLoader.LoadItemImg(ServerData.gameCoinId);
-        Utils.Find<Text>(_root, "btn2/price/val").text = Utils.NumShowChinese(need1);
+        Utils.Find<Text>(_root, "btn2/price/val").text = Utils.NumShowChinese(tenPrice);
         Utils.ButtonEvent(_root.Find("btn2"), delegate () {
             ExtentOfTips.Confirm("确定开始抽奖吗?", delegate () {
                 net.SendAndListen<LogicSer.ReqLotteryPick, LogicSer.ResLotteryPick>(LogicSer.MsgId.LotteryPick,
@@ -118,9 +118,9 @@ public class LotteryPage : MonoBehaviour
             });
         });
 
-        Utils.Find<Image>(_root, "btn22/price").sprite = ResourcesLoader.LoadItemImg(need2);
+        Utils.Find<Image>(_root, "btn22/price").sprite = ResourcesLoader.LoadItemImg(ticketItemId);
         // Ten tickets per ten-times draw. This label is fixed text and is kept separate from
-        // need1.
+        // tenPrice.
         Utils.Find<Text>(_root, "btn22/price/val").text = "10";
         Utils.ButtonEvent(_root.Find("btn22"), delegate () {
             ExtentOfTips.Confirm("确定开始抽奖吗?", delegate () {
@@ -140,15 +140,15 @@ public class LotteryPage : MonoBehaviour
         Transform _root = transform.Find("diamond");
         var glbCfg = extendOfConfig.GetConfigById<PlanTable.Global>(1);
         string[] need = glbCfg.LotterGoodNeed.Split('#');
-        int.TryParse(need[2], out int need0);
-        int.TryParse(need[3], out int need1);
+        int.TryParse(need[2], out int singlePrice);
+        int.TryParse(need[3], out int tenPrice);
         // LotterNeed must have at least two '#'-separated fields, or this index throws.
-        int.TryParse(glbCfg.LotterNeed.Split('#')[1], out int need2);
+        int.TryParse(glbCfg.LotterNeed.Split('#')[1], out int ticketItemId);
 
         // The diamond page prices its currency buttons with gameGoldId, while the gold page uses
         // gameCoinId.
         Utils.Find<Image>(_root, "btn1/price").sprite = ResourcesLoader.LoadItemImg(ServerData.gameGoldId);
-        Utils.Find<Text>(_root, "btn1/price/val").text = Utils.NumShowChinese(need0);
+        Utils.Find<Text>(_root, "btn1/price/val").text = Utils.NumShowChinese(singlePrice);
         var net = LogicService.GetInstance().net;
         Utils.ButtonEvent(_root.Find("btn1"), delegate () {
             ExtentOfTips.Confirm("确定开始抽奖吗?", delegate () {
@@ -163,7 +163,7 @@ public class LotteryPage : MonoBehaviour
             });
         });
 
-        Utils.Find<Image>(_root, "btn11/price").sprite = ResourcesLoader.LoadItemImg(need2);
+        Utils.Find<Image>(_root, "btn11/price").sprite = ResourcesLoader.LoadItemImg(ticketItemId);
         Utils.Find<Text>(_root, "btn11/price/val").text = "1";
         Utils.ButtonEvent(_root.Find("btn11"), delegate () {
             ExtentOfTips.Confirm("确定开始抽奖吗?", delegate () {
@@ -179,7 +179,7 @@ public class LotteryPage : MonoBehaviour
         });
 
         Utils.Find<Image>(_root, "btn2/price").sprite = ResourcesLoader.LoadItemImg(ServerData.gameGoldId);
-        Utils.Find<Text>(_root, "btn2/price/val").text = Utils.NumShowChinese(need1);
+        Utils.Find<Text>(_root, "btn2/price/val").text = Utils.NumShowChinese(tenPrice);
         Utils.ButtonEvent(_root.Find("btn2"), delegate () {
             ExtentOfTips.Confirm("确定开始抽奖吗?", delegate () {
                 net.SendAndListen<LogicSer.ReqLotteryPick, LogicSer.ResLotteryPick>(LogicSer.MsgId.LotteryPick,
@@ -192,7 +192,7 @@ public class LotteryPage : MonoBehaviour
             });
         });
 
-        Utils.Find<Image>(_root, "btn22/price").sprite = ResourcesLoader.LoadItemImg(need2);
+        Utils.Find<Image>(_root, "btn22/price").sprite = ResourcesLoader.LoadItemImg(ticketItemId);
         Utils.Find<Text>(_root, "btn22/price/val").text = "10";
         Utils.ButtonEvent(_root.Find("btn22"), delegate () {
             ExtentOfTips.Confirm("确定开始抽奖吗?", delegate () {

@@ -196,11 +196,11 @@ public class MailBoxPage : MonoBehaviour
     /// </summary>
     private bool MailIsExpired(Mail mail)
     {
-        DateTime start = DateTime.Now;
-        DateTime start2 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        TimeSpan ts = start - start2;
-        long cur = Convert.ToInt64(mail.EndTime - ts.TotalSeconds);
-        return cur <= 0;
+        DateTime now = DateTime.Now;
+        DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+        TimeSpan ts = now - epoch;
+        long remainingSeconds = Convert.ToInt64(mail.EndTime - ts.TotalSeconds);
+        return remainingSeconds <= 0;
     }
 
     /// <summary>

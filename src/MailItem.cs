@@ -23,18 +23,18 @@ using UnityEngine.UI;
             }
             
             DateTime nowDate = DateTime.Now;
-            DateTime start2 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            TimeSpan ts = nowDate - start2;
+            DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+            TimeSpan ts = nowDate - epoch;
             // This is the same epoch-seconds math as MailIsExpired, so both files agree on the
-            // cutoff: cur <= 0 means expired.
-            long cur = Convert.ToInt64(_mailData.EndTime - ts.TotalSeconds);
+            // cutoff: remainingSeconds <= 0 means expired.
+            long remainingSeconds = Convert.ToInt64(_mailData.EndTime - ts.TotalSeconds);
 
             Utils.Find<Text>(transform, "Title").text =_mailData.Title;
             // The taked marker follows Read, not TakeReward.
             transform.Find("taked").gameObject.SetActive(_mailData.Read);
-            if (cur > 0)
+            if (remainingSeconds > 0)
             {
-                Utils.Find<Text>(transform, "Time").text = "有效时长：" + Utils.GetDay(cur);
+                Utils.Find<Text>(transform, "Time").text = "有效时长：" + Utils.GetDay(remainingSeconds);
             }
             else
             {
@@ -45,7 +45,7 @@ using UnityEngine.UI;
             Text append = Utils.Find<Text>(transform, "Append");
             append.gameObject.SetActive(_mailData.ItemList.Count > 0);
             // Expiry overrides the claimed or pending suffix, even when the mail has no items.
-            if (cur <= 0)
+            if (remainingSeconds <= 0)
             {
                 Utils.Find<Text>(transform, "Title").text = _mailData.Title + " <color=#C33535>已过期</color>";
                 append.text = "已过期";

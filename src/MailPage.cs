@@ -83,7 +83,7 @@ public class MailPage : MonoBehaviour
 		var timeSpan = dateTime - dateTimeStart;
 		// Remaining validity in whole seconds: EndTime minus seconds since local-time 1970-01-01.
 		// E.g. EndTime 1,000,100 at 1,000,000 elapsed gives 100; zero or below counts as expired.
-		var s = System.Convert.ToInt64(_mailData.EndTime - timeSpan.TotalSeconds);
+		var remainingSeconds = System.Convert.ToInt64(_mailData.EndTime - timeSpan.TotalSeconds);
 
 		//标题
 		Utils.Find<Text>(transform, "Mail/Title").text = _mailData.Title;
@@ -95,13 +95,13 @@ public class MailPage : MonoBehaviour
 		if (_mailData.ItemList.Count > 0)
 		{
 			transform.Find("Mail/Text/AppendList").gameObject.SetActive(true);
-			var id = 0;
+			var index = 0;
 			Utils.CloseAllChild(itemList);
 			foreach (var item in _mailData.ItemList)
 			{
-				// The slots are hidden first; the id counter is shared across iterations so each
+				// The slots are hidden first; the index counter is shared across iterations so each
 				// attachment reuses or creates the next child slot under itemList.
-				Utils.ReloadViewListWithOldChild(itemList, ref id, ResourcesLoader.getItemSlotPrefab(),
+				Utils.ReloadViewListWithOldChild(itemList, ref index, ResourcesLoader.getItemSlotPrefab(),
 					child => { child.GetComponent<ItemSlot>().Show(item.ItemId, item.Count); });
 			}
 		}
@@ -116,12 +116,12 @@ public class MailPage : MonoBehaviour
 
 
 		//邮件有效期剩余时间
-		if (s > 0)
-			Utils.Find<Text>(transform, "Mail/Time").text = "有效时长：" + Utils.GetDay(s);
+		if (remainingSeconds > 0)
+			Utils.Find<Text>(transform, "Mail/Time").text = "有效时长：" + Utils.GetDay(remainingSeconds);
 		else
 			Utils.Find<Text>(transform, "Mail/Time").text = "已过期，下次登录时自动<color=#C33535>删除</color>";
 
-		if (s > 0)
+		if (remainingSeconds > 0)
 		{
 			if (_mailData.ItemList.Count > 0)
 			{

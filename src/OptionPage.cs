@@ -60,20 +60,20 @@ public class OptionPage:MonoBehaviour
         var closeDrop=transform.Find("page/closeDrop");
         // A missing drop setting counts as on, and that default is written back so later reads
         // find the key.
-        bool isClose=PlayerCache.HasKey("物品掉落")?PlayerCache.RestoreInUnity<bool>("物品掉落"):true;
+        bool isDrop=PlayerCache.HasKey("物品掉落")?PlayerCache.RestoreInUnity<bool>("物品掉落"):true;
         if(!PlayerCache.HasKey("物品掉落")){
             PlayerCache.StoreInUnity("物品掉落",true);
         }
-        var switch_1=Utils.Find<Toggle>(closeDrop,"switch/on");
+        var switch_drop=Utils.Find<Toggle>(closeDrop,"switch/on");
         // The off toggle is set before the on toggle's listener exists, so this restore saves
         // nothing.
-        Utils.Find<Toggle>(closeDrop,"switch/off").isOn=!isClose;
-        switch_1.onValueChanged.AddListener((val)=>{
+        Utils.Find<Toggle>(closeDrop,"switch/off").isOn=!isDrop;
+        switch_drop.onValueChanged.AddListener((val)=>{
             PlayerCache.StoreInUnity("物品掉落",val);
         });
         // Setting isOn after AddListener fires the listener when the value changes, which writes
         // the same value back.
-        switch_1.isOn=isClose;
+        switch_drop.isOn=isDrop;
         if(!PlayerCache.HasKey("skillEffect")){
             PlayerCache.StoreInUnity("skillEffect",true);
         }
@@ -201,8 +201,8 @@ public class OptionPage:MonoBehaviour
 	}
 
     private  void sendHongBao(int cnt){
-        var roleNode=transform.Find("redSendPage/page");
-        var line=Utils.Find<InputField>(roleNode,"line").text;
+        var sendPage=transform.Find("redSendPage/page");
+        var line=Utils.Find<InputField>(sendPage,"line").text;
         // The greeting must be 1 to 50 characters long.
         if(string.IsNullOrEmpty(line)){
             ExtentOfTips.Fly("请输入祝福语");

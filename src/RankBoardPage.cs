@@ -22,8 +22,7 @@ public class Rank : MonoBehaviour
         var btnGroup = transform.Find("page").Find("btnGroup");
         Utils.ButtonEvent(btnGroup.Find("lvBtn"), () =>
         {
-            var svc = LogicService.GetInstance();
-            var socket = svc.net;
+            var socket = LogicService.GetInstance().net;
             socket.SendDataToServer<LogicSer.ReqRanKList>(LogicSer.MsgId.RanKlist, (req) =>
             {
                 req.RankType = 0;
@@ -37,8 +36,7 @@ public class Rank : MonoBehaviour
         });
         Utils.ButtonEvent(btnGroup.Find("atkBtn"), () =>
         {
-            var svc = LogicService.GetInstance();
-            var socket = svc.net;
+            var socket = LogicService.GetInstance().net;
             socket.SendDataToServer<LogicSer.ReqRanKList>(LogicSer.MsgId.RanKlist, (req) =>
             {
                 req.RankType = 1;
@@ -52,8 +50,7 @@ public class Rank : MonoBehaviour
         });
         Utils.ButtonEvent(btnGroup.Find("goldBtn"), () =>
         {
-            var svc = LogicService.GetInstance();
-            var socket = svc.net;
+            var socket = LogicService.GetInstance().net;
             socket.SendDataToServer<LogicSer.ReqRanKList>(LogicSer.MsgId.RanKlist, (req) =>
             {
                 req.RankType = 2;
@@ -65,8 +62,7 @@ public class Rank : MonoBehaviour
             });
         });
         {
-            var svc = LogicService.GetInstance();
-            var socket = svc.net;
+            var socket = LogicService.GetInstance().net;
             socket.SendDataToServer<LogicSer.ReqRanKList>(LogicSer.MsgId.RanKlist, (req) =>
             {
                 req.RankType = 0;
@@ -90,12 +86,12 @@ public class Rank : MonoBehaviour
         {
             content.ReloadViewListWithOldChild(ref index, (child) =>
             {
-                var tmp = list[i];
+                var bean = list[i];
                 if(lv)
                 {
                     // This changes the RankBean inside the array, and RankSlot.Show reads the same
                     // object, so the divided value is the one shown.
-                    tmp.Val = tmp.Val / 100;
+                    bean.Val = bean.Val / 100;
                 }
                 child.GetComponent<RankSlot>().Show(list[i], i, prefix);
                 child.gameObject.SetActive(true);

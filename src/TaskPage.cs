@@ -123,11 +123,11 @@ public class TaskPage : MonoBehaviour
         {
             int index = 0;
             // The daily list is shown first; with the weekly tab on, the weekly listener redraws it below.
-            foreach (var daily in res.DailyTasks)
+            foreach (var task in res.DailyTasks)
             {
                 content.ReloadViewListWithOldChild(ref index, (child) =>
                 {
-                    child.GetComponent<TaskCell>().Show(daily, refreshThis);
+                    child.GetComponent<TaskCell>().Show(task, refreshThis);
                 });
             }
 
@@ -141,17 +141,17 @@ public class TaskPage : MonoBehaviour
                     return;
                 timeText.gameObject.SetActive(false);
                 index = 0;
-                foreach (var daily in res.DailyTasks)
+                foreach (var task in res.DailyTasks)
                 {
                     content.ReloadViewListWithOldChild(ref index, (child) =>
                     {
-                        child.GetComponent<TaskCell>().Show(daily, () => { refreshThis(); });
+                        child.GetComponent<TaskCell>().Show(task, () => { refreshThis(); });
                     });
                 }
             });
             // Time the reply came in; the weekly countdown subtracts the seconds elapsed since
             // then from WeekLeft.
-            var cur = Utils.CurTimeOfSeconds();
+            var replyTime = Utils.CurTimeOfSeconds();
             weekly.onValueChanged.AddListener(delegate (bool isOn)
             {
                 if (!isOn)
@@ -159,13 +159,13 @@ public class TaskPage : MonoBehaviour
                 timeText.gameObject.SetActive(true);
                 // For example, WeekLeft 7200 with 600 seconds elapsed shows the remaining 6600
                 // seconds.
-                timeText.text = "结束剩余时长:" + (res.WeekLeft - (Utils.CurTimeOfSeconds() - cur)).GetDay();
+                timeText.text = "结束剩余时长:" + (res.WeekLeft - (Utils.CurTimeOfSeconds() - replyTime)).GetDay();
                 index = 0;
-                foreach (var daily in res.WeeklyTasks)
+                foreach (var task in res.WeeklyTasks)
                 {
                     content.ReloadViewListWithOldChild(ref index, (child) =>
                     {
-                        child.GetComponent<TaskCell>().Show(daily, () => { refreshThis(); });
+                        child.GetComponent<TaskCell>().Show(task, () => { refreshThis(); });
                     });
                 }
             });

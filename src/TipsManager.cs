@@ -44,12 +44,12 @@ public class TipsManager
 	/// </summary>
 	private void InitAll()
 	{
-		string tmp = SceneManager.GetActiveScene().name;
-		if (tmp == curScene)
+		string sceneName = SceneManager.GetActiveScene().name;
+		if (sceneName == curScene)
 			return;
 		// Nodes pooled in the old scene are cleared here without being destroyed or reused.
 		myNode.Clear();
-		curScene = tmp;
+		curScene = sceneName;
 	}
 
 	#endregion
@@ -58,37 +58,37 @@ public class TipsManager
 	private static Queue<Text> floatingMsgList = new Queue<Text>();
 	public static void FloatMsg(string msg, Color color)
 	{
-		Text state;
+		Text msgText;
 		if (floatingMsgList.Count == 0)
 		{
 			var obj = GameObject.Instantiate(ResourcesLoader.LoadPrefab("tips/floatMsg"), Utils.GetCanvas().transform);
-			state = obj.GetComponent<Text>();
+			msgText = obj.GetComponent<Text>();
 		}
 		else
 		{
-			state = floatingMsgList.Dequeue();
-			state.transform.SetAsLastSibling();
+			msgText = floatingMsgList.Dequeue();
+			msgText.transform.SetAsLastSibling();
 		}
-		state.color = color;
-		state.text = msg;
-		RectTransform rect = state.GetComponent<RectTransform>();
+		msgText.color = color;
+		msgText.text = msg;
+		RectTransform rect = msgText.GetComponent<RectTransform>();
 		// Each message still on screen pushes the next one 20 units lower, capped at a third of
 		// the screen height; with count 4 on a 900-high screen the start Y is -80, and from count
 		// 15 on it stays at -300.
-		int var = count * 20;
-		if (var > Screen.height / 3)
-			var = Screen.height / 3;
-		rect.localPosition = new Vector3(0, -var, 0);
-		DOTweenModuleUI.DOFade(state, 0.01f, 1.5f).SetDelay(1);
+		int offsetY = count * 20;
+		if (offsetY > Screen.height / 3)
+			offsetY = Screen.height / 3;
+		rect.localPosition = new Vector3(0, -offsetY, 0);
+		DOTweenModuleUI.DOFade(msgText, 0.01f, 1.5f).SetDelay(1);
 		count++;
 		rect.DOLocalMoveY(Screen.height * 2 / 5, 1.5f).SetDelay(1).SetEase(Ease.OutFlash)
 			.OnComplete(() =>
 			{
 				// Moves the recycled text far off screen and restores its colour, so it stays
 				// hidden until it is dequeued and given a new colour.
-				state.transform.position = Vector3.one * Screen.height * 5;
-				state.color = Color.white;
-				floatingMsgList.Enqueue(state);
+				msgText.transform.position = Vector3.one * Screen.height * 5;
+				msgText.color = Color.white;
+				floatingMsgList.Enqueue(msgText);
 				// Decremented only on completion, so count drops back to 1 when every message has
 				// finished.
 				count--;

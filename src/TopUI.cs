@@ -44,16 +44,16 @@ public class TopUI : MonoBehaviour
         UIManager.SetUI(gameObject, UIManager.UIType.TopUI, false);
     }
 
-    public void SetGoldRateVal(float text)
+    public void SetGoldRateVal(float rate)
     {
         // Truncates toward zero, so 12.9 per minute shows as 12.
-        long val = (long) text;
+        long val = (long) rate;
         goldRateText.text = "金币效率:" + Utils.NumShow(val) + "/m";
     }
 
-    public void SetExpRateVal(float text)
+    public void SetExpRateVal(float rate)
     {
-        long val = (long) text;
+        long val = (long) rate;
         expRateText.text = "经验效率:" + Utils.NumShow(val) + "/m";
     }
 
@@ -70,17 +70,17 @@ public class TopUI : MonoBehaviour
         var curConfig = extendOfConfig.GetConfigById<LvCnf>(roleInfo.Level);
         // The ratio is CurExp over upNeed for the current level. For example, 150 of 600 fills a
         // quarter of the bar.
-        expBar.DOFillAmount((float) ((double) roleInfo.CurExp / (double) curConfig.upNeed), 1f);
+        expBar.DOFillAmount((float) ((double) roleInfo.CurExp / curConfig.upNeed), 1f);
         expVal.text = $"{roleInfo.CurExp} / {curConfig.upNeed}";
     }
 
     public void SetHpMp(int hp, int maxHp, int mp, int maxMp)
     {
         // If maxHp or maxMp is zero, float division gives NaN or infinity instead of throwing.
-        float hpVal = (float) hp / maxHp;
-        float mpVal = (float) mp / maxMp;
-        hpBar.DOFillAmount(hpVal, 0.2f);
-        mpBar.DOFillAmount(mpVal, 0.2f);
+        float hpRate = (float) hp / maxHp;
+        float mpRate = (float) mp / maxMp;
+        hpBar.DOFillAmount(hpRate, 0.2f);
+        mpBar.DOFillAmount(mpRate, 0.2f);
         this.hpVal.text = hp.ToString();
         this.mpVal.text = mp.ToString();
     }

@@ -25,8 +25,8 @@ public class TownPage : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        var cgfTow = extendOfConfig.GetConfigById<PlanTable.GameTown>(curTown);
-        if (cgfTow == null)
+        var townCnf = extendOfConfig.GetConfigById<PlanTable.GameTown>(curTown);
+        if (townCnf == null)
         {
             return;
         }
@@ -75,7 +75,7 @@ public class TownPage : MonoBehaviour
             });
         });
 
-        if (cgfTow.Storage)
+        if (townCnf.Storage)
         {
             Utils.ReloadViewListWithOldChild(btnList, ref index, (child) =>
             {
@@ -89,7 +89,7 @@ public class TownPage : MonoBehaviour
             });
         }
 
-        if (cgfTow.CanStrength)
+        if (townCnf.CanStrength)
         {
             Utils.ReloadViewListWithOldChild(btnList, ref index, (child) =>
             {

@@ -124,8 +124,7 @@ public class Trade : MonoBehaviour
         }
         Utils.ButtonEvent(btn, () =>
         {
-            var svc = LogicService.GetInstance();
-            var socket = svc.net;
+            var socket = LogicService.GetInstance().net;
             socket.SendDataToServer<LogicSer.ReqShowSellItem>(LogicSer.MsgId.ShowSellItem, (req) =>
             {
                 req.Tp = tp;
@@ -176,14 +175,14 @@ public class TradeGood : MonoBehaviour
         // The first config is the good itself, the second is the currency item that sets the price
         // icon.
         var cnf = mgr.GetConfigById<PlanTable.Item>(bean.Good.ItemId);
-        var cnf_ = mgr.GetConfigById<PlanTable.Item>(bean.Price.ItemId);
+        var priceCnf = mgr.GetConfigById<PlanTable.Item>(bean.Price.ItemId);
         itemName.text = cnf.Name;
         ResourcesLoader.Load<Sprite>("item/" + cnf.Looks, (s) =>
         {
             img.sprite = s;
         });
         // The price number is set only when the currency sprite has loaded.
-        ResourcesLoader.Load<Sprite>("item/" + cnf_.Looks, (s) =>
+        ResourcesLoader.Load<Sprite>("item/" + priceCnf.Looks, (s) =>
         {
             priceItem.sprite = s;
             sellPrice.text = ("" + bean.Price.Count);
@@ -216,15 +215,15 @@ public class EquipShowSlot : MonoBehaviour
     {
         awake();
         var shopItem = equip.Item;
-        var config_ = PlanTable.ConfigManager.GetInstance().GetConfigById<PlanTable.Item>(shopItem.ItemId);
+        var config = PlanTable.ConfigManager.GetInstance().GetConfigById<PlanTable.Item>(shopItem.ItemId);
         // An item with no config leaves the slot as it was.
-        if (config_ == null)
+        if (config == null)
         {
             return;
         }
         // A star level of 0 shows the name without a suffix.
-        nameOfItem.text = config_.Name + (shopItem.Star > 0 ? $"+{shopItem.Star}" : "");
-        ResourcesLoader.Load<Sprite>("item/" + config_.Looks, (img) =>
+        nameOfItem.text = config.Name + (shopItem.Star > 0 ? $"+{shopItem.Star}" : "");
+        ResourcesLoader.Load<Sprite>("item/" + config.Looks, (img) =>
         {
             item.sprite = img;
         });

@@ -82,8 +82,7 @@ public class TujianSlot : MonoBehaviour
         {
             if (killCnt >= CurCnf.RewardNeed)
             {
-                var svc = LogicService.GetInstance();
-                var socket = svc.net;
+                var socket = LogicService.GetInstance().net;
                 socket.SendDataToServer<LogicSer.ReqTujianRewardTake>(LogicSer.MsgId.TujianRewardTake, (req) =>
                 {
                     req.MonName = CurCnf.MonName;

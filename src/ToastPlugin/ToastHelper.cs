@@ -10,10 +10,10 @@ namespace ToastPlugin
     {
         public static void ShowToast(string toastMsg, bool isLong = false)
         {
-            AndroidJavaClass unityPlayer = new AndroidJavaClass("missing.toastplugin.ToastHelper");
-            if (unityPlayer != null)
+            AndroidJavaClass toastClass = new AndroidJavaClass("missing.toastplugin.ToastHelper");
+            if (toastClass != null)
             {
-                unityPlayer.CallStatic("showToast", toastMsg, getActivity(), isLong);
+                toastClass.CallStatic("showToast", toastMsg, getActivity(), isLong);
             }
         }
 
@@ -22,8 +22,7 @@ namespace ToastPlugin
             //使用com.unity3d.player包调用当前Activity活动界面
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             // Unity's Android player publishes the running Activity in this static field.
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            return jo;
+            return jc.GetStatic<AndroidJavaObject>("currentActivity");
         }
     }
 }
